@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class AnimationFX : MonoBehaviour {
+
+    public UnityEngine.AudioSource Explode;
+
+    /// <summary>
+    /// Only Explode has a sound; other kinds do nothing.
+    /// </summary>
+    public void Play(soundKinds  kind)
+    {
+        switch (kind)
+        {
+            case soundKinds.Explode : Explode.Play(); break; 
+
+        }
+    }
+}

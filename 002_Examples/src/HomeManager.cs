@@ -1,0 +1,1114 @@
+using System;
+using System.Collections.Generic;
+using CodeStage.AntiCheat.ObscuredTypes;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+public class HomeManager : MonoBehaviour
+{
+	public FilmMenu filmMenu = new FilmMenu();
+
+	public UpgradeManager upgradeManager;
+
+	public List<Layers> layer = new List<Layers>();
+
+	public Text highScoreText;
+
+	public GameObject[] tutorialObjects;
+
+	public GameObject tutorialButton;
+
+	public GameObject[] allButtons;
+
+	public Transform scrolledBack;
+
+	public Animator[] uiAnimation;
+
+	public Text coinText;
+
+	public Text movieText;
+
+	public Text coinText_Shop;
+
+	public Animator shopPageAnimator;
+
+	public List<ShopItems> shop_Accessories = new List<ShopItems>();
+
+	public List<ShopItems> shop_Assets = new List<ShopItems>();
+
+	public List<ShopItems> shop_Techniques = new List<ShopItems>();
+
+	private ObscuredBool pageOpened = false;
+
+	public AudioSource click;
+
+	public AudioSource block;
+
+	public AudioSource pay;
+
+	public AudioSource done_sound;
+
+	public AudioSource failed_sound;
+
+	public static AudioSource click_sound_static;
+
+	public static AudioSource block_sound_static;
+
+	public Image[] shopImages;
+
+	public Color OnButtonColor;
+
+	public Color OffButtonColor;
+
+	public Transform[] raks;
+
+	public ScrollRect[] scrolls;
+
+	public ActivityData fighterLife;
+
+	public Animator lifeLimitAnimation;
+
+	public GameObject AreYouSureCancelHalfFilm;
+
+	public GameObject AreYouSureReplayPlayedFilm;
+
+	public GameObject particleLatestMapItem;
+
+	public GameObject particFilmingMapItem;
+
+	public GameObject healOptionsAnimator;
+
+	public GameObject mapContinueButton;
+
+	public GameObject filmContinueButton;
+
+	public GameObject cancelPanel;
+
+	public GameObject donePanel;
+
+	public GameObject button_continueFilm;
+
+	public GameObject tea_healObject;
+
+	public GameObject coffee_healObject;
+
+	public GameObject bandage_healObject;
+
+	public ScriptableItems tea_asset;
+
+	public ScriptableItems coffee_asset;
+
+	public ScriptableItems bandage_asset;
+
+	public GameObject goShopFromHeal;
+
+	private int currentClickedLevel;
+
+	public StoryManager storyManager;
+
+	private bool filmEffectActived;
+
+	private bool lastLevelEffectActived;
+
+	public GameObject[] currentFilmIcons;
+
+	private float timerLight = 0f;
+
+	private float timerRay = 0f;
+
+	public float delayLight = 0.2f;
+
+	public float delayray = 0.2f;
+
+	public Animator[] lights;
+
+	public Animator[] rays;
+
+	private int totalStars;
+
+	public GameObject[] ResultStars;
+
+	public GameObject[] ResultTotalStars;
+
+	public Text resultFilmText;
+
+	public Animator[] cars;
+
+	private bool ShowTutorial;
+
+	private int currentTutorialPage;
+
+	public GameObject FilmGift;
+
+	public Text FilmCounts;
+
+	public ActivityData activitiesPigeon;
+
+	public MapManager mapManager;
+
+	private bool oneTimeTutorial;
+
+	public GameObject caution_No_Technique;
+
+	public ScriptableItems[] all_Techniques;
+
+	private void ShowAssetInHealOptions()
+	{
+		tea_asset.LoadData();
+		coffee_asset.LoadData();
+		bandage_asset.LoadData();
+		tea_healObject.SetActive(tea_asset.owned);
+		coffee_healObject.SetActive(coffee_asset.owned);
+		bandage_healObject.SetActive(bandage_asset.owned);
+		goShopFromHeal.SetActive(!tea_asset.owned && !coffee_asset.owned && !bandage_asset.owned);
+	}
+
+	public void UseHealAsset(string id)
+	{
+		if (id == "Tea")
+		{
+			// Life is added without any upper bound. Elsewhere life below 0.3 counts as low.
+			fighterLife.present += tea_asset.power;
+			tea_asset.SetOwned(false);
+		}
+		if (id == "Coffee")
+		{
+			fighterLife.present += coffee_asset.power;
+			coffee_asset.SetOwned(false);
+		}
+		// The id "bondage" has to match the string sent by the UI button. Ids that match nothing
+		// still refresh the view, play the pay sound and close the options.
+		if (id == "bondage")
+		{
+			fighterLife.present += bandage_asset.power;
+			bandage_asset.SetOwned(false);
+		}
+		ShowAssetInHealOptions();
+		pay.Play();
+		HideHealOptions();
+	}
+
+	private void CheckTutorails()
+	{
+		// A missing key reads as 0, so the tutorial shows on first launch until Button_OpenPage
+		// stores 1.
+		ShowTutorial = ObscuredPrefs.GetInt("homeTutorial") == 0;
+		if (ShowTutorial)
+		{
+			NextTutorialPage();
+			return;
+		}
+		GameObject[] array = tutorialObjects;
+		foreach (GameObject gameObject in array)
+		{
+			gameObject.SetActive(false);
+		}
+	}
+
+	public void DoneTutorial()
+	{
+		click.Play();
+		// Page 7 tells Button_OpenPage that the tutorial is over, so page 0 can open.
+		currentTutorialPage = 7;
+		GameObject[] array = tutorialObjects;
+		foreach (GameObject gameObject in array)
+		{
+			gameObject.SetActive(false);
+		}
+	}
+
+	public void NextTutorialPage()
+	{
+		GameObject[] array = allButtons;
+		foreach (GameObject gameObject in array)
+		{
+			gameObject.SetActive(false);
+		}
+		GameObject[] array2 = tutorialObjects;
+		foreach (GameObject gameObject2 in array2)
+		{
+			gameObject2.SetActive(false);
+		}
+		// Shows the current page before the counter moves on, so tutorialObjects needs an entry
+		// for every index reached.
+		tutorialObjects[currentTutorialPage].SetActive(true);
+		click.Play();
+		currentTutorialPage++;
+		print(string.Empty + "Tutorial page: " + currentTutorialPage);
+	}
+
+	private void ShowFilmIcons()
+	{
+		int num = ObscuredPrefs.GetInt("currentFilmPart");
+		GameObject[] array = currentFilmIcons;
+		foreach (GameObject gameObject in array)
+		{
+			gameObject.SetActive(false);
+		}
+		// The clamp keeps a finished film at part 4 on the last icon, so currentFilmIcons must
+		// hold 4 entries.
+		currentFilmIcons[Mathf.Clamp(num, 0, 3)].SetActive(true);
+	}
+
+	public void GameLevelKind()
+	{
+		for (int i = 0; i < 4; i++)
+		{
+			GameObject[] gameKindIcons = filmMenu.filmPart[i].gameKindIcons;
+			foreach (GameObject gameObject in gameKindIcons)
+			{
+				gameObject.SetActive(false);
+			}
+			ObscuredInt num = ObscuredPrefs.GetInt("gameLevelKind" + i);
+			// The stored kind is used as an index, so every part needs an icon for each kind that
+			// can be stored. It defaults to 0 when the key is missing.
+			filmMenu.filmPart[i].gameKindIcons[num].SetActive(true);
+		}
+	}
+
+	private ObscuredBool CheckFilmCanceled()
+	{
+		ObscuredBool obscuredBool = false;
+		totalStars = 0;
+		ObscuredInt num = ObscuredPrefs.GetInt("currentFilmPart");
+		ShowFilmIcons();
+		for (int i = 0; i < 4; i++)
+		{
+			string key = "filmPartStars" + i;
+			ObscuredInt num2 = ObscuredPrefs.GetInt(key);
+			totalStars += num2;
+			GameObject[] stars = filmMenu.filmPart[i].stars;
+			foreach (GameObject gameObject in stars)
+			{
+				gameObject.SetActive(false);
+			}
+			for (int k = 0; k < num2; k++)
+			{
+				filmMenu.filmPart[i].stars[k].SetActive(true);
+			}
+		}
+		// A finished film is either rejected or completed here. FilmIsDone runs as a side effect,
+		// so each call with four parts done replays the result panel and can count the film again.
+		if (num >= 4)
+		{
+			if (totalStars < MinimumStarsWanted())
+			{
+				obscuredBool = true;
+			}
+			else
+			{
+				FilmIsDone();
+			}
+		}
+		// After three parts the film is dropped early when it is already 3 short of the minimum.
+		// With a minimum of 4 this needs 0 stars, so a film with 1 star survives to part four.
+		if (num == 3 && totalStars < MinimumStarsWanted() - 3)
+		{
+			obscuredBool = true;
+		}
+		return obscuredBool;
+	}
+
+	/// <summary>
+	/// The threshold comes from currentFilmPart and not from the level. Parts stay between 0 and 4,
+	/// so the result is always 4 and the checks for 6, 11 and 21 never apply.
+	/// </summary>
+	private ObscuredInt MinimumStarsWanted()
+	{
+		ObscuredInt num = 7;
+		ObscuredInt num2 = ObscuredPrefs.GetInt("currentFilmPart");
+		// These checks run from the largest bound down, so the smallest bound that matches wins.
+		if (num2 < 21)
+		{
+			num = 6;
+		}
+		if (num2 < 11)
+		{
+			num = 5;
+		}
+		if (num2 < 6)
+		{
+			num = 4;
+		}
+		return num;
+	}
+
+	private void ShowFilmCanceledByCompany()
+	{
+		Debug.Log("Film is Canceled !!!");
+		failed_sound.Play();
+		Button_OpenPage(4);
+		cancelPanel.SetActive(true);
+		filmContinueButton.SetActive(false);
+		uiAnimation[0].SetBool("show", false);
+	}
+
+	private void FilmIsDone()
+	{
+		FilmGift.SetActive(false);
+		ObscuredFloat num = 1f * ObscuredPrefs.GetInt("filmingLevel");
+		if (num <= 5f)
+		{
+			num = 0f;
+		}
+		// Reduces the level number modulo 5 by repeated subtraction. Level 10 gives 0, so a film
+		// is counted and the gift shown; level 7 gives 2, so nothing is counted. Levels 5 and
+		// below are forced to 0 first, so every one of them counts.
+		for (; num >= 5f; num -= 5f)
+		{
+		}
+		if (num == 0f)
+		{
+			ObscuredPrefs.SetInt("movie", ObscuredPrefs.GetInt("movie") + 1);
+			ObscuredInt num2 = ObscuredPrefs.GetInt("movie");
+			FilmCounts.text = string.Empty + num2;
+			FilmGift.SetActive(true);
+			movieText.text = string.Empty + ObscuredPrefs.GetInt("movie");
+		}
+		done_sound.Play();
+		uiAnimation[0].SetBool("show", false);
+		donePanel.SetActive(true);
+		// Stars above 7 become the level's rating, capped at 3. A 9-star film stores 2, and any
+		// total of 7 or less stores 0.
+		ObscuredPrefs.SetInt("LevelStar" + ObscuredPrefs.GetInt("filmingLevel"), Mathf.Clamp(totalStars - 7, 0, 3));
+		filmContinueButton.SetActive(false);
+		resultFilmText.text = Fa.faConvert(storyManager.story[ObscuredPrefs.GetInt("filmingLevel") - 1].filmName);
+		GameObject[] resultStars = ResultStars;
+		foreach (GameObject gameObject in resultStars)
+		{
+			gameObject.SetActive(false);
+		}
+		GameObject[] resultTotalStars = ResultTotalStars;
+		foreach (GameObject gameObject2 in resultTotalStars)
+		{
+			gameObject2.SetActive(false);
+		}
+		// ResultTotalStars must hold at least totalStars entries. Each of the four parts can add
+		// up to 4 stars, so 16 is possible.
+		for (int k = 0; k < totalStars; k++)
+		{
+			ResultTotalStars[k].SetActive(true);
+		}
+		// Only totals of 8 to 10 animate result stars, and they do so on delays. Totals above 10
+		// show none, even though their stored rating is 3.
+		switch ((int)totalStars)
+		{
+		case 8:
+			Invoke("ShowStar2", 0.7f);
+			break;
+		case 9:
+			Invoke("ShowStar1", 0.7f);
+			Invoke("ShowStar3", 0.9f);
+			break;
+		case 10:
+			Invoke("ShowStar1", 0.7f);
+			Invoke("ShowStar2", 0.9f);
+			Invoke("ShowStar3", 1.1f);
+			break;
+		}
+	}
+
+	public void Close_Done()
+	{
+		// Finishing the newest level unlocks the next one. Replaying an earlier level leaves
+		// "level" as it is, except the second check raises it if it has fallen behind
+		// filmingLevel.
+		if (ObscuredPrefs.GetInt("filmingLevel") == ObscuredPrefs.GetInt("level"))
+		{
+			ObscuredPrefs.SetInt("level", ObscuredPrefs.GetInt("level") + 1);
+		}
+		if (ObscuredPrefs.GetInt("level") < ObscuredPrefs.GetInt("filmingLevel"))
+		{
+			ObscuredPrefs.SetInt("level", ObscuredPrefs.GetInt("filmingLevel"));
+		}
+		// A new film starts straight after on the level after "level". StartNewFilm opens page 4,
+		// which Button_ClosePages then closes again.
+		StartNewFilm(ObscuredPrefs.GetInt("level") + 1);
+		ObscuredPrefs.SetInt("storyPlayed", 0);
+		uiAnimation[0].SetBool("show", true);
+		Button_ClosePages(true);
+		// Called again to redraw the stars after they were reset. Its return value is ignored
+		// here.
+		CheckFilmCanceled();
+		donePanel.SetActive(false);
+		SetHighScore();
+	}
+
+	public void Button_Cancel_Film()
+	{
+		for (int i = 0; i < 4; i++)
+		{
+			string key = "filmPartStars" + i;
+			ObscuredPrefs.SetInt(key, 0);
+		}
+		ObscuredPrefs.SetInt("filmingLevel", 0);
+		ObscuredPrefs.SetInt("currentFilmPart", 0);
+		Button_ClosePages(false);
+		cancelPanel.SetActive(false);
+		uiAnimation[0].SetBool("show", true);
+	}
+
+	public void CloseAllRUSures()
+	{
+		AreYouSureCancelHalfFilm.SetActive(false);
+		AreYouSureReplayPlayedFilm.SetActive(false);
+		if ((bool)particleLatestMapItem)
+		{
+			particleLatestMapItem.SetActive(lastLevelEffectActived);
+		}
+		if ((bool)particFilmingMapItem)
+		{
+			particFilmingMapItem.SetActive(filmEffectActived);
+		}
+		mapContinueButton.SetActive(true);
+	}
+
+	public void Button_StartNewFilm()
+	{
+		StartNewFilm(currentClickedLevel);
+	}
+
+	public void StartNewFilm(int myId)
+	{
+		currentClickedLevel = myId;
+		ObscuredPrefs.SetInt("filmingLevel", currentClickedLevel);
+		// Replaying a level wipes its stored rating right away, so abandoning the replay loses the
+		// earlier rating.
+		ObscuredPrefs.SetInt("LevelStar" + currentClickedLevel, 0);
+		ObscuredPrefs.SetInt("currentFilmPart", 0);
+		for (int i = 0; i < 4; i++)
+		{
+			string key = "filmPartStars" + i;
+			ObscuredPrefs.SetInt(key, 0);
+			// Each film part is assumed to have at least 4 star objects.
+			for (int j = 0; j < 4; j++)
+			{
+				filmMenu.filmPart[i].stars[j].SetActive(false);
+			}
+		}
+		click.Play();
+		Button_OpenPage(4);
+		AreYouSureCancelHalfFilm.SetActive(false);
+		AreYouSureReplayPlayedFilm.SetActive(false);
+		ShowFilmIcons();
+	}
+
+	public void ContinueFilm(int myId)
+	{
+		currentClickedLevel = myId;
+		click.Play();
+		int num = myId - 1;
+		filmMenu.filmName.text = Fa.faConvert(storyManager.story[num].filmName);
+		filmMenu.minimumStarsWantedText.text = MinimumStarsWanted() + " ";
+		filmMenu.levelNumber.text = string.Empty + myId;
+		ShowFilmIcons();
+	}
+
+	public void DoYouWantToCancelHalfFilm(int myId)
+	{
+		currentClickedLevel = myId;
+		AreYouSureCancelHalfFilm.SetActive(true);
+		HideMapEffects();
+		click.Play();
+	}
+
+	private void HideMapEffects()
+	{
+		if ((bool)particleLatestMapItem)
+		{
+			lastLevelEffectActived = particleLatestMapItem.activeSelf;
+			particleLatestMapItem.SetActive(false);
+		}
+		else
+		{
+			lastLevelEffectActived = false;
+		}
+		if ((bool)particFilmingMapItem)
+		{
+			filmEffectActived = particFilmingMapItem.activeSelf;
+			particFilmingMapItem.SetActive(false);
+		}
+		else
+		{
+			filmEffectActived = false;
+		}
+		mapContinueButton.SetActive(false);
+	}
+
+	public void DoYouWantToReplayAFilm(int myId)
+	{
+		currentClickedLevel = myId;
+		Debug.Log("[HomeManager.DoYouWantToReplayAFilm] Replay a film?");
+		click.Play();
+		AreYouSureReplayPlayedFilm.SetActive(true);
+		HideMapEffects();
+	}
+
+	public void Add_Assets(Item item)
+	{
+		// The new entry is always the last one, so the count check always passes.
+		shop_Assets.Add(new ShopItems());
+		if (shop_Assets.Count > 0)
+		{
+			shop_Assets[shop_Assets.Count - 1].item = item;
+		}
+	}
+
+	public void Deselect_Assets()
+	{
+		for (int i = 0; i < shop_Assets.Count; i++)
+		{
+			shop_Assets[i].item.Deselect_Me();
+		}
+	}
+
+	public void Add_Techniques(Item item)
+	{
+		shop_Techniques.Add(new ShopItems());
+		if (shop_Techniques.Count > 0)
+		{
+			shop_Techniques[shop_Techniques.Count - 1].item = item;
+		}
+	}
+
+	public void Deselect_Techniques()
+	{
+		for (int i = 0; i < shop_Techniques.Count; i++)
+		{
+			shop_Techniques[i].item.Deselect_Me();
+		}
+	}
+
+	public void Add_Accessories(Item item)
+	{
+		shop_Accessories.Add(new ShopItems());
+		if (shop_Accessories.Count > 0)
+		{
+			shop_Accessories[shop_Accessories.Count - 1].item = item;
+		}
+	}
+
+	public void Deselect_Accessories()
+	{
+		for (int i = 0; i < shop_Accessories.Count; i++)
+		{
+			shop_Accessories[i].item.Deselect_Me();
+		}
+	}
+
+	private void Awake()
+	{
+		uiAnimation[0].gameObject.SetActive(value: true);
+		uiAnimation[0].SetBool("show", true);
+		ScrollRect[] array = scrolls;
+		foreach (ScrollRect scrollRect in array)
+		{
+			// normalizedPosition is normally 0 to 1, and ScrollRect clamps these values when it
+			// applies them.
+			scrollRect.normalizedPosition = new Vector2(506f, -196f);
+		}
+		layer[5].button.SetActive(false);
+	}
+
+	private void ShowPigeonButton()
+	{
+		layer[5].button.SetActive(activitiesPigeon.done && !ShowTutorial);
+	}
+
+	private void Start()
+	{
+		SetHighScore();
+		ObscuredBool obscuredBool = ObscuredPrefs.GetInt("currentFilmPart") == 0 && ObscuredPrefs.GetInt("level") == 0;
+		tutorialButton.SetActive(obscuredBool);
+		block_sound_static = block;
+		// The static click sound is given the pay source.
+		click_sound_static = pay;
+		HideHealOptions();
+		coinText.text = string.Empty + ObscuredPrefs.GetInt("money");
+		movieText.text = string.Empty + ObscuredPrefs.GetInt("movie");
+		Button_ClosePages(true);
+		ParallaxSetUp();
+		AreYouSureCancelHalfFilm.SetActive(false);
+		AreYouSureReplayPlayedFilm.SetActive(false);
+		ScrollRect[] array = scrolls;
+		foreach (ScrollRect scrollRect in array)
+		{
+			scrollRect.normalizedPosition = new Vector2(506f, -196f);
+		}
+		donePanel.SetActive(false);
+		cancelPanel.SetActive(false);
+		if ((bool)CheckFilmCanceled())
+		{
+			ShowFilmCanceledByCompany();
+		}
+		CheckTutorails();
+	}
+
+	private void SetHighScore()
+	{
+		ObscuredInt num = ObscuredPrefs.GetInt("level");
+		ObscuredInt num2 = 0;
+		for (int i = 0; i <= num; i++)
+		{
+			string key = "LevelStar" + i;
+			num2 += ObscuredPrefs.GetInt(key);
+		}
+		ObscuredPrefs.SetInt("HighScore", num2);
+		highScoreText.text = string.Empty + ObscuredPrefs.GetInt("HighScore");
+	}
+
+	public void FakeFilmPart(int current)
+	{
+		ObscuredPrefs.SetInt("currentFilmPart", current);
+		ObscuredPrefs.SetInt("filmPartStars" + 0, 1);
+		ObscuredPrefs.SetInt("filmPartStars" + 1, 2);
+		ObscuredPrefs.SetInt("filmPartStars" + 2, 3);
+		ObscuredPrefs.SetInt("filmPartStars" + 3, 4);
+	}
+
+	private void FakeFilm(int stars)
+	{
+		switch (stars)
+		{
+		case 7:
+			ObscuredPrefs.SetInt("filmPartStars" + 0, 1);
+			ObscuredPrefs.SetInt("filmPartStars" + 1, 2);
+			ObscuredPrefs.SetInt("filmPartStars" + 2, 3);
+			ObscuredPrefs.SetInt("filmPartStars" + 3, 1);
+			break;
+		case 8:
+			ObscuredPrefs.SetInt("filmPartStars" + 0, 1);
+			ObscuredPrefs.SetInt("filmPartStars" + 1, 2);
+			ObscuredPrefs.SetInt("filmPartStars" + 2, 3);
+			ObscuredPrefs.SetInt("filmPartStars" + 3, 2);
+			break;
+		case 9:
+			ObscuredPrefs.SetInt("filmPartStars" + 0, 1);
+			ObscuredPrefs.SetInt("filmPartStars" + 1, 2);
+			ObscuredPrefs.SetInt("filmPartStars" + 2, 3);
+			ObscuredPrefs.SetInt("filmPartStars" + 3, 3);
+			break;
+		case 10:
+			ObscuredPrefs.SetInt("filmPartStars" + 0, 1);
+			ObscuredPrefs.SetInt("filmPartStars" + 1, 2);
+			ObscuredPrefs.SetInt("filmPartStars" + 2, 3);
+			ObscuredPrefs.SetInt("filmPartStars" + 3, 4);
+			break;
+		}
+		ObscuredPrefs.SetInt("currentFilmPart", 4);
+		if ((bool)CheckFilmCanceled())
+		{
+			ShowFilmCanceledByCompany();
+		}
+	}
+
+	private void Update()
+	{
+		if (Application.isEditor && Input.GetKeyDown(KeyCode.C))
+		{
+			fighterLife.present = 0.2f;
+		}
+		if (Application.isEditor && Input.GetKeyDown(KeyCode.F))
+		{
+			fighterLife.present = 0.7f;
+		}
+		if (ShowTutorial)
+		{
+			switch (currentTutorialPage)
+			{
+			// Pages 2 and 4 move on once the player drags the map past ±400. The flag makes pages
+			// 3 and 5 schedule only one delayed step each.
+			case 2:
+				if (scrolledBack.GetComponent<RectTransform>().anchoredPosition.x > 400f)
+				{
+					NextTutorialPage();
+				}
+				oneTimeTutorial = true;
+				break;
+			case 3:
+				if (oneTimeTutorial)
+				{
+					Invoke("NextTutorialPage", 1f);
+				}
+				oneTimeTutorial = false;
+				break;
+			case 4:
+				if (scrolledBack.GetComponent<RectTransform>().anchoredPosition.x < -400f)
+				{
+					NextTutorialPage();
+				}
+				oneTimeTutorial = true;
+				break;
+			case 5:
+				if (oneTimeTutorial)
+				{
+					Invoke("NextTutorialPage", 1f);
+				}
+				oneTimeTutorial = false;
+				break;
+			case 6:
+			{
+				GameObject[] array = allButtons;
+				foreach (GameObject gameObject in array)
+				{
+					gameObject.SetActive(true);
+				}
+				break;
+			}
+			}
+		}
+		ShowPigeonButton();
+		ParalaxScene();
+		if (donePanel.activeSelf && Time.time > timerLight)
+		{
+			int num = UnityEngine.Random.Range(0, lights.Length);
+			lights[num].SetTrigger("show");
+			timerLight = Time.time + delayLight;
+		}
+		if (donePanel.activeSelf && Time.time > timerRay)
+		{
+			timerRay = Time.time + delayray;
+			int num2 = UnityEngine.Random.Range(0, rays.Length);
+			rays[num2].SetTrigger("show");
+		}
+		coinText.text = string.Empty + ObscuredPrefs.GetInt("money");
+		if (Application.platform == RuntimePlatform.Android || Application.isEditor)
+		{
+			if (Input.GetKeyDown(KeyCode.Escape))
+			{
+				// On Android and in the editor, Escape closes an open page or else returns to
+				// MainMenu. Button_LoadLevel ignores this while the tutorial is showing.
+				if ((bool)pageOpened)
+				{
+					Button_ClosePages(false);
+				}
+				else
+				{
+					Button_LoadLevel("MainMenu");
+				}
+			}
+		}
+		if (Application.isEditor && Input.GetKeyDown(KeyCode.N))
+		{
+			ObscuredPrefs.SetInt("currentFilmPart", 3);
+		}
+		if (Application.isEditor && Input.GetKeyDown(KeyCode.M))
+		{
+			ObscuredPrefs.SetInt("money", ObscuredPrefs.GetInt("money") * 2);
+		}
+	}
+
+	public void SetShopPage_Button(int page)
+	{
+		Image[] array = shopImages;
+		foreach (Image image in array)
+		{
+			image.color = OffButtonColor;
+		}
+		// Shop pages start at 1, and page 1 maps to shopImages[0].
+		shopImages[page - 1].color = OnButtonColor;
+		shopPageAnimator.SetInteger("page", page);
+		click.Play();
+	}
+
+	public void SetNames()
+	{
+		for (int i = 0; i < layer.Count; i++)
+		{
+			switch (layer[i].mode)
+			{
+			case RoomProbsMode.Button:
+				layer[i].button.name = "Button " + i + " " + layer[i].myName;
+				layer[i].page.name = "Page " + i + " " + layer[i].myName;
+				layer[i].buttonText.gameObject.name = "ButtonText " + i + " " + layer[i].myName;
+				layer[i].pageText.gameObject.name = "TitleText " + i + " " + layer[i].myName;
+				layer[i].buttonText.text = Fa.faConvert(layer[i].faName);
+				layer[i].pageText.text = Fa.faConvert(layer[i].faPageName);
+				layer[i].DisplayFaName = Fa.faConvert(layer[i].faName);
+				layer[i].DisplayFaPageName = Fa.faConvert(layer[i].faPageName);
+				break;
+			case RoomProbsMode.Probs:
+				layer[i].button.name = "Probe " + i + " " + layer[i].myName;
+				layer[i].page = null;
+				layer[i].buttonText = null;
+				layer[i].pageText = null;
+				layer[i].DisplayFaName = string.Empty;
+				layer[i].DisplayFaPageName = string.Empty;
+				layer[i].faName = string.Empty;
+				layer[i].faPageName = string.Empty;
+				break;
+			case RoomProbsMode.Loader:
+				layer[i].button.name = "Load " + i + " " + layer[i].myName;
+				layer[i].page = null;
+				layer[i].buttonText = null;
+				layer[i].pageText = null;
+				layer[i].DisplayFaName = string.Empty;
+				layer[i].DisplayFaPageName = string.Empty;
+				layer[i].faName = string.Empty;
+				layer[i].faPageName = string.Empty;
+				break;
+			}
+		}
+	}
+
+	public void Button_LoadLevel(string level)
+	{
+		if (ShowTutorial)
+		{
+			return;
+		}
+		if (level == "Pigeon")
+		{
+			// The Pigeon scene is reached through the Loading scene with fresh lives, and
+			// targetLevel names where it goes next.
+			ObscuredPrefs.SetInt("PigeonLife", 3);
+			ObscuredPrefs.SetInt("homanyHeartPigeon", 0);
+			ObscuredPrefs.SetString("targetLevel", "Pigeon");
+			SceneManager.LoadScene("Loading");
+		}
+		else
+		{
+			SceneManager.LoadScene(level);
+		}
+	}
+
+	public void HideHealOptions()
+	{
+		healOptionsAnimator.SetActive(false);
+		ShopSystem.ShowDown_Center_ShopButton(false);
+	}
+
+	public void Button_OpenPage(int page)
+	{
+		ObscuredInt num = ObscuredPrefs.GetInt("filmingLevel");
+		ObscuredInt num2 = ObscuredPrefs.GetInt("currentFilmPart");
+		ObscuredBool obscuredBool = false;
+		ScriptableItems[] array = all_Techniques;
+		foreach (ScriptableItems scriptableItems in array)
+		{
+			scriptableItems.LoadData();
+			if (scriptableItems.category == ItemCategory.Techninques && scriptableItems.selected)
+			{
+				obscuredBool = true;
+			}
+		}
+		caution_No_Technique.SetActive(num == 31 && num2 == 3 && !obscuredBool);
+		ObscuredBool obscuredBool2 = !ShowTutorial;
+		// While the tutorial is showing, only page 0 can open after DoneTutorial. Any page that
+		// does get through marks the tutorial as done for good.
+		if (currentTutorialPage == 7 && page == 0)
+		{
+			obscuredBool2 = true;
+		}
+		if (!obscuredBool2)
+		{
+			return;
+		}
+		ObscuredPrefs.SetInt("homeTutorial", 1);
+		ShowTutorial = false;
+		// Life below 0.3 replaces the film page with the heal options.
+		if ((UnityEngine.Object)fighterLife != (UnityEngine.Object)null && page == 0 && fighterLife.present < 0.3f)
+		{
+			lifeLimitAnimation.SetTrigger("show");
+			healOptionsAnimator.SetActive(true);
+			ShopSystem.ShowDown_Center_ShopButton(true);
+			ShowAssetInHealOptions();
+			return;
+		}
+		button_continueFilm.SetActive(num > 0);
+		filmContinueButton.SetActive(true);
+		if (page == 2)
+		{
+			upgradeManager.CloseHelpLife();
+			upgradeManager.CloseHelpLight();
+		}
+		if (page == 4)
+		{
+			Debug.Log("filmingLevel = " + num + "  from " + (int)mapManager.maximumLevel + " maximum level");
+			// A filmingLevel beyond the map's content shows the update alert instead of the film
+			// page.
+			if (num > (int)mapManager.maximumLevel)
+			{
+				mapManager.updateAlert.SetActive(true);
+				mapManager.block.Play();
+				return;
+			}
+			storyManager.SetSelectedLevel(num);
+			GameLevelKind();
+			ContinueFilm(num);
+		}
+		Image[] array2 = shopImages;
+		foreach (Image image in array2)
+		{
+			image.color = OffButtonColor;
+		}
+		// Layers with no page, such as probe and loader layers, stop here, after the colours are
+		// reset but before any page opens.
+		if (layer.Count <= page || (UnityEngine.Object)layer[page].page == (UnityEngine.Object)null)
+		{
+			return;
+		}
+		Button_ClosePages(false);
+		pageOpened = true;
+		// Layer 5 keeps its page hidden and shows only its extras. Its button is also left out of
+		// the show and hide loops.
+		if (page != 5)
+		{
+			layer[page].page.SetActive(true);
+		}
+		GameObject[] extras = layer[page].extras;
+		foreach (GameObject gameObject in extras)
+		{
+			gameObject.SetActive(true);
+		}
+		Button_CloseButtons();
+		uiAnimation[0].SetBool("show", false);
+		UpdateMoney();
+		ScrollRect[] array3 = scrolls;
+		foreach (ScrollRect scrollRect in array3)
+		{
+			scrollRect.normalizedPosition = new Vector2(506f, -196f);
+		}
+	}
+
+	public void MinusMoney()
+	{
+		UpdateMoney();
+	}
+
+	private void UpdateMoney()
+	{
+		ObscuredInt num = ObscuredPrefs.GetInt("money");
+		coinText.text = string.Empty + num;
+		coinText_Shop.text = string.Empty + num;
+	}
+
+	public void Button_NextCar(bool plus)
+	{
+		click.Play();
+		Animator[] array = cars;
+		foreach (Animator animator in array)
+		{
+			if (plus)
+			{
+				animator.SetTrigger("swipeback");
+			}
+			else
+			{
+				animator.SetTrigger("swipe");
+			}
+		}
+	}
+
+	public void Button_ClosePages(bool mute)
+	{
+		pageOpened = false;
+		foreach (Layers item in layer)
+		{
+			// Only Button layers own a page. SetNames sets the others' pages to null.
+			if (item.mode != RoomProbsMode.Button)
+			{
+				continue;
+			}
+			item.page.SetActive(false);
+			GameObject[] extras = item.extras;
+			foreach (GameObject gameObject in extras)
+			{
+				gameObject.SetActive(false);
+			}
+		}
+		Button_ShowButtons();
+		uiAnimation[0].SetBool("show", true);
+		coinText.text = string.Empty + ObscuredPrefs.GetInt("money");
+		if (!mute)
+		{
+			click.Play();
+		}
+		if (ShopSystem.videoAdsStatic != null)
+		{
+			ShopSystem.ShowDownLeftShopButton(false);
+			ShopSystem.ShowDown_Center_ShopButton(false);
+		}
+		donePanel.SetActive(false);
+		cancelPanel.SetActive(false);
+	}
+
+	public void Button_CloseButtons()
+	{
+		for (int i = 0; i < layer.Count; i++)
+		{
+			if (i != 5)
+			{
+				layer[i].button.SetActive(false);
+			}
+		}
+	}
+
+	public void Button_ShowButtons()
+	{
+		for (int i = 0; i < layer.Count; i++)
+		{
+			if (i != 5)
+			{
+				layer[i].button.SetActive(true);
+			}
+		}
+	}
+
+	private void ParallaxSetUp()
+	{
+		foreach (Layers item in layer)
+		{
+			// Records the starting x that the parallax offsets from. It must run before
+			// ParalaxScene first runs.
+			item.storedX = item.button.transform.position.x;
+		}
+	}
+
+	private void ParalaxScene()
+	{
+		foreach (Layers item in layer)
+		{
+			Vector3 position = item.button.transform.position;
+			// Buttons move by the map scroll divided by the layer speed, so speed must not be 0. A
+			// speed of 2 moves a button half as far as the map.
+			position.x = (float)item.storedX + scrolledBack.position.x / item.speed;
+			item.button.transform.position = position;
+		}
+	}
+
+	private void ShowStar1()
+	{
+		ResultStars[0].SetActive(true);
+	}
+
+	private void ShowStar2()
+	{
+		ResultStars[1].SetActive(true);
+	}
+
+	private void ShowStar3()
+	{
+		ResultStars[2].SetActive(true);
+	}
+
+	public void Instagram()
+	{
+		Application.OpenURL("http://Instagram.com/_u/quavotia");
+	}
+
+	public void CafeBazar()
+	{
+		using AndroidJavaClass androidJavaClass = new AndroidJavaClass("android.content.Intent");
+		using AndroidJavaObject androidJavaObject = new AndroidJavaObject("android.content.Intent", androidJavaClass.GetStatic<string>("ACTION_EDIT"));
+		using AndroidJavaClass androidJavaClass2 = new AndroidJavaClass("android.net.Uri");
+		androidJavaObject.Call<AndroidJavaObject>("setData", androidJavaClass2.CallStatic<AndroidJavaObject>("parse", "bazaar://details?id=com.QuavoTia.LootiWar2"));
+		// Setting the package means only that store app handles the intent.
+		androidJavaObject.Call<AndroidJavaObject>("setPackage", "com.farsitel.bazaar");
+		using (AndroidJavaClass androidJavaClass3 = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+		{
+			using AndroidJavaObject androidJavaObject2 = androidJavaClass3.GetStatic<AndroidJavaObject>("currentActivity");
+			androidJavaObject2.Call("startActivity", androidJavaObject);
+		}
+	}
+}

@@ -1,0 +1,98 @@
+using UnityEngine;
+using System.Collections.Generic;
+using Soomla.Store;
+
+/// <summary>
+/// This class shows the store events handlers.
+/// Whenever you need to listen to SOOMLA-store events, just add handlers in this class.
+/// </summary>
+public class StoreEventHandler{
+
+	public StoreEventHandler(){
+		StoreEvents.OnMarketPurchase += onMarketPurchase;
+		StoreEvents.OnMarketRefund += onMarketRefund;
+		StoreEvents.OnItemPurchased += onItemPurchased;
+		StoreEvents.OnGoodEquipped += onGoodEquipped;
+		StoreEvents.OnGoodUnEquipped += onGoodUnequipped;
+		StoreEvents.OnGoodUpgrade += onGoodUpgrade;		
+		StoreEvents.OnBillingSupported += onBillingSupported;
+		StoreEvents.OnBillingNotSupported += onBillingNotSupported;
+		StoreEvents.OnMarketPurchaseStarted += onMarketPurchaseStarted;
+		StoreEvents.OnItemPurchaseStarted += onItemPurchaseStarted;
+		StoreEvents.OnCurrencyBalanceChanged += onCurrencyBalanceChanged;
+		StoreEvents.OnGoodBalanceChanged += onGoodBalanceChanged;
+		StoreEvents.OnMarketPurchaseCancelled += onMarketPurchaseCancelled;
+		StoreEvents.OnRestoreTransactionsStarted += onRestoreTransactionsStarted;
+		StoreEvents.OnRestoreTransactionsFinished += onRestoreTransactionsFinished;
+		StoreEvents.OnSoomlaStoreInitialized += onSoomlaStoreInitialized;
+
+		StoreEvents.OnIabServiceStarted += onIabServiceStarted;
+		StoreEvents.OnIabServiceStopped += onIabServiceStopped;		
+	}
+	
+	public void onUnexpectedStoreError(int errorCode) {
+	}
+	
+	public void onMarketPurchase(PurchasableVirtualItem pvi, string payload, Dictionary<string, string> extra) {
+GameObject.FindGameObjectWithTag("Shop").SendMessage("Ok",pvi.ItemId);
+	}
+	
+	public void onMarketRefund(PurchasableVirtualItem pvi) {
+	}
+	
+	public void onItemPurchased(PurchasableVirtualItem pvi, string payload) {
+	}
+	
+    public void onGoodEquipped(EquippableVG good) {
+    }
+    
+    public void onGoodUnequipped(EquippableVG good) {
+    }
+
+    public void onGoodUpgrade(VirtualGood good, UpgradeVG currentUpgrade) {
+    }
+
+    public void onBillingSupported() {
+	}
+	
+	public void onBillingNotSupported() {
+	}
+	
+	public void onMarketPurchaseStarted(PurchasableVirtualItem pvi) {
+	}
+	
+	public void onItemPurchaseStarted(PurchasableVirtualItem pvi) {
+    }
+
+    public void onMarketPurchaseCancelled(PurchasableVirtualItem pvi) {
+    }
+
+	public void onMarketPurchaseDeferred(PurchasableVirtualItem pvi, string payload) {
+	}
+
+	public void onCurrencyBalanceChanged(VirtualCurrency virtualCurrency, int balance, int amountAdded) {
+	}
+	
+	public void onGoodBalanceChanged(VirtualGood good, int balance, int amountAdded) {
+	}
+    
+    public void onRestoreTransactionsStarted() {
+	}
+	
+	public void onRestoreTransactionsFinished(bool success) {
+	}
+	
+	public void onVerificationStarted(PurchasableVirtualItem pvi) {
+	}
+
+	public void onSoomlaStoreInitialized() {
+    }
+
+    public void onIabServiceStarted()
+    {
+    }
+
+    public void onIabServiceStopped()
+    {
+    }
+}
