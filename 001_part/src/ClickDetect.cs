@@ -2,7 +2,6 @@ using System.Collections;
 using System.Runtime.CompilerServices;
 using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 public class ClickDetect : MonoBehaviour
 {

@@ -1,6 +1,5 @@
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
-using com.ootii.Messages;
 
 /// <summary>
 /// Persistent loader: brings up Soomla, then Tapsell, then opens the main menu, moving a progress

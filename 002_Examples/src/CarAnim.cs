@@ -1,4 +1,3 @@
-using CnControls;
 using UnityEngine;
 
 public class CarAnim : MonoBehaviour

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
-using CodeStage.AntiCheat.Storage;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 

@@ -1,0 +1,36 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Each test starts a new player: no objects, time at zero, its own empty prefs file.</summary>
+public abstract class GameTest : IDisposable
+{
+    readonly string prefs = Path.Combine(Path.GetTempPath(), $"prefs-{Guid.NewGuid():N}.json");
+
+    protected GameTest()
+    {
+        Host.Reset();
+        Host.UsePrefsFile(prefs);
+        Scenes.Register();
+    }
+
+    public void Dispose()
+    {
+        Host.Reset();
+        File.Delete(prefs);
+    }
+
+    protected static GameObject Obj(string name) => Program.Find(name);
+    protected static T Get<T>(string name) => Program.Find(name).GetComponent<T>();
+    protected static void Send(string obj, string method, string arg = null) => Program.Run(arg == null ? new[] { "send", obj, method } : new[] { "send", obj, method, arg });
+
+    protected static T Add<T>(string name, Transform parent = null) where T : Component, new()
+    {
+        var go = new GameObject(name);
+        go.transform.parent = parent;
+        return go.AddComponent<T>();
+    }
+}
