@@ -5,7 +5,7 @@ using System;
 /// </summary>
 public enum CarInput
 {
-	TopGear, Go, Stop, Grip, TakeOff, Turn
+	TopGear, Go, Stop, Grip, TakeOff, Turn, None
 }
 
 public enum CharacterMode
@@ -153,4 +153,54 @@ public enum Touches
 public enum WalkingDirection
 {
 	Left, Right
+}
+
+/// <summary>
+/// The attack phase of an animator state or hit collider: Guard re-arms the next hit, the hands
+/// punch, BossKick is the boss's kick.
+/// </summary>
+public enum BeatingPart
+{
+	Guard, RightHand, LeftHand, BossKick
+}
+
+/// <summary>
+/// Supporting actors; the value indexes StoryManager's actor arrays and the name is a prefs key.
+/// </summary>
+public enum ActorKind
+{
+	Director, Zhila, Leyla, Esi, Ramin, Sohrab, Anahita
+}
+
+/// <summary>
+/// The value indexes StoryManager.Backgrounds.
+/// </summary>
+public enum BackgroundKind
+{
+	Studio, Cafe, BackStreet, Darakeh, Naderi, Bazaar, Alley, Street, Toopkhooneh, Cafe_Lalehzar, Bazdashtgah, Garage, CityA, CityB
+}
+
+public enum ActivityKinds
+{
+	Heal, Progress
+}
+
+public enum AnimationStateMode
+{
+	Enter, Exit
+}
+
+public enum CarDir
+{
+	Stay, Right, Left
+}
+
+public enum CarDirection
+{
+	Left, Right
+}
+
+public enum AiState
+{
+	Walking, TurnLeft, TurnRight, GunFight, LokkingAround, Dead
 }

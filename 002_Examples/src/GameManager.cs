@@ -439,10 +439,10 @@ public class GameManager : MonoBehaviour
             if (isStuntCarMode)
             {
                 // In stunt-car levels the A/D pair is also rejected in either order, so at most
-                // one of the two appears together.
+                // one of the two appears together; the re-roll still keeps the two kinds apart.
                 if (currentFilmPart > 0 && (randomQuest[0].kind == RandomQuestKind.A && randomQuest[1].kind == RandomQuestKind.D || randomQuest[0].kind == RandomQuestKind.D && randomQuest[1].kind == RandomQuestKind.A))
                 {
-                    while (randomQuest[0].kind == RandomQuestKind.A && randomQuest[1].kind == RandomQuestKind.D || randomQuest[0].kind == RandomQuestKind.D && randomQuest[1].kind == RandomQuestKind.A)
+                    while (randomQuest[0].kind == RandomQuestKind.A && randomQuest[1].kind == RandomQuestKind.D || randomQuest[0].kind == RandomQuestKind.D && randomQuest[1].kind == RandomQuestKind.A || randomQuest[1].kind == randomQuest[0].kind)
                     {
                         randomQuest[1].Initialize(gameLevelKind);
                     }
@@ -1339,5 +1339,35 @@ public class GameManager : MonoBehaviour
         }
 
         return TapselAvailable;
+    }
+    /// <summary>
+    /// Perk states (1 = on) and their cooldown lengths, read by CDCounter by 1-based perk id.
+    /// </summary>
+    public class PerkData
+    {
+        public int[] Perks = new int[4];
+        public float[] CurrentPerkMaxCDs = new float[4];
+    }
+
+    /// <summary>
+    /// The player's holdings that CDCounter's meters follow.
+    /// </summary>
+    public class PlayerData
+    {
+        public IslandData MainIsland;
+        public int CurrentOwnedNodeCount, CurrentOwnedMonumentCount;
+    }
+
+    public class IslandData
+    {
+        public int CurrentLivingEnemies;
+    }
+
+    public static PerkData SDLP = new PerkData();
+    public static PlayerData PlayerGet = new PlayerData();
+
+    public static float f_FancyFunction(float value, float step)
+    {
+        return value + step;
     }
 }
