@@ -17,12 +17,12 @@ public static class Program
                         "          trigger|collide OBJECT OTHER [enter|stay|exit] | anim OBJECT STATE [TAG] | show | prefs | quit";
 
     static readonly Dictionary<Component, string> shown = new Dictionary<Component, string>();
-    static string scene;
 
     public static void Main()
     {
         Console.OutputEncoding = System.Text.Encoding.UTF8;
         Console.WriteLine(Help);
+        Host.SceneLoaded += name => Console.WriteLine($"  == scene {name}");
         Scenes.Start();
         Host.Frames(5);
         Print(false);
@@ -88,11 +88,10 @@ public static class Program
         : type == typeof(string) ? arg
         : System.Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
 
-    /// <summary>Prints the scene when it changed, the animator triggers set, and each active text
+    /// <summary>Prints the animator triggers set, and each active text
     /// that changed since it was last printed (every active text with all).</summary>
     public static void Print(bool all)
     {
-        if (Application.loadedLevelName != scene) Console.WriteLine($"  == scene {scene = Application.loadedLevelName}");
         foreach (var t in Host.Triggers) Console.WriteLine($"  (anim) {t}");
         Host.Triggers.Clear();
         foreach (var go in Host.Objects.Where(g => g.activeInHierarchy))

@@ -30,6 +30,8 @@ namespace UnityEngine
         /// <summary>Animator triggers set since the host last cleared the list (object name, trigger).</summary>
         public static readonly List<string> Triggers = new List<string>();
         public static bool QuitRequested { get; internal set; }
+        /// <summary>Told the name of each scene once it is loaded and awake.</summary>
+        public static event Action<string> SceneLoaded;
 
         public static IEnumerable<GameObject> Objects => objects.Where(o => !o.destroyed).ToList();
 
@@ -260,7 +262,7 @@ namespace UnityEngine
         internal static void LogException(Exception e)
         {
             Errors.Add(e.ToString());
-            Console.WriteLine($"{e.GetType().Name}: {e.Message}\n{e.StackTrace}");
+            Console.WriteLine($"{e.GetType().Name}: {e.Message} {e.StackTrace?.Split('\n')[0].Trim()}");
         }
         internal static void LogError(string message) { Errors.Add(message); Console.WriteLine(message); }
 
@@ -413,6 +415,7 @@ namespace UnityEngine
             foreach (var go in built)
                 if (go.activeInHierarchy)
                     foreach (var c in go.components.ToList()) Wake(c);
+            SceneLoaded?.Invoke(scenes[index].name);
         }
     }
 

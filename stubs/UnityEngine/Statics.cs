@@ -213,6 +213,7 @@ namespace UnityEngine
             this.className = className;
             Console.WriteLine($"[Android] new {className}({string.Join(", ", args)})");
         }
+        AndroidJavaObject(string reference) { className = reference; }
         public void Call(string methodName, params object[] args) => Console.WriteLine($"[Android] {className}.{methodName}({string.Join(", ", args)})");
         public T Call<T>(string methodName, params object[] args) { Call(methodName, args); return Result<T>(methodName); }
         public T CallStatic<T>(string methodName, params object[] args) { Call(methodName, args); return Result<T>(methodName); }
