@@ -34,8 +34,7 @@ public static partial class Scenes
         Fill(shop, shop.transform);
 
         var ads = Make<AdsManager>("AdsManager");
-        ads.Soomla = new GameObject("Soomla");
-        ads.Soomla.transform.parent = ads.transform;
+        ads.Soomla = Child("Soomla", ads.transform);
         ads.Soomla.SetActive(false);
         Fill(ads, ads.transform);
 
@@ -48,8 +47,7 @@ public static partial class Scenes
         var data = Data<MainMenuData>("MainMenu");
         var menu = Make<MainMenu>("MainMenu");
         menu.particles = new GameObject[2];
-        menu.setupMessage = new GameObject("setupMessage");
-        menu.setupMessage.transform.parent = menu.transform;
+        menu.setupMessage = Child("setupMessage", menu.transform);
         Make<Text>("setupMessageText", menu.setupMessage.transform).text = Fa.faConvert(data.setupMessage);
         Fill(menu, menu.transform);
     }

@@ -6,10 +6,10 @@ public class FirstPartTests : GameTest
 {
     ShopManager Shop()
     {
-        var shop = Add<ShopManager>("CoinShop");
-        shop.coins = Add<TextMesh>("coins", shop.transform);
-        shop.addedCoinTxt = Add<TextMesh>("addedCoinTxt", shop.transform);
-        shop.scoreMesh = Add<TextMesh>("scoreMesh", shop.transform);
+        var shop = Scenes.Make<ShopManager>("CoinShop");
+        shop.coins = Scenes.Make<TextMesh>("coins", shop.transform);
+        shop.addedCoinTxt = Scenes.Make<TextMesh>("addedCoinTxt", shop.transform);
+        shop.scoreMesh = Scenes.Make<TextMesh>("scoreMesh", shop.transform);
         shop.CoinAddedPage = new GameObject("CoinAddedPage");
         shop.CoinAddedPage.SetActive(false);
         Host.Frame();
@@ -54,7 +54,7 @@ public class FirstPartTests : GameTest
     public void A_click_plays_sound_and_animation_then_sends_its_message_half_a_second_later()
     {
         var shop = Shop();
-        var button = Add<ClickDetect>("ExitButton");
+        var button = Scenes.Make<ClickDetect>("ExitButton");
         var animation = button.gameObject.AddComponent<Animation>();
         var audio = button.gameObject.AddComponent<AudioSource>();
         button.sounds = new[] { new AudioClip() };
@@ -74,7 +74,7 @@ public class FirstPartTests : GameTest
     [Fact]
     public void Layer_order_sets_and_keeps_the_renderer_sorting_order()
     {
-        var order = Add<LayerOrder>("Sprite");
+        var order = Scenes.Make<LayerOrder>("Sprite");
         var renderer = order.gameObject.AddComponent<SpriteRenderer>();
         order.layer = 5;
         Host.Frame();

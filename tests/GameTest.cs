@@ -26,11 +26,4 @@ public abstract class GameTest : IDisposable
     protected static GameObject Obj(string name) => Program.Find(name);
     protected static T Get<T>(string name) => Program.Find(name).GetComponent<T>();
     protected static void Send(string obj, string method, string arg = null) => Program.Run(arg == null ? new[] { "send", obj, method } : new[] { "send", obj, method, arg });
-
-    protected static T Add<T>(string name, Transform parent = null) where T : Component, new()
-    {
-        var go = new GameObject(name);
-        go.transform.parent = parent;
-        return go.AddComponent<T>();
-    }
 }

@@ -13,11 +13,11 @@ public class RulesTests : GameTest
     [InlineData(GameLevelKind.Face, false)]
     public void Parts_one_and_two_get_two_different_random_goals(GameLevelKind kind, bool stunt)
     {
-        var manager = Add<GameManager>("GameController");
+        var manager = Scenes.Make<GameManager>("GameController");
         manager.gameLevelKind = kind;
         manager.isStuntCarMode = stunt;
         manager.questText = new[] { "Clapper", "Success", "Ingame", "Pause" }.Select(n => new QuestTexts { name = n }).ToList();
-        if (stunt) manager.carEngine = Add<CarEngine>("Car");
+        if (stunt) manager.carEngine = Scenes.Make<CarEngine>("Car");
         Scenes.Fill(manager, manager.transform);
         foreach (int part in new[] { 1, 2 })
             for (int roll = 0; roll < 20; roll++)
@@ -34,13 +34,13 @@ public class RulesTests : GameTest
     [Fact]
     public void Bullets_that_kill_every_enemy_of_a_set_piece_end_it()
     {
-        var sound = Add<SoundGun>("SoundGun");
-        sound.clips = new[] { Add<AudioSource>("fire"), Add<AudioSource>("reload"), Add<AudioSource>("impact") };
+        var sound = Scenes.Make<SoundGun>("SoundGun");
+        sound.clips = new[] { Scenes.Make<AudioSource>("fire"), Scenes.Make<AudioSource>("reload"), Scenes.Make<AudioSource>("impact") };
         Host.Call(sound, "Awake");
-        var setPiece = Add<SetPieceTtrigger>("SetPiece");
+        var setPiece = Scenes.Make<SetPieceTtrigger>("SetPiece");
         setPiece.enemyMembers = new[] { Enemy("Enemy1"), Enemy("Enemy2") };
-        var bullet = Add<Bullete>("Bullet");
-        bullet.effect = Add<ParticleSystem>("effect");
+        var bullet = Scenes.Make<Bullete>("Bullet");
+        bullet.effect = Scenes.Make<ParticleSystem>("effect");
         bullet.gameObject.AddComponent<Rigidbody>();
         Host.Frame();
 
@@ -53,7 +53,7 @@ public class RulesTests : GameTest
 
     EnemyAi Enemy(string name)
     {
-        var enemy = Add<EnemyAi>(name);
+        var enemy = Scenes.Make<EnemyAi>(name);
         enemy.tag = "Enemy";
         enemy.gameObject.AddComponent<BoxCollider>();
         enemy.animator = enemy.animatorAi = enemy.gameObject.AddComponent<Animator>();

@@ -28,7 +28,6 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        readonly HashSet<string> triggers = new HashSet<string>();
         readonly Dictionary<int, AnimatorStateInfo> current = new Dictionary<int, AnimatorStateInfo>(), next = new Dictionary<int, AnimatorStateInfo>();
         readonly List<(StateMachineBehaviour behaviour, string state)> behaviours = new List<(StateMachineBehaviour, string)>();
         public float speed { get; set; } = 1f;
@@ -47,34 +46,30 @@ namespace UnityEngine
             }
         }
 
-        public void SetTrigger(string name) { triggers.Add(name); Host.Triggers.Add($"{this.name}: {name}"); }
-        public void ResetTrigger(string name) => triggers.Remove(name);
+        /// <summary>No state machine consumes triggers here; the host is told of each one set.</summary>
+        public void SetTrigger(string name) => Host.Triggers.Add($"{this.name}: {name}");
+        public void ResetTrigger(string name) { }
         public void SetBool(string name, bool value) => parameters[name] = value;
         public void SetFloat(string name, float value) => parameters[name] = value;
         public void SetInteger(string name, int value) => parameters[name] = value;
         public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
         public float GetFloat(string name) => parameters.TryGetValue(name, out var v) && v is float f ? f : 0f;
         public int GetInteger(string name) => parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
-        /// <summary>Host side: whether a trigger was set and not yet reset or consumed by a state.</summary>
-        public bool IsTriggerSet(string name) => triggers.Contains(name);
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => current.TryGetValue(layerIndex, out var s) ? s : default;
         public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) => next.TryGetValue(layerIndex, out var s) ? s : default;
-        public T[] GetBehaviours<T>() where T : StateMachineBehaviour => behaviours.Select(b => b.behaviour).OfType<T>().ToArray();
 
         /// <summary>Host side: a state machine behaviour set on a state of this controller.</summary>
         public void AddBehaviour(StateMachineBehaviour behaviour, string state) => behaviours.Add((behaviour, state));
 
         /// <summary>Host side: the animation system enters a state (and its tag) on a layer; the behaviours
-        /// of the state left get OnStateExit, those of the state entered OnStateEnter, and the triggers
-        /// set so far count as consumed.</summary>
+        /// of the state left get OnStateExit, those of the state entered OnStateEnter.</summary>
         public void EnterState(string state, string tag = null, int layer = 0)
         {
             var old = GetCurrentAnimatorStateInfo(layer);
             var info = new AnimatorStateInfo { stateName = state, stateTag = tag };
             next.Remove(layer);
             current[layer] = info;
-            triggers.Clear();
             foreach (var b in behaviours.Where(b => b.state == old.stateName && old.stateName != null).ToList()) b.behaviour.OnStateExit(this, old, layer);
             foreach (var b in behaviours.Where(b => b.state == state).ToList()) b.behaviour.OnStateEnter(this, info, layer);
         }

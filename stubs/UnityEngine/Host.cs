@@ -41,8 +41,6 @@ namespace UnityEngine
             scenes.RemoveAll(s => s.name == name);
             scenes.Add((name, build));
         }
-        public static int SceneIndex(string name) => scenes.FindIndex(s => s.name == name);
-        public static string SceneName(int index) => index >= 0 && index < scenes.Count ? scenes[index].name : null;
 
         /// <summary>Loads a scene now, as the player does with the first scene.</summary>
         public static void LoadScene(string name) { pendingScene = name; LoadPending(); }
@@ -179,7 +177,7 @@ namespace UnityEngine
         }
 
         // ---- objects and their messages ----
-        internal static void Register(GameObject go) { objects.Add(go); if (!loading) go.awoken = true; }
+        internal static void Register(GameObject go) => objects.Add(go);
         internal static int RootIndex(Transform t) => objects.Where(o => !o.destroyed && o.transform.parent == null).ToList().IndexOf(t.gameObject);
         internal static void RootFirst(Transform t) { objects.Remove(t.gameObject); objects.Insert(0, t.gameObject); }
 
@@ -205,7 +203,6 @@ namespace UnityEngine
 
         internal static void ActiveChanged(GameObject go, bool nowActive)
         {
-            go.awoken = true;
             if (loading) return;
             foreach (var g in Subtree(go))
             {
@@ -361,8 +358,7 @@ namespace UnityEngine
             if (obj is Transform) { LogError("Can't destroy Transform component."); return; }
             if (obj is Component c)
             {
-                if (c is MonoBehaviour m && m.isActiveAndEnabled && m.awoke) Call(m, "OnDisable");
-                if (c.awoke) Call(c, "OnDestroy");
+                Retire(c);
                 c.destroyed = true;
                 c.gameObject.components.Remove(c);
                 return;
@@ -370,14 +366,17 @@ namespace UnityEngine
             obj.destroyed = true;
         }
 
+        /// <summary>What a component hears before it is destroyed: OnDisable if it was running, then OnDestroy.</summary>
+        static void Retire(Component c)
+        {
+            if (c is MonoBehaviour m && m.isActiveAndEnabled && m.awoke) Call(m, "OnDisable");
+            if (c.awoke) Call(c, "OnDestroy");
+        }
+
         static void Kill(GameObject go)
         {
             foreach (var g in Subtree(go).ToList())
-                foreach (var c in g.components.ToList())
-                {
-                    if (c is MonoBehaviour m && m.isActiveAndEnabled && m.awoke) Call(m, "OnDisable");
-                    if (c.awoke) Call(c, "OnDestroy");
-                }
+                foreach (var c in g.components.ToList()) Retire(c);
             go.transform.parent?.children.Remove(go.transform);
             foreach (var g in Subtree(go).ToList())
             {
@@ -393,7 +392,7 @@ namespace UnityEngine
         static void LoadPending()
         {
             if (pendingScene == null) return;
-            int index = pendingScene is int i ? i : SceneIndex((string)pendingScene);
+            int index = pendingScene is int i ? i : scenes.FindIndex(s => s.name == (string)pendingScene);
             var wanted = pendingScene;
             pendingScene = null;
             if (index < 0 || index >= scenes.Count)
@@ -411,7 +410,6 @@ namespace UnityEngine
             try { scenes[index].build(); }
             finally { loading = false; }
             var built = objects.Skip(first).ToList();
-            foreach (var go in built) go.awoken = true;
             foreach (var go in built)
                 if (go.activeInHierarchy)
                     foreach (var c in go.components.ToList()) Wake(c);

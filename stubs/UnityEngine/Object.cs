@@ -48,9 +48,8 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool selfActive = true, keep, awoken;
+        internal bool selfActive = true, keep;
         Transform tr;
-        string tagName = "Untagged";
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name)
@@ -63,12 +62,12 @@ namespace UnityEngine
 
         public Transform transform => tr;
         public GameObject gameObject => this;
-        public string tag { get => tagName; set => tagName = value; }
+        public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
         public bool isStatic { get; set; }
         public bool activeSelf => selfActive;
         public bool activeInHierarchy => selfActive && !destroyed && (tr.parent == null || tr.parent.gameObject.activeInHierarchy);
-        public bool CompareTag(string t) => tagName == t;
+        public bool CompareTag(string t) => tag == t;
 
         void Attach(Component c) { c.go = this; components.Add(c); }
 
@@ -112,8 +111,8 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value, SendMessageOptions options) => Host.Send(this, methodName, value, true, options);
         public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) => Host.Broadcast(this, methodName, parameter, options);
 
-        public static GameObject[] FindGameObjectsWithTag(string tag) => Host.Objects.Where(g => g.activeInHierarchy && g.tagName == tag).ToArray();
-        public static GameObject FindGameObjectWithTag(string tag) => Host.Objects.FirstOrDefault(g => g.activeInHierarchy && g.tagName == tag);
+        public static GameObject[] FindGameObjectsWithTag(string tag) => Host.Objects.Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
+        public static GameObject FindGameObjectWithTag(string tag) => Host.Objects.FirstOrDefault(g => g.activeInHierarchy && g.tag == tag);
         public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
         public static GameObject CreatePrimitive(PrimitiveType type)
         {
@@ -155,7 +154,7 @@ namespace UnityEngine
             {
                 if (on == value) return;
                 on = value;
-                if (go != null && go.activeInHierarchy && go.awoken) Host.EnabledChanged(this, value);
+                if (go != null && go.activeInHierarchy) Host.EnabledChanged(this, value);
             }
         }
         public bool isActiveAndEnabled => on && go != null && go.activeInHierarchy;
