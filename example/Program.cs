@@ -14,7 +14,7 @@ using UnityEngine.UI;
 public static class Program
 {
     const string Help = "commands: send OBJECT METHOD [ARG] | tap OBJECT | touch X Y | release | key KEYCODE | frames N | wait SECONDS |\n" +
-                        "          trigger|collide OBJECT OTHER [enter|stay|exit] | anim OBJECT STATE [TAG] | show | prefs | quit";
+                        "          trigger|collide OBJECT OTHER [enter|stay|exit] | anim OBJECT STATE [TAG] | load SCENE | show | prefs [KEY…] | quit";
 
     static readonly Dictionary<Component, string> shown = new Dictionary<Component, string>();
 
@@ -52,7 +52,8 @@ public static class Program
             case "collide": Host.Contact(Find(w[1]), Find(w[2]), w[0] == "trigger", w.Length > 3 ? w[3] : "enter"); Host.Frame(); break;
             case "anim": Find(w[1]).GetComponent<Animator>().EnterState(w[2], w.Length > 3 ? w[3] : w[2]); Host.Frame(); break;
             case "show": return true;
-            case "prefs": foreach (var kv in Host.Prefs) Console.WriteLine($"  {kv.Key} = {kv.Value}"); break;
+            case "load": Host.LoadScene(w[1]); Host.Frame(); break;
+            case "prefs": foreach (var kv in Host.Prefs.Where(kv => w.Length == 1 || w.Skip(1).Contains(kv.Key))) Console.WriteLine($"  {kv.Key} = {kv.Value}"); break;
             case "quit": Application.Quit(); break;
             default: Console.WriteLine(Help); break;
         }
@@ -64,12 +65,12 @@ public static class Program
     public static GameObject Find(string name) => Host.Find(name) ?? throw new ArgumentException($"no object named {name}");
 
     /// <summary>What a UI button's click does: calls the named public method on a script of the object,
-    /// with its argument in the parameter's type.</summary>
+    /// with its argument in the parameter's type; what the method returns is printed.</summary>
     public static void Click(GameObject target, string method, string arg)
     {
         foreach (var c in target.GetComponents<MonoBehaviour>())
         {
-            var m = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
+            var m = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public)
                      .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
             if (m == null) continue;
             var args = arg == null ? null : new[] { Convert(arg, m.GetParameters()[0].ParameterType) };
@@ -77,6 +78,7 @@ public static class Program
             try { result = m.Invoke(c, args); }
             catch (TargetInvocationException e) { Console.WriteLine($"  ! {e.InnerException.GetType().Name}: {e.InnerException.Message}"); return; }
             if (result is IEnumerator routine) c.StartCoroutine(routine);
+            else if (m.ReturnType != typeof(void)) Console.WriteLine($"  = {result}");
             return;
         }
         throw new ArgumentException($"no public {method}({(arg == null ? "" : "arg")}) on {target.name}");
@@ -88,7 +90,7 @@ public static class Program
         : type == typeof(string) ? arg
         : System.Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
 
-    /// <summary>Prints the animator triggers set, and each active text
+    /// <summary>Prints the animator triggers set and bools changed, and each active text
     /// that changed since it was last printed (every active text with all).</summary>
     public static void Print(bool all)
     {

@@ -5,7 +5,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Each test starts a new player: no objects, time at zero, its own empty prefs file.</summary>
+/// <summary>Each test starts a new player: no objects, time at zero, no store listeners, its own empty prefs file.</summary>
 public abstract class GameTest : IDisposable
 {
     readonly string prefs = Path.Combine(Path.GetTempPath(), $"prefs-{Guid.NewGuid():N}.json");
@@ -14,6 +14,7 @@ public abstract class GameTest : IDisposable
     {
         Host.Reset();
         Host.UsePrefsFile(prefs);
+        foreach (var listeners in typeof(Soomla.Store.StoreEvents).GetFields()) listeners.SetValue(null, null);
         Scenes.Register();
     }
 

@@ -13,22 +13,20 @@ public class AdsManager : MonoBehaviour
 	static ObscuredInt MinimumAward=3;
 	
 	/// <summary>
-	/// The availability check answers through a callback, so this returns the value cached from an
-	/// earlier check, not the result of this one.
+	/// The availability check answers through a callback, so this returns what the latest answer
+	/// set.
 	/// </summary>
 	public static bool GetTapselAvailableSkippable()
 	{
 		if (Application.platform==RuntimePlatform.Android)
 		{
-			// The callback writes TapselSkippableAvailable, while the value returned is
-			// tapsellAvailable.
 			DeveloperInterface.getInstance().checkCtaAvailability(MinimumAward,DeveloperInterface.VideoPlay_TYPE_SKIPPABLE, 
 			                                                      (bool connected,bool isAvailable)=>{
 				TapselSkippableAvailable= isAvailable;
 				TapselConnected=connected;
 			});	
 		}
-		return tapsellAvailable;
+		return TapselSkippableAvailable;
 	}
 	
 	private static ObscuredBool con ;

@@ -64,26 +64,27 @@ namespace Soomla.Store
         VirtualCategory[] GetCategories();
     }
 
+    /// <summary>The store's listeners; a fresh player (a test) starts with none.</summary>
     public static class StoreEvents
     {
-        public static Action<PurchasableVirtualItem, string, Dictionary<string, string>> OnMarketPurchase = delegate { };
-        public static Action<PurchasableVirtualItem> OnMarketRefund = delegate { };
-        public static Action<PurchasableVirtualItem, string> OnItemPurchased = delegate { };
-        public static Action<EquippableVG> OnGoodEquipped = delegate { };
-        public static Action<EquippableVG> OnGoodUnEquipped = delegate { };
-        public static Action<VirtualGood, UpgradeVG> OnGoodUpgrade = delegate { };
-        public static Action OnBillingSupported = delegate { };
-        public static Action OnBillingNotSupported = delegate { };
-        public static Action<PurchasableVirtualItem> OnMarketPurchaseStarted = delegate { };
-        public static Action<PurchasableVirtualItem> OnItemPurchaseStarted = delegate { };
-        public static Action<VirtualCurrency, int, int> OnCurrencyBalanceChanged = delegate { };
-        public static Action<VirtualGood, int, int> OnGoodBalanceChanged = delegate { };
-        public static Action<PurchasableVirtualItem> OnMarketPurchaseCancelled = delegate { };
-        public static Action OnRestoreTransactionsStarted = delegate { };
-        public static Action<bool> OnRestoreTransactionsFinished = delegate { };
-        public static Action OnSoomlaStoreInitialized = delegate { };
-        public static Action OnIabServiceStarted = delegate { };
-        public static Action OnIabServiceStopped = delegate { };
+        public static Action<PurchasableVirtualItem, string, Dictionary<string, string>> OnMarketPurchase;
+        public static Action<PurchasableVirtualItem> OnMarketRefund;
+        public static Action<PurchasableVirtualItem, string> OnItemPurchased;
+        public static Action<EquippableVG> OnGoodEquipped;
+        public static Action<EquippableVG> OnGoodUnEquipped;
+        public static Action<VirtualGood, UpgradeVG> OnGoodUpgrade;
+        public static Action OnBillingSupported;
+        public static Action OnBillingNotSupported;
+        public static Action<PurchasableVirtualItem> OnMarketPurchaseStarted;
+        public static Action<PurchasableVirtualItem> OnItemPurchaseStarted;
+        public static Action<VirtualCurrency, int, int> OnCurrencyBalanceChanged;
+        public static Action<VirtualGood, int, int> OnGoodBalanceChanged;
+        public static Action<PurchasableVirtualItem> OnMarketPurchaseCancelled;
+        public static Action OnRestoreTransactionsStarted;
+        public static Action<bool> OnRestoreTransactionsFinished;
+        public static Action OnSoomlaStoreInitialized;
+        public static Action OnIabServiceStarted;
+        public static Action OnIabServiceStopped;
     }
 
     public static class SoomlaStore
@@ -95,8 +96,8 @@ namespace Soomla.Store
             items.Clear();
             foreach (var pack in storeAssets.GetCurrencyPacks()) items[pack.ItemId] = pack;
             foreach (var good in storeAssets.GetGoods()) items[good.ItemId] = good;
-            StoreEvents.OnSoomlaStoreInitialized();
-            StoreEvents.OnBillingSupported();
+            StoreEvents.OnSoomlaStoreInitialized?.Invoke();
+            StoreEvents.OnBillingSupported?.Invoke();
             return true;
         }
     }
@@ -116,16 +117,16 @@ namespace Soomla.Store
                 return;
             }
             Console.WriteLine($"[Soomla] purchase of {itemId} started");
-            StoreEvents.OnMarketPurchaseStarted(item);
+            StoreEvents.OnMarketPurchaseStarted?.Invoke(item);
             if (!payNext)
             {
                 Console.WriteLine($"[Soomla] purchase of {itemId} cancelled: not paid");
-                StoreEvents.OnMarketPurchaseCancelled(item);
+                StoreEvents.OnMarketPurchaseCancelled?.Invoke(item);
                 return;
             }
             payNext = false;
-            StoreEvents.OnMarketPurchase(item, "", new Dictionary<string, string>());
-            StoreEvents.OnItemPurchased(item, "");
+            StoreEvents.OnMarketPurchase?.Invoke(item, "", new Dictionary<string, string>());
+            StoreEvents.OnItemPurchased?.Invoke(item, "");
         }
     }
 }

@@ -46,10 +46,15 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>No state machine consumes triggers here; the host is told of each one set.</summary>
+        /// <summary>No state machine consumes triggers here; the host is told of each one set, and of each
+        /// bool that changes (a panel's "show", say).</summary>
         public void SetTrigger(string name) => Host.Triggers.Add($"{this.name}: {name}");
         public void ResetTrigger(string name) { }
-        public void SetBool(string name, bool value) => parameters[name] = value;
+        public void SetBool(string name, bool value)
+        {
+            if (GetBool(name) != value) Host.Triggers.Add($"{this.name}: {name}={value}");
+            parameters[name] = value;
+        }
         public void SetFloat(string name, float value) => parameters[name] = value;
         public void SetInteger(string name, int value) => parameters[name] = value;
         public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;

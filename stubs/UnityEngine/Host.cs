@@ -27,7 +27,8 @@ namespace UnityEngine
 
         /// <summary>Errors and exceptions logged since the last Reset, as Unity's console would show them.</summary>
         public static readonly List<string> Errors = new List<string>();
-        /// <summary>Animator triggers set since the host last cleared the list (object name, trigger).</summary>
+        /// <summary>Animator triggers set and bools changed since the host last cleared the list
+        /// ("object: trigger", "object: bool=True").</summary>
         public static readonly List<string> Triggers = new List<string>();
         public static bool QuitRequested { get; internal set; }
         /// <summary>Told the name of each scene once it is loaded and awake.</summary>
