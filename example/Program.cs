@@ -14,9 +14,11 @@ using UnityEngine.UI;
 public static class Program
 {
     const string Help = "commands: send OBJECT METHOD [ARG] | tap OBJECT | touch X Y | release | key KEYCODE | frames N | wait SECONDS |\n" +
-                        "          trigger|collide OBJECT OTHER [enter|stay|exit] | anim OBJECT STATE [TAG] | load SCENE | show | prefs [KEY…] | quit";
+                        "          trigger|collide OBJECT OTHER [enter|stay|exit] | anim OBJECT STATE [TAG] | drag OBJECT DX [DY] |\n" +
+                        "          load SCENE | show | prefs [KEY…] | set KEY VALUE | quit";
 
     static readonly Dictionary<Component, string> shown = new Dictionary<Component, string>();
+    static readonly Dictionary<GameObject, bool> active = new Dictionary<GameObject, bool>();
 
     public static void Main()
     {
@@ -52,7 +54,13 @@ public static class Program
             case "collide": Host.Contact(Find(w[1]), Find(w[2]), w[0] == "trigger", w.Length > 3 ? w[3] : "enter"); Host.Frame(); break;
             case "anim": Find(w[1]).GetComponent<Animator>().EnterState(w[2], w.Length > 3 ? w[3] : w[2]); Host.Frame(); break;
             case "show": return true;
+            case "drag": Find(w[1]).transform.localPosition += new Vector3(Num(w[2]), w.Length > 3 ? Num(w[3]) : 0, 0); Host.Frame(); break;
             case "load": Host.LoadScene(w[1]); Host.Frame(); break;
+            case "set":
+                if (int.TryParse(w[2], out int i)) PlayerPrefs.SetInt(w[1], i);
+                else if (float.TryParse(w[2], NumberStyles.Float, CultureInfo.InvariantCulture, out float f)) PlayerPrefs.SetFloat(w[1], f);
+                else PlayerPrefs.SetString(w[1], string.Join(" ", w.Skip(2)));
+                break;
             case "prefs": foreach (var kv in Host.Prefs.Where(kv => w.Length == 1 || w.Skip(1).Contains(kv.Key))) Console.WriteLine($"  {kv.Key} = {kv.Value}"); break;
             case "quit": Application.Quit(); break;
             default: Console.WriteLine(Help); break;
@@ -90,20 +98,30 @@ public static class Program
         : type == typeof(string) ? arg
         : System.Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
 
-    /// <summary>Prints the animator triggers set and bools changed, and each active text
-    /// that changed since it was last printed (every active text with all).</summary>
+    /// <summary>Prints the animator triggers set and bools changed, the objects shown or hidden, and each
+    /// active text that changed since it was last printed (every active text with all). A name the
+    /// screen holds twice is told apart by its parent's.</summary>
     public static void Print(bool all)
     {
         foreach (var t in Host.Triggers) Console.WriteLine($"  (anim) {t}");
         Host.Triggers.Clear();
-        foreach (var go in Host.Objects.Where(g => g.activeInHierarchy))
+        var everything = Host.Objects.ToList();
+        var objects = everything.Where(g => g.activeInHierarchy).ToList();
+        var twice = everything.GroupBy(g => g.name).Where(n => n.Count() > 1).Select(n => n.Key).ToHashSet();
+        string Label(GameObject go) => (twice.Contains(go.name) && go.transform.parent ? go.transform.parent.name + "/" : "") + go.name;
+        var turned = everything.Where(g => active.TryGetValue(g, out bool was) && was != g.activeSelf).ToList();
+        foreach (var on in new[] { true, false })
+            if (turned.Any(g => g.activeSelf == on)) Console.WriteLine($"  ({(on ? "shown" : "hidden")}) {string.Join(", ", turned.Where(g => g.activeSelf == on).Select(Label))}");
+        active.Clear();
+        foreach (var g in everything) active[g] = g.activeSelf;
+        foreach (var go in objects)
             foreach (var c in go.GetComponents<Component>())
             {
                 string text = c is Text t && t.enabled ? t.text : c is TextMesh m ? m.text : null;
                 if (text == null || !all && shown.TryGetValue(c, out var old) && old == text) continue;
                 if (!all && !shown.ContainsKey(c) && text.Length == 0) { shown[c] = text; continue; }
                 shown[c] = text;
-                Console.WriteLine($"  [{go.name}] {text}");
+                Console.WriteLine($"  [{Label(go)}] {text}");
             }
     }
 }

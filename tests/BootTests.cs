@@ -83,7 +83,7 @@ public class BootTests : GameTest
         Assert.Single(Host.Triggers, "fader: fade");
         Host.Seconds(1f);
         Assert.Equal("Home", ObscuredPrefs.GetString("targetLevel"));
-        Assert.Equal("Loading", Application.loadedLevelName);
+        Assert.Equal("Home", Application.loadedLevelName);
         Assert.False(Host.QuitRequested);
     }
 
