@@ -1,6 +1,7 @@
 // Scene builders for the home hub: Home (the rooms, the level map, the film page, the shop items,
-// the timed bars and the upgrade page) and Map (the level map on its own, where the medal screen
-// goes). The stories, items and bars are the project's data in 002_Examples/data.
+// the timed bars and the upgrade page), Map (the level map on its own, where the medal screen
+// goes) and Story (the StoryManager that tells a level's story). The stories, items and bars are
+// the project's data in 002_Examples/data.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json;
@@ -12,6 +13,7 @@ public static partial class Scenes
     class HomeData { public JsonElement[] layers; public JsonElement map; }
 
     static void Home() => HomeHub(true);
+    static void Story() => Stories();
     static void Map() => HomeHub(false);
 
     static void HomeHub(bool isHome)

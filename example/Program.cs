@@ -43,7 +43,7 @@ public static class Program
     {
         switch (w[0])
         {
-            case "send": Click(Find(w[1]), w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null); Host.Frame(); break;
+            case "send": Click(Find(w[1]), w[2], w.Skip(3).ToArray()); Host.Frame(); break;
             case "tap": Host.Tap(Find(w[1])); Host.Frame(); break;
             case "touch": Host.Touch(Num(w[1]), Num(w[2])); Host.Frame(); break;
             case "release": Host.Release(); Host.Frame(); break;
@@ -73,15 +73,18 @@ public static class Program
     public static GameObject Find(string name) => Host.Find(name) ?? throw new ArgumentException($"no object named {name}");
 
     /// <summary>What a UI button's click does: calls the named public method on a script of the object,
-    /// with its argument in the parameter's type; what the method returns is printed.</summary>
-    public static void Click(GameObject target, string method, string arg)
+    /// with its arguments in the parameters' types (the words given, or all of them as one string for
+    /// a method of one string); what the method returns is printed.</summary>
+    public static void Click(GameObject target, string method, string[] words)
     {
         foreach (var c in target.GetComponents<MonoBehaviour>())
         {
-            var m = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public)
-                     .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
+            var candidates = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public).Where(x => x.Name == method).ToList();
+            var m = candidates.FirstOrDefault(x => x.GetParameters().Length == words.Length)
+                    ?? candidates.FirstOrDefault(x => words.Length > 1 && x.GetParameters().Length == 1 && x.GetParameters()[0].ParameterType == typeof(string));
             if (m == null) continue;
-            var args = arg == null ? null : new[] { Convert(arg, m.GetParameters()[0].ParameterType) };
+            var ps = m.GetParameters();
+            var args = ps.Length == words.Length ? ps.Select((p, i) => Convert(words[i], p.ParameterType)).ToArray() : new object[] { string.Join(" ", words) };
             object result;
             try { result = m.Invoke(c, args); }
             catch (TargetInvocationException e) { Console.WriteLine($"  ! {e.InnerException.GetType().Name}: {e.InnerException.Message}"); return; }
@@ -89,7 +92,7 @@ public static class Program
             else if (m.ReturnType != typeof(void)) Console.WriteLine($"  = {result}");
             return;
         }
-        throw new ArgumentException($"no public {method}({(arg == null ? "" : "arg")}) on {target.name}");
+        throw new ArgumentException($"no public {method} of {words.Length} argument(s) on {target.name}");
     }
 
     static object Convert(string arg, Type type) =>

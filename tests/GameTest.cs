@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -26,5 +27,5 @@ public abstract class GameTest : IDisposable
 
     protected static GameObject Obj(string name) => Program.Find(name);
     protected static T Get<T>(string name) => Program.Find(name).GetComponent<T>();
-    protected static void Send(string obj, string method, string arg = null) => Program.Run(arg == null ? new[] { "send", obj, method } : new[] { "send", obj, method, arg });
+    protected static void Send(string obj, string method, params string[] args) => Program.Run(new[] { "send", obj, method }.Concat(args).ToArray());
 }

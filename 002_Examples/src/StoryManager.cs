@@ -288,8 +288,8 @@ using UnityEngine;
     currentAnswer = SuperPowerToInt(mySuperPower); 
     RandomAnswerPose(false); 
     myLevel = ObscuredPrefs.GetInt("level"); 
-    if (story[sequence].storyTellingKind == StoryTellingKind.NoStory) { LoadLevel(); } 
     sequence = myLevel; 
+    if (story[sequence].storyTellingKind == StoryTellingKind.NoStory) { LoadLevel(); } 
     
     fader.SetTrigger("show"); 
     plane = 0; page = 0; currentAnswer = 0; 
