@@ -45,8 +45,13 @@ public static class Program
         {
             case "send": Click(Find(w[1]), w[2], w.Skip(3).ToArray()); Host.Frame(); break;
             case "tap": Host.Tap(Find(w[1])); Host.Frame(); break;
-            case "touch": Host.Touch(Num(w[1]), Num(w[2])); Host.Frame(); break;
-            case "release": Host.Release(); Host.Frame(); break;
+            case "touch":
+                bool down = !Input.GetMouseButton(0);
+                Host.Touch(Num(w[1]), Num(w[2]));
+                if (down) Pointer("OnPointerDown");
+                Host.Frame();
+                break;
+            case "release": Host.Release(); Pointer("OnPointerUp"); Host.Frame(); break;
             case "key": Host.PressKey(Enum.Parse<KeyCode>(w[1], true)); Host.Frame(); break;
             case "frames": Host.Frames(int.Parse(w[1])); break;
             case "wait": Host.Seconds(Num(w[1])); break;
@@ -69,6 +74,14 @@ public static class Program
     }
 
     static float Num(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+
+    /// <summary>What Unity's event system tells the screen's touch panel when a finger goes down or up:
+    /// the scripts that listen for it (an event trigger's target) get the call.</summary>
+    static void Pointer(string message)
+    {
+        foreach (var b in Host.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<MonoBehaviour>()).ToList())
+            if (b.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public, Type.EmptyTypes) != null) Host.Call(b, message);
+    }
 
     public static GameObject Find(string name) => Host.Find(name) ?? throw new ArgumentException($"no object named {name}");
 

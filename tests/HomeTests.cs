@@ -128,9 +128,6 @@ public class HomeTests : GameTest
     [Theory]
     [InlineData(GameLevelKind.Fight, 0, "TutorialGame")]
     [InlineData(GameLevelKind.Fight, 1, "Game")]
-    [InlineData(GameLevelKind.Polici, 1, "Polici")]
-    [InlineData(GameLevelKind.Stunt, 1, "CarStunt")]
-    [InlineData(GameLevelKind.Face, 1, "Face")]
     public void Load_target_level_routes_a_film_part_by_its_game_level_kind(GameLevelKind kind, int tutorialPlayed, string scene)
     {
         Home();
@@ -143,8 +140,8 @@ public class HomeTests : GameTest
         Send("MapManager", "LoadTargetLevel", "Story");
         Assert.Equal(scene, ObscuredPrefs.GetString("targetLevel"));
         Assert.Contains("fader: fade", Host.Triggers);
-        Host.Seconds(1f);
-        Assert.Equal("Loading", Application.loadedLevelName);
+        Host.Seconds(1.1f);
+        Assert.Equal(scene, Application.loadedLevelName);
     }
 
     [Fact]

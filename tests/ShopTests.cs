@@ -110,4 +110,58 @@ public class ShopTests : GameTest
         Assert.Equal("false", ObscuredPrefs.GetString("ShowDetails"));
         Assert.Equal(shop.offColor, shop.graphicDetailIcon[0].color);
     }
+
+    [Fact]
+    public void In_a_level_escape_pauses_and_resumes_and_a_restart_after_game_over_costs_fifty_coins_or_a_film()
+    {
+        var fighter = FightTests.Level();
+        Host.Triggers.Clear();
+        Program.Run(new[] { "key", "Escape" });
+        Assert.Contains("p_Pause: show=True", Host.Triggers);
+        Program.Run(new[] { "key", "Escape" });
+        Assert.Contains("p_Pause: show=False", Host.Triggers);
+
+        fighter.GameOverTester();
+        Host.Seconds(1f);
+        Assert.Contains("p_GameOver: show=True", Host.Triggers);
+        ObscuredPrefs.SetInt("money", 30);
+        Send("Shop", "RestartGame", "Coin");
+        Assert.Equal(0, (int)fighter.fighter.life);
+        Assert.Equal(30, ObscuredPrefs.GetInt("money"));
+        ObscuredPrefs.SetInt("money", 80);
+        Send("Shop", "RestartGame", "Coin");
+        Assert.Equal(30, ObscuredPrefs.GetInt("money"));
+        Assert.Equal(10, (int)fighter.fighter.life);
+        Assert.Contains("p_GameOver: show=False", Host.Triggers);
+
+        fighter.GameOverTester();
+        ObscuredPrefs.SetInt("movie", 0);
+        Send("Shop", "RestartGame", "Film");
+        Assert.Equal(0, (int)fighter.fighter.life);
+        ObscuredPrefs.SetInt("movie", 2);
+        Send("Shop", "RestartGame", "Film");
+        Assert.Equal(1, ObscuredPrefs.GetInt("movie"));
+        Assert.Equal(10, (int)fighter.fighter.life);
+    }
+
+    [Fact]
+    public void Exit_to_home_burns_the_film_part_and_a_burned_film_is_told_on_the_next_launch()
+    {
+        FightTests.Level("currentFilmPart=2", "filmPartStars2=3", "questKind2=1", "questCount2=5");
+        Host.Triggers.Clear();
+        Send("Shop", "ExitToHome");
+        Assert.Equal(0, ObscuredPrefs.GetInt("filmPartStars2"));
+        Assert.Equal(3, ObscuredPrefs.GetInt("currentFilmPart"));
+        Assert.Equal("Loading", Application.loadedLevelName);
+        Host.Seconds(1f);
+        Assert.Equal("Home", Application.loadedLevelName);
+        Assert.Contains("filmBurnedNotification: show", Host.Triggers);
+
+        Host.Reset();
+        ObscuredPrefs.SetInt("FilmBurned", 1);
+        Scenes.Start();
+        Host.Seconds(1.2f);
+        Assert.Contains("filmBurnedNotification: show", Host.Triggers);
+        Assert.Equal(0, ObscuredPrefs.GetInt("FilmBurned"));
+    }
 }

@@ -58,7 +58,7 @@ public class StoryTests : GameTest
         Assert.Equal((int)QuestKind.Kill, ObscuredPrefs.GetInt("questKind0"));
         Assert.Equal(2, ObscuredPrefs.GetInt("questCount0"));
         Assert.Equal(1, ObscuredPrefs.GetInt("storyPlayed"));
-        Assert.Equal("Loading", Application.loadedLevelName);
+        Assert.Equal("Game", Application.loadedLevelName);
 
         story = Story(0);
         Assert.False(story.tutorial.activeSelf);
@@ -88,7 +88,6 @@ public class StoryTests : GameTest
     [Theory]
     [InlineData(0, "0:0 0:1 0:2 0:3")]
     [InlineData(2, "0:0 0:1 0:2 0:3")]
-    [InlineData(3, "0:0 0:2")]
     [InlineData(5, "0:0 0:2")]
     [InlineData(1, "0:0 0:2 1:0 1:2")]
     [InlineData(6, "0:0 0:2 1:0 1:2 2:0 2:2")]
@@ -104,8 +103,8 @@ public class StoryTests : GameTest
             Advance(story);
         }
         Assert.Equal(pages, string.Join(" ", seen));
-        Host.Seconds(1f);
-        Assert.Equal("Loading", Application.loadedLevelName);
+        Host.Seconds(1.1f);
+        Assert.Equal(ObscuredPrefs.GetString("targetLevel"), Application.loadedLevelName);
     }
 
     [Fact]

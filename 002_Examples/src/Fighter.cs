@@ -1941,10 +1941,9 @@ public class Fighter : MonoBehaviour
         inSwiping = true;
         sitCount++;
       }
-      // A press with no swipe yet, including the touch-down frame itself, starts a jump.
-      // canSwipeBack and inSwiping limit every swipe action to one per press until release or the
-      // next Guard state.
-      if (mySwipe == SwipeDirection.none && canSwipeBack && !inSwiping)
+      // An upward swipe jumps. canSwipeBack and inSwiping limit every swipe action to one per
+      // press until release or the next Guard state.
+      if (mySwipe == SwipeDirection.Up && canSwipeBack && !inSwiping)
       {
         fighter.animator.SetTrigger("jump");
         if (enemyReaches)
