@@ -26,6 +26,7 @@ public static partial class Scenes
         Controller(camAnimator, data.animators["Camera"]);
 
         var manager = Make<GameManager>("GameController");
+        manager.sceneCamera = camera;
         var fighter = Make<Fighter>("Player", null, "Player");
         manager.fighter = fighter;
         manager.items = Items().ToArray();

@@ -15,7 +15,7 @@ public static class Program
 {
     const string Help = "commands: send OBJECT METHOD [ARG] | tap OBJECT | touch X Y | release | key KEYCODE | frames N | wait SECONDS |\n" +
                         "          trigger|collide OBJECT OTHER [enter|stay|exit] | anim OBJECT STATE [TAG] | drag OBJECT DX [DY] |\n" +
-                        "          load SCENE | show | prefs [KEY…] | set KEY VALUE | quit";
+                        "          load SCENE | pos OBJECT | pause on|off | show | prefs [KEY…] | set KEY VALUE | quit";
 
     static readonly Dictionary<Component, string> shown = new Dictionary<Component, string>();
     static readonly Dictionary<GameObject, bool> active = new Dictionary<GameObject, bool>();
@@ -61,12 +61,17 @@ public static class Program
             case "show": return true;
             case "drag": Find(w[1]).transform.localPosition += new Vector3(Num(w[2]), w.Length > 3 ? Num(w[3]) : 0, 0); Host.Frame(); break;
             case "load": Host.LoadScene(w[1]); Host.Frame(); break;
+            case "pos": var p = Find(w[1]).transform.position; Console.WriteLine(FormattableString.Invariant($"  {w[1]} at ({p.x:0.##}, {p.y:0.##}, {p.z:0.##})")); break;
             case "set":
                 if (int.TryParse(w[2], out int i)) PlayerPrefs.SetInt(w[1], i);
                 else if (float.TryParse(w[2], NumberStyles.Float, CultureInfo.InvariantCulture, out float f)) PlayerPrefs.SetFloat(w[1], f);
                 else PlayerPrefs.SetString(w[1], string.Join(" ", w.Skip(2)));
                 break;
             case "prefs": foreach (var kv in Host.Prefs.Where(kv => w.Length == 1 || w.Skip(1).Contains(kv.Key))) Console.WriteLine($"  {kv.Key} = {kv.Value}"); break;
+            case "pause":
+                foreach (var b in Host.Objects.SelectMany(g => g.GetComponents<MonoBehaviour>()).ToList()) Host.Call(b, "OnApplicationPause", w[1] == "on");
+                Host.Frame();
+                break;
             case "quit": Application.Quit(); break;
             default: Console.WriteLine(Help); break;
         }
@@ -119,6 +124,7 @@ public static class Program
     /// screen holds twice is told apart by its parent's.</summary>
     public static void Print(bool all)
     {
+        Host.FlushLog();
         foreach (var t in Host.Triggers) Console.WriteLine($"  (anim) {t}");
         Host.Triggers.Clear();
         var everything = Host.Objects.ToList();

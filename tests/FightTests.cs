@@ -9,7 +9,9 @@ public class FightTests : GameTest
 {
     /// <summary>A film part of the fight kind after the boot, with the prefs a test gives ("key=value"
     /// ints); the intro is tapped and the first enemy has walked up.</summary>
-    internal static Fighter Level(params string[] prefs)
+    internal static Fighter Level(params string[] prefs) => LevelIn("Game", prefs);
+
+    internal static Fighter LevelIn(string scene, params string[] prefs)
     {
         Scenes.Start();
         Host.Seconds(2f);
@@ -17,9 +19,9 @@ public class FightTests : GameTest
         ObscuredPrefs.SetInt("questCount0", 2);
         ObscuredPrefs.SetFloat("heroLife", 1f);
         foreach (var kv in prefs.Select(p => p.Split('='))) ObscuredPrefs.SetInt(kv[0], int.Parse(kv[1]));
-        Run("load Game");
+        Run("load " + scene);
         Run("send Player StartGame");
-        Host.Seconds(3f);
+        if (scene == "Game") Host.Seconds(3f);
         return Get<Fighter>("Player");
     }
 

@@ -28,6 +28,12 @@ public class EnemyAi : MonoBehaviour
 	public Transform gunPoint;
 	public ParticleSystem gunEffect;
 
+	void Update()
+	{
+		// The patrol lamp is on while it walks its beat and off once the gun fight starts.
+		spriteLampAi.enabled = state != AiState.GunFight && state != AiState.Dead;
+	}
+
 	public void Shoot(Vector3 heroPose)
 	{
 		if (state == AiState.Dead) return;

@@ -2,6 +2,7 @@
 // physics world, audio or animation playback here; each component keeps the state the scripts set
 // and read. Collisions, triggers and animation states come from the host program, as Unity's
 // physics and animation systems would send them.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -131,9 +132,22 @@ namespace UnityEngine
     public struct WheelHit { public Vector3 point; public Collider collider; }
     public class WheelCollider : Collider
     {
-        public float motorTorque, brakeTorque;
+        public float motorTorque, brakeTorque, radius = 0.5f;
         /// <summary>No physics world: a wheel always stands on the ground under it.</summary>
         public bool isGrounded => true;
+
+        /// <summary>The wheel's part of the fixed step: its motor torque pushes the body it belongs to
+        /// along the body's forward, its brake torque slows it; the grip of one wheel of four caps both.</summary>
+        internal void Step(float dt)
+        {
+            var body = attachedRigidbody;
+            if (!body || body.isKinematic) return;
+            Vector3 forward = body.transform.forward;
+            float grip = 9.81f / 4, along = Vector3.Dot(body.velocity, forward);
+            float push = Mathf.Clamp(motorTorque / radius / body.mass, -grip, grip) * dt;
+            float brake = Mathf.Min(Mathf.Abs(along), Mathf.Min(brakeTorque / radius / body.mass, grip) * dt);
+            body.velocity += forward * (push - Math.Sign(along) * brake);
+        }
         public bool GetGroundHit(out WheelHit hit) { hit = new WheelHit { point = transform.position }; return true; }
         public void GetWorldPose(out Vector3 pos, out Quaternion quat) { pos = transform.position; quat = transform.rotation; }
     }

@@ -57,6 +57,9 @@ namespace UnityEngine
             Application.loadedLevel = -1; Application.loadedLevelName = null;
         }
 
+        /// <summary>Prints the count of a log line collapsed since it was last printed.</summary>
+        public static void FlushLog() => Debug.Flush();
+
         public static GameObject Find(string name) =>
             Objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy) ?? Objects.FirstOrDefault(o => o.name == name);
 
@@ -116,6 +119,8 @@ namespace UnityEngine
                 fixedTime += Time.fixedDeltaTime;
                 Time.deltaTime = Time.fixedDeltaTime;
                 foreach (var b in Running()) Call(b, "FixedUpdate");
+                foreach (var go in Objects.Where(g => g.activeInHierarchy))
+                    foreach (var c in go.components.ToList()) (c as WheelCollider)?.Step(Time.fixedDeltaTime);
                 foreach (var go in Objects.Where(g => g.activeInHierarchy))
                     foreach (var c in go.components.ToList()) (c as Rigidbody)?.Step(Time.fixedDeltaTime);
             }

@@ -96,11 +96,28 @@ namespace UnityEngine
 
     public enum LogType { Error, Assert, Warning, Log, Exception }
 
+    /// <summary>Log lines go to standard output; a line logged again and again, frame after frame, is
+    /// collapsed into a count, as Unity's console collapses it.</summary>
     public static class Debug
     {
         internal static event Action<string, LogType> Logged;
-        public static void Log(object message) { Console.WriteLine(Format(message)); Logged?.Invoke(Format(message), LogType.Log); }
-        public static void LogWarning(object message) { Console.WriteLine(Format(message)); Logged?.Invoke(Format(message), LogType.Warning); }
+        static string last;
+        static int repeats;
+        public static void Log(object message) { Write(Format(message)); Logged?.Invoke(Format(message), LogType.Log); }
+        public static void LogWarning(object message) { Write(Format(message)); Logged?.Invoke(Format(message), LogType.Warning); }
+        static void Write(string line)
+        {
+            if (line == last) { repeats++; return; }
+            Flush();
+            last = line;
+            Console.WriteLine(line);
+        }
+        internal static void Flush()
+        {
+            if (repeats > 0) Console.WriteLine($"  (the line above {repeats} more time{(repeats > 1 ? "s" : "")})");
+            repeats = 0;
+            last = null;
+        }
         public static void LogError(object message) { Host.LogError(Format(message)); Logged?.Invoke(Format(message), LogType.Error); }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
         static string Format(object message) => message switch
@@ -173,8 +190,34 @@ namespace UnityEngine
     public static class Physics
     {
         public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true) { }
-        /// <summary>There is no physics world here, so a ray hits nothing.</summary>
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = default; return false; }
+        /// <summary>There is no physics world here: a ray meets the enabled box colliders on the layers of
+        /// the mask, each the unit box of its object's position and scale (its rotation left aside).</summary>
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
+        {
+            hitInfo = default;
+            bool hit = false;
+            foreach (var go in Host.Objects)
+            {
+                var box = go.GetComponent<BoxCollider>();
+                if (!go.activeInHierarchy || (layerMask & (1 << go.layer)) == 0 || !box || !box.enabled) continue;
+                float[] o = { ray.origin.x, ray.origin.y, ray.origin.z }, d = { ray.direction.x, ray.direction.y, ray.direction.z };
+                float[] c = { go.transform.position.x, go.transform.position.y, go.transform.position.z };
+                float[] h = { Math.Abs(go.transform.lossyScale.x) / 2, Math.Abs(go.transform.lossyScale.y) / 2, Math.Abs(go.transform.lossyScale.z) / 2 };
+                float near = 0, far = maxDistance;
+                for (int a = 0; a < 3 && near <= far; a++)
+                {
+                    if (Math.Abs(d[a]) < 1e-6f) { if (o[a] < c[a] - h[a] || o[a] > c[a] + h[a]) far = -1; continue; }
+                    float t1 = (c[a] - h[a] - o[a]) / d[a], t2 = (c[a] + h[a] - o[a]) / d[a];
+                    near = Math.Max(near, Math.Min(t1, t2));
+                    far = Math.Min(far, Math.Max(t1, t2));
+                }
+                if (near > far) continue;
+                maxDistance = near;
+                hitInfo = new RaycastHit { point = ray.origin + ray.direction * near, transform = go.transform };
+                hit = true;
+            }
+            return hit;
+        }
     }
 
     public static class Physics2D
