@@ -129,6 +129,7 @@ public class HomeTests : GameTest
     [InlineData(GameLevelKind.Fight, 0, "TutorialGame")]
     [InlineData(GameLevelKind.Fight, 1, "Game")]
     [InlineData(GameLevelKind.Polici, 1, "Polici")]
+    [InlineData(GameLevelKind.Stunt, 1, "CarStunt")]
     public void Load_target_level_routes_a_film_part_by_its_game_level_kind(GameLevelKind kind, int tutorialPlayed, string scene)
     {
         Home();

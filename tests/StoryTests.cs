@@ -88,6 +88,7 @@ public class StoryTests : GameTest
     [Theory]
     [InlineData(0, "0:0 0:1 0:2 0:3")]
     [InlineData(2, "0:0 0:1 0:2 0:3")]
+    [InlineData(3, "0:0 0:2")]
     [InlineData(5, "0:0 0:2")]
     [InlineData(1, "0:0 0:2 1:0 1:2")]
     [InlineData(6, "0:0 0:2 1:0 1:2 2:0 2:2")]

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): the built-in components. There is no renderer,
 // physics world, audio or animation playback here; each component keeps the state the scripts set
-// and read. Collisions, triggers and animation states come from the host program, as Unity's
+// and read, and a wheel does the little a car needs (it stands on ground and pushes or brakes its
+// body). Collisions, triggers and animation states come from the host program, as Unity's
 // physics and animation systems would send them.
 using System;
 using System.Collections.Generic;
@@ -136,12 +137,14 @@ namespace UnityEngine
         /// <summary>No physics world: a wheel always stands on the ground under it.</summary>
         public bool isGrounded => true;
 
-        /// <summary>The wheel's part of the fixed step: its motor torque pushes the body it belongs to
-        /// along the body's forward, its brake torque slows it; the grip of one wheel of four caps both.</summary>
+        /// <summary>The wheel's part of the fixed step: the ground under it holds the body it belongs to
+        /// up, its motor torque pushes the body along its forward and its brake torque slows it; the
+        /// grip of one wheel of four caps both.</summary>
         internal void Step(float dt)
         {
             var body = attachedRigidbody;
             if (!body || body.isKinematic) return;
+            if (body.velocity.y < 0) body.velocity = new Vector3(body.velocity.x, 0, body.velocity.z);
             Vector3 forward = body.transform.forward;
             float grip = 9.81f / 4, along = Vector3.Dot(body.velocity, forward);
             float push = Mathf.Clamp(motorTorque / radius / body.mass, -grip, grip) * dt;
