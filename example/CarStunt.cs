@@ -21,13 +21,7 @@ public static partial class Scenes
         manager.isStuntCarMode = true;
         manager.gameLevelKind = GameLevelKind.Stunt;
         manager.items = Items().ToArray();
-        manager.questText = new[] { "Clapper", "Success", "Ingame", "Pause" }.Select(name =>
-        {
-            var quest = new QuestTexts { name = name };
-            Fill(quest, Child(name, manager.transform).transform);
-            return quest;
-        }).ToList();
-        manager.Success = manager.questText[1].mainQuest_Star.transform.parent.gameObject;
+        QuestPanels(manager);
 
         var car = manager.carEngine = Make<CarEngine>("Player", null, "Player");
         car.gameManager = manager;

@@ -31,13 +31,7 @@ public static partial class Scenes
         manager.fighter = fighter;
         manager.items = Items().ToArray();
         manager.activeQuest = new GameObject[4];
-        manager.questText = new[] { "Clapper", "Success", "Ingame", "Pause" }.Select(name =>
-        {
-            var quest = new QuestTexts { name = name };
-            Fill(quest, Child(name, manager.transform).transform);
-            return quest;
-        }).ToList();
-        manager.Success = manager.questText[1].mainQuest_Star.transform.parent.gameObject;
+        QuestPanels(manager);
 
         fighter.gameManager = manager;
         var hero = Child("Hero", fighter.transform).AddComponent<Animator>();
@@ -122,6 +116,19 @@ public static partial class Scenes
         Fill(fighter, fighter.transform);
         Fill(manager, manager.transform);
         return fighter;
+    }
+
+    /// <summary>GameManager's quest panels, each an object of its own: the clapper, the success panel
+    /// (GameManager's Success object), the in-game goals and the pause panel.</summary>
+    static void QuestPanels(GameManager manager)
+    {
+        manager.questText = new[] { "Clapper", "Success", "Ingame", "Pause" }.Select(name =>
+        {
+            var quest = new QuestTexts { name = name };
+            Fill(quest, Child(name, manager.transform).transform);
+            return quest;
+        }).ToList();
+        manager.Success = manager.questText[1].mainQuest_Star.transform.parent.gameObject;
     }
 
     /// <summary>A hit collider of the scene, tagged as the fight scripts look for it.</summary>
