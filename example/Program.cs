@@ -102,7 +102,7 @@ public static class Program
                     ?? candidates.FirstOrDefault(x => words.Length > 1 && x.GetParameters().Length == 1 && x.GetParameters()[0].ParameterType == typeof(string));
             if (m == null) continue;
             var ps = m.GetParameters();
-            var args = ps.Length == words.Length ? ps.Select((p, i) => Convert(words[i], p.ParameterType)).ToArray() : new object[] { string.Join(" ", words) };
+            var args = ps.Length == words.Length ? ps.Select((p, i) => Convert(words[i], p.ParameterType, c)).ToArray() : new object[] { string.Join(" ", words) };
             object result;
             try { result = m.Invoke(c, args); }
             catch (TargetInvocationException e) { Console.WriteLine($"  ! {e.InnerException.GetType().Name}: {e.InnerException.Message}"); return; }
@@ -113,11 +113,19 @@ public static class Program
         throw new ArgumentException($"no public {method} of {words.Length} argument(s) on {target.name}");
     }
 
-    static object Convert(string arg, Type type) =>
+    /// <summary>A word as the parameter's type; for a parameter that takes the script's own data (an
+    /// editor tool's), the word is a path into the script's fields, such as face[0] or level[2].quest.</summary>
+    static object Convert(string arg, Type type, object script) =>
         type.IsEnum ? Enum.Parse(type, arg, true)
         : type == typeof(bool) ? bool.Parse(arg)
         : type == typeof(string) ? arg
-        : System.Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
+        : type.IsPrimitive ? System.Convert.ChangeType(arg, type, CultureInfo.InvariantCulture)
+        : arg.Split('.').Aggregate(script, (owner, step) =>
+        {
+            var name = step.Split('[')[0];
+            var value = owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(owner);
+            return step.Contains('[') ? ((IList)value)[int.Parse(step.Split('[', ']')[1])] : value;
+        });
 
     /// <summary>Prints the animator triggers set and bools changed, the objects shown or hidden, and each
     /// active text that changed since it was last printed (every active text with all). A name the

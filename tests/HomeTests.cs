@@ -130,6 +130,7 @@ public class HomeTests : GameTest
     [InlineData(GameLevelKind.Fight, 1, "Game")]
     [InlineData(GameLevelKind.Polici, 1, "Polici")]
     [InlineData(GameLevelKind.Stunt, 1, "CarStunt")]
+    [InlineData(GameLevelKind.Face, 1, "Face")]
     public void Load_target_level_routes_a_film_part_by_its_game_level_kind(GameLevelKind kind, int tutorialPlayed, string scene)
     {
         Home();
