@@ -199,13 +199,22 @@ namespace UnityEngine
         internal void Step(float dt) { if (!isKinematic && this) transform.position += velocity * dt; }
     }
 
+    /// <summary>A 2D body keeps its velocity and spin (degrees a second), which forces and torques change;
+    /// the fixed step pulls a non-kinematic body down by the 2D gravity and moves and turns it.</summary>
     public class Rigidbody2D : Component
     {
         public bool isKinematic;
-        public float mass = 1f, angularVelocity;
+        public float mass = 1f, angularVelocity, gravityScale = 1f;
         public Vector2 velocity;
         public void AddForce(Vector2 force) { if (!isKinematic) velocity += force / mass * Time.fixedDeltaTime; }
         public void AddTorque(float torque) { if (!isKinematic) angularVelocity += torque / mass * Time.fixedDeltaTime; }
+        internal void Step(float dt)
+        {
+            if (isKinematic || !this) return;
+            velocity += new Vector2(0, -9.81f * gravityScale * dt);
+            transform.position += (Vector3)velocity * dt;
+            transform.Rotate(0, 0, angularVelocity * dt);
+        }
     }
 
     public class Renderer : Component

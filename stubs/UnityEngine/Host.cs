@@ -122,7 +122,7 @@ namespace UnityEngine
                 foreach (var go in Objects.Where(g => g.activeInHierarchy))
                     foreach (var c in go.components.ToList()) (c as WheelCollider)?.Step(Time.fixedDeltaTime);
                 foreach (var go in Objects.Where(g => g.activeInHierarchy))
-                    foreach (var c in go.components.ToList()) (c as Rigidbody)?.Step(Time.fixedDeltaTime);
+                    foreach (var c in go.components.ToList()) { (c as Rigidbody)?.Step(Time.fixedDeltaTime); (c as Rigidbody2D)?.Step(Time.fixedDeltaTime); }
             }
             Time.deltaTime = frameDelta;
             foreach (var b in Running()) Call(b, "Update");
