@@ -33,10 +33,14 @@ public static class Program
         {
             if (line.Trim().Length == 0 || line.TrimStart().StartsWith("#")) continue;
             Console.WriteLine("> " + line.Trim());
-            try { Print(Run(line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries))); }
+            try { Print(Run(Words(line))); }
             catch (Exception e) { Console.WriteLine("  ! " + e.Message); }
         }
     }
+
+    /// <summary>A command's words: split at spaces, but a name in double quotes ("point  0") is one word.</summary>
+    public static string[] Words(string line) =>
+        System.Text.RegularExpressions.Regex.Matches(line, "\"([^\"]*)\"|\\S+").Select(m => m.Groups[1].Success ? m.Groups[1].Value : m.Value).ToArray();
 
     /// <summary>Runs one command the way a player, a UI button or the engine would; true to print every text.</summary>
     public static bool Run(string[] w)
@@ -113,13 +117,15 @@ public static class Program
         throw new ArgumentException($"no public {method} of {words.Length} argument(s) on {target.name}");
     }
 
-    /// <summary>A word as the parameter's type; for a parameter that takes the script's own data (an
-    /// editor tool's), the word is a path into the script's fields, such as face[0] or level[2].quest.</summary>
+    /// <summary>A word as the parameter's type: an object by its name; for a parameter that takes the
+    /// script's own data (an editor tool's), a path into the script's fields, such as face[0] or
+    /// level[2].quest.</summary>
     static object Convert(string arg, Type type, object script) =>
         type.IsEnum ? Enum.Parse(type, arg, true)
         : type == typeof(bool) ? bool.Parse(arg)
         : type == typeof(string) ? arg
         : type.IsPrimitive ? System.Convert.ChangeType(arg, type, CultureInfo.InvariantCulture)
+        : type == typeof(GameObject) ? Find(arg)
         : arg.Split('.').Aggregate(script, (owner, step) =>
         {
             var name = step.Split('[')[0];
@@ -128,10 +134,11 @@ public static class Program
         });
 
     /// <summary>Prints the animator triggers set and bools changed, the objects shown or hidden, and each
-    /// active text that changed since it was last printed (every active text with all). A name the
-    /// screen holds twice is told apart by its parent's.</summary>
+    /// active text that changed since it was last printed (every active text, and the last lines of
+    /// the on-screen log, with all). A name the screen holds twice is told apart by its parent's.</summary>
     public static void Print(bool all)
     {
+        if (all) foreach (var shown in AClockworkBerry.ScreenLogger.Instance.Shown.TakeLast(5)) Console.WriteLine($"  (screen log) {shown}");
         Host.FlushLog();
         foreach (var t in Host.Triggers) Console.WriteLine($"  (anim) {t}");
         Host.Triggers.Clear();

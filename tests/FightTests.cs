@@ -25,7 +25,7 @@ public class FightTests : GameTest
         return Get<Fighter>("Player");
     }
 
-    internal static void Run(string command) => Program.Run(command.Split(' '));
+    internal static void Run(string command) => Program.Run(Program.Words(command));
 
     /// <summary>A tap on the enemy's half, high or low, and the punch it plays, hitting the enemy's head or body.</summary>
     static void Punch(bool high, string enemy = "Jahel")
