@@ -254,7 +254,7 @@ public class DetectiveTests : GameTest
     }
 
     [Fact]
-    public void The_instagram_prompt_shows_near_the_hero_and_the_share_and_capture_buttons_work()
+    public void The_instagram_prompt_shows_near_the_hero_the_share_capture_and_detail_buttons_work()
     {
         Polici();
         Assert.True(Obj("Instagram").GetComponent<InGameIntegration>().textAnimator.GetBool("show"));
@@ -271,6 +271,9 @@ public class DetectiveTests : GameTest
         Assert.Contains("[OpenURL] http://Instagram.com/_u/examplestudio", output.ToString());
         Assert.Contains("[Share]", output.ToString());
         Assert.Contains("[CaptureScreenshot] LootiWar", output.ToString());
+        Assert.True(Obj("Details").activeSelf);
+        Run("send Shop ToggleGraphicDetail true");
+        Assert.False(Host.Find("Details").activeSelf);
         var share = Obj("Share").GetComponent<Share>();
         Assert.False(share.shareButton.activeSelf);
         Run("pause on");

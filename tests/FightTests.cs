@@ -121,6 +121,18 @@ public class FightTests : GameTest
     }
 
     [Fact]
+    public void After_a_kill_the_background_slide_lets_the_next_enemy_come()
+    {
+        var fighter = Level();
+        Knockout(fighter);
+        Host.Seconds(1f);
+        Assert.Equal(0, (int)fighter.enemy.life);
+        Run("anim Camera Slide");
+        Run("anim Camera Idle");
+        Assert.Equal(10, (int)fighter.enemy.life);
+    }
+
+    [Fact]
     public void An_enemy_hit_costs_three_a_matching_block_stops_it_and_charges_chak_and_a_defender_takes_some()
     {
         var fighter = Level();
