@@ -12,7 +12,7 @@ public static partial class Scenes
 {
     static void CarStunt()
     {
-        var at = Data<PoliciData>("CarStunt").layout;
+        var at = Data<LayoutData>("CarStunt").layout;
         var camera = Make<Camera>("Camera", null, "MainCamera");
         camera.transform.position = new Vector3(0, 1, -10);
 
@@ -54,10 +54,7 @@ public static partial class Scenes
         road.AddComponent<BoxCollider>().isTrigger = true;
         GameObject Place(string name, string tag)
         {
-            var go = Child(name, null);
-            go.tag = tag;
-            var p = at[name];
-            go.transform.position = new Vector3(p[0], p[1], p[2]);
+            var go = Laid(at, name, tag);
             go.AddComponent<BoxCollider>().isTrigger = tag != "Obstacle" && tag != "Head";
             return go;
         }

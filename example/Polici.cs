@@ -8,21 +8,12 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-    class PoliciData { public Dictionary<string, float[]> layout; }
+    class LayoutData { public Dictionary<string, float[]> layout; }
 
     static void Polici()
     {
-        var at = Data<PoliciData>("Polici").layout;
-        GameObject Place(string name, string tag = null, Transform parent = null)
-        {
-            var go = Child(name, parent);
-            if (tag != null) go.tag = tag;
-            var p = at[name];
-            go.transform.position = new Vector3(p[0], p[1], p[2]);
-            if (p.Length > 3) go.transform.eulerAngles = new Vector3(0, p[3], 0);
-            if (p.Length > 6) go.transform.localScale = new Vector3(p[4], p[5], p[6]);
-            return go;
-        }
+        var at = Data<LayoutData>("Polici").layout;
+        GameObject Place(string name, string tag = null) => Laid(at, name, tag);
 
         var fighter = FightLevel();
         var manager = fighter.gameManager;
@@ -64,7 +55,7 @@ public static partial class Scenes
 
         var elevator = Place("Elevator", "Elevator").AddComponent<Elevator>();
         elevator.gameObject.AddComponent<BoxCollider>();
-        elevator.up = Place("ElevatorTop", null, null).transform;
+        elevator.up = Place("ElevatorTop").transform;
         Fill(elevator, elevator.transform);
 
         var setPiece = Place("SetPiece", "SetPiece").AddComponent<SetPieceTtrigger>();
@@ -118,6 +109,19 @@ public static partial class Scenes
         Fill(prompt, prompt.transform);
         var share = Make<Share>("Share");
         Fill(share, share.transform);
+    }
+
+    /// <summary>An object of a laid-out scene: at its place in the layout (x, y, z, and the turn about y
+    /// and the scale where given), tagged as the code finds it.</summary>
+    static GameObject Laid(Dictionary<string, float[]> layout, string name, string tag)
+    {
+        var go = Child(name, null);
+        if (tag != null) go.tag = tag;
+        var p = layout[name];
+        go.transform.position = new Vector3(p[0], p[1], p[2]);
+        if (p.Length > 3) go.transform.eulerAngles = new Vector3(0, p[3], 0);
+        if (p.Length > 6) go.transform.localScale = new Vector3(p[4], p[5], p[6]);
+        return go;
     }
 
     /// <summary>A bullet of the ring the gun reuses: its body, collider and the Bullete that reports hits.</summary>

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
@@ -9,12 +8,6 @@ using Xunit;
 /// <summary>Boot, loading screen and main menu (JOBS B1, B2, M1, M2), driven as the example drives them.</summary>
 public class BootTests : GameTest
 {
-    static void StartGame()
-    {
-        Scenes.Start();
-        Host.Seconds(2f);
-    }
-
     [Fact]
     public void The_game_starts_at_loading_goes_through_intro_and_opens_the_main_menu()
     {
@@ -50,7 +43,7 @@ public class BootTests : GameTest
     [Fact]
     public void A_first_launch_makes_a_new_save_gives_twelve_films_and_shows_the_message_once_per_version()
     {
-        StartGame();
+        Boot();
         Assert.Equal(1, ObscuredPrefs.GetInt("firsttimePlay"));
         Assert.Equal(12, ObscuredPrefs.GetInt("movie"));
         Assert.Equal(3, ObscuredPrefs.GetInt("Chack_Amount"));
@@ -75,7 +68,7 @@ public class BootTests : GameTest
     [Fact]
     public void Start_fades_and_sends_the_player_home_through_the_loading_screen_once()
     {
-        StartGame();
+        Boot();
         Host.Triggers.Clear();
         Send("MainMenu", "LoadGame");
         Send("MainMenu", "LoadGame");
@@ -90,7 +83,7 @@ public class BootTests : GameTest
     [Fact]
     public void Exit_quits_after_the_fade_and_escape_quits_at_once()
     {
-        StartGame();
+        Boot();
         Send("MainMenu", "Exit");
         Host.Seconds(0.9f);
         Assert.False(Host.QuitRequested);
@@ -98,7 +91,7 @@ public class BootTests : GameTest
         Assert.True(Host.QuitRequested);
 
         Host.Reset();
-        StartGame();
+        Boot();
         Program.Run(new[] { "key", "Escape" });
         Assert.True(Host.QuitRequested);
     }
@@ -106,7 +99,7 @@ public class BootTests : GameTest
     [Fact]
     public void The_sound_button_toggles_mute_and_the_menu_button_shows_it()
     {
-        StartGame();
+        Boot();
         var menu = Get<MainMenu>("MainMenu");
         var shop = GameObject.FindGameObjectWithTag("Shop").GetComponent<ShopSystem>();
         Assert.Equal(1, ObscuredPrefs.GetInt("Mute"));
@@ -123,19 +116,15 @@ public class BootTests : GameTest
     [Fact]
     public void The_links_clear_data_test_player_and_fake_level_do_their_part()
     {
-        StartGame();
-        var output = new StringWriter();
-        var console = Console.Out;
-        Console.SetOut(output);
-        try
+        Boot();
+        var output = Printed(() =>
         {
             Send("MainMenu", "Instagram");
             Send("MainMenu", "CafeBazar");
-        }
-        finally { Console.SetOut(console); }
-        Assert.Contains("[OpenURL] http://Instagram.com/_u/quavotia", output.ToString());
-        Assert.Contains("setPackage(com.farsitel.bazaar)", output.ToString());
-        Assert.Contains("startActivity", output.ToString());
+        });
+        Assert.Contains("[OpenURL] http://Instagram.com/_u/quavotia", output);
+        Assert.Contains("setPackage(com.farsitel.bazaar)", output);
+        Assert.Contains("startActivity", output);
 
         ObscuredPrefs.SetInt("level", 4);
         Send("MainMenu", "SetFakeLevel");

@@ -258,19 +258,15 @@ public class DetectiveTests : GameTest
     {
         Polici();
         Assert.True(Obj("Instagram").GetComponent<InGameIntegration>().textAnimator.GetBool("show"));
-        var output = new System.IO.StringWriter();
-        var console = System.Console.Out;
-        System.Console.SetOut(output);
-        try
+        var output = Printed(() =>
         {
             Run("send Instagram GoInstagram");
             Run("send Share shareScreenShot");
             Run("send Player CaptureScreenShot");
-        }
-        finally { System.Console.SetOut(console); }
-        Assert.Contains("[OpenURL] http://Instagram.com/_u/examplestudio", output.ToString());
-        Assert.Contains("[Share]", output.ToString());
-        Assert.Contains("[CaptureScreenshot] LootiWar", output.ToString());
+        });
+        Assert.Contains("[OpenURL] http://Instagram.com/_u/examplestudio", output);
+        Assert.Contains("[Share]", output);
+        Assert.Contains("[CaptureScreenshot] LootiWar", output);
         Assert.True(Obj("Details").activeSelf);
         Run("send Shop ToggleGraphicDetail true");
         Assert.False(Host.Find("Details").activeSelf);

@@ -11,8 +11,7 @@ public class FaceTests : GameTest
     /// <summary>The case of a film part on the given level, after the boot.</summary>
     static FaceRecognazation Case(int level = 1)
     {
-        Scenes.Start();
-        Host.Seconds(2f);
+        Boot();
         ObscuredPrefs.SetInt("filmingLevel", level);
         ObscuredPrefs.SetInt("questKind0", (int)QuestKind.FaceRecognize);
         Run("load Face");

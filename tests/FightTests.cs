@@ -13,8 +13,7 @@ public class FightTests : GameTest
 
     internal static Fighter LevelIn(string scene, params string[] prefs)
     {
-        Scenes.Start();
-        Host.Seconds(2f);
+        Boot();
         ObscuredPrefs.SetInt("questKind0", (int)QuestKind.Kill);
         ObscuredPrefs.SetInt("questCount0", 2);
         ObscuredPrefs.SetFloat("heroLife", 1f);
@@ -45,6 +44,15 @@ public class FightTests : GameTest
         Assert.Equal(0, (int)fighter.enemy.life);
     }
 
+    /// <summary>A special's button, started on the next frame, and its animation played out.</summary>
+    static void FireSpecial(int kind)
+    {
+        Run("send Player Special_Button " + kind);
+        Run("frames 1");
+        Run("anim Hero Special");
+        Run("anim Hero Guard");
+    }
+
     /// <summary>The enemy's punch landing on the hero's head or body while the player holds (or not) the block.</summary>
     static void EnemyPunch(bool high, string enemy = "Jahel")
     {
@@ -56,8 +64,7 @@ public class FightTests : GameTest
     [Fact]
     public void The_level_starts_with_its_quest_panels_the_selected_items_and_no_run_coins()
     {
-        Scenes.Start();
-        Host.Seconds(2f);
+        Boot();
         ObscuredPrefs.SetInt("questKind0", (int)QuestKind.Chack);
         ObscuredPrefs.SetInt("questCount0", 3);
         ObscuredPrefs.SetInt("HS_Coins", 40);
@@ -270,20 +277,14 @@ public class FightTests : GameTest
         Assert.False(fighter.attachments.SpecialButton_Assets.activeSelf);
         Host.Seconds(7f);
         Assert.True(fighter.attachments.SpecialButton_Assets.activeSelf);
-        Run("send Player Special_Button 5");
-        Run("frames 1");
-        Run("anim Hero Special");
-        Run("anim Hero Guard");
+        FireSpecial(5);
         Assert.Equal(12, (int)fighter.fighter.life);
         Assert.Equal(0f, ObscuredPrefs.GetFloat("Tealife"));
         Assert.True(fighter.UseAsset());
         Assert.False(fighter.attachments.SpecialButton_Technique.activeSelf);
         Host.Seconds(40f);
         Assert.True(fighter.attachments.SpecialButton_Technique.activeSelf);
-        Run("send Player Special_Button 4");
-        Run("frames 1");
-        Run("anim Hero Special");
-        Run("anim Hero Guard");
+        FireSpecial(4);
         Assert.Equal(4, (int)fighter.enemy.life);
         Assert.Equal(1, (int)fighter.TechniqueCount());
     }

@@ -25,6 +25,24 @@ public abstract class GameTest : IDisposable
         File.Delete(prefs);
     }
 
+    /// <summary>A new player's start, on to the main menu once the boot is done.</summary>
+    protected static void Boot()
+    {
+        Scenes.Start();
+        Host.Seconds(2f);
+    }
+
+    /// <summary>What the commands print to the console, as the example shows it.</summary>
+    protected static string Printed(Action commands)
+    {
+        var output = new StringWriter();
+        var console = Console.Out;
+        Console.SetOut(output);
+        try { commands(); }
+        finally { Console.SetOut(console); }
+        return output.ToString();
+    }
+
     protected static GameObject Obj(string name) => Program.Find(name);
     protected static T Get<T>(string name) => Program.Find(name).GetComponent<T>();
     protected static void Send(string obj, string method, params string[] args) => Program.Run(new[] { "send", obj, method }.Concat(args).ToArray());

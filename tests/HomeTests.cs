@@ -8,8 +8,7 @@ public class HomeTests : GameTest
 {
     static HomeManager GoHome()
     {
-        Scenes.Start();
-        Host.Seconds(2f);
+        Boot();
         Send("MainMenu", "LoadGame");
         Host.Seconds(1.2f);
         Assert.Equal("Home", Application.loadedLevelName);

@@ -10,8 +10,7 @@ public class MedalTests : GameTest
 
     static MedalManager Medal(int courage, int humor, int intelligence, int artistic)
     {
-        Scenes.Start();
-        Host.Seconds(2f);
+        Boot();
         ObscuredPrefs.SetInt("homeTutorial", 1);
         foreach (var (trait, points) in new[] { ("courae", courage), ("sensofhumor", humor), ("intelligence", intelligence), ("artistic", artistic) })
             ObscuredPrefs.SetInt(trait, points);

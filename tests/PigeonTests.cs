@@ -10,8 +10,7 @@ public class PigeonTests : GameTest
 
     static PeigeonController Pigeon(int heartsTaken = 0)
     {
-        Scenes.Start();
-        Host.Seconds(2f);
+        Boot();
         ObscuredPrefs.SetInt("homeTutorial", 1);
         ObscuredPrefs.SetInt("money", 40);
         Run("load Home");

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using CodeStage.AntiCheat.ObscuredTypes;
 using Soomla.Store;
 using UnityEngine;
@@ -8,17 +6,16 @@ using Xunit;
 /// <summary>The shop overlay, coin packs, rewarded video and ads (JOBS $1–$3), on the Shop object the boot keeps.</summary>
 public class ShopTests : GameTest
 {
-    static ShopSystem Boot()
+    static ShopSystem Shop()
     {
-        Scenes.Start();
-        Host.Seconds(2f);
+        Boot();
         return Get<ShopSystem>("Shop");
     }
 
     [Fact]
     public void The_counters_follow_the_prefs_and_show_opens_and_closes_the_shop_panel()
     {
-        var shop = Boot();
+        var shop = Shop();
         ObscuredPrefs.SetInt("money", 120);
         ObscuredPrefs.SetInt("movie", 7);
         Host.Frame();
@@ -42,7 +39,7 @@ public class ShopTests : GameTest
     [InlineData("coin5", 12000, 100)]
     public void A_paid_pack_grants_its_money_and_films(string pack, int money, int films)
     {
-        var shop = Boot();
+        var shop = Shop();
         StoreInventory.PayNextPurchaseForTest();
         Send("Shop", "Purchase", pack);
         Assert.Equal(money, ObscuredPrefs.GetInt("money"));
@@ -54,13 +51,9 @@ public class ShopTests : GameTest
     [Fact]
     public void An_unpaid_purchase_is_cancelled_and_a_paid_one_inside_two_seconds_of_the_last_pays_nothing()
     {
-        Boot();
-        var output = new StringWriter();
-        var console = Console.Out;
-        Console.SetOut(output);
-        try { Send("Shop", "Purchase", "coin1"); }
-        finally { Console.SetOut(console); }
-        Assert.Contains("purchase of coin1 cancelled", output.ToString());
+        Shop();
+        var output = Printed(() => Send("Shop", "Purchase", "coin1"));
+        Assert.Contains("purchase of coin1 cancelled", output);
         Assert.Equal(0, ObscuredPrefs.GetInt("money"));
 
         StoreInventory.PayNextPurchaseForTest();
@@ -78,7 +71,7 @@ public class ShopTests : GameTest
     [Fact]
     public void A_rewarded_video_pays_fifty_coins_and_the_ads_helpers_report_the_network()
     {
-        var shop = Boot();
+        var shop = Shop();
         Host.Triggers.Clear();
         Send("Shop", "ShowVideo");
         Assert.Equal(50, ObscuredPrefs.GetInt("money"));
@@ -95,7 +88,7 @@ public class ShopTests : GameTest
     [Fact]
     public void Audio_and_graphic_toggles_flip_their_prefs_and_buttons()
     {
-        var shop = Boot();
+        var shop = Shop();
         Send("Shop", "AudioToggle", "true");
         Assert.Equal(0, ObscuredPrefs.GetInt("Mute"));
         Assert.Equal(0f, AudioListener.volume);

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
@@ -11,8 +10,7 @@ public class StoryTests : GameTest
     /// <summary>A new save whose last finished level is given, in the Story scene with the tutorial seen.</summary>
     static StoryManager Story(int level, bool tutorialSeen = true)
     {
-        Scenes.Start();
-        Host.Seconds(2f);
+        Boot();
         ObscuredPrefs.SetInt("level", level);
         ObscuredPrefs.SetInt("storyTutorial", tutorialSeen ? 1 : 0);
         Program.Run(new[] { "load", "Story" });
@@ -111,8 +109,7 @@ public class StoryTests : GameTest
     [Fact]
     public void A_no_story_film_goes_straight_to_its_level()
     {
-        Scenes.Start();
-        Host.Seconds(2f);
+        Boot();
         ObscuredPrefs.SetInt("level", 4);
         Program.Run(new[] { "load", "Story" });
         Assert.Equal("Face", ObscuredPrefs.GetString("targetLevel"));
@@ -189,12 +186,8 @@ public class StoryTests : GameTest
         Assert.Equal(story.amarHighlight, story.amar[0].RutineDifficultyImage.color);
         Assert.Equal(story.MovieDifficulty(1) / story.amarScaleFactor, story.amar[1].MovieDifficultyImage.transform.localScale.y, 4);
 
-        var output = new StringWriter();
-        var console = System.Console.Out;
-        System.Console.SetOut(output);
-        try { Send("StoryManager", "SearchForWord", "کافه"); }
-        finally { System.Console.SetOut(console); }
-        Assert.Contains("in seq 2 / plane 0", output.ToString());
+        var output = Printed(() => Send("StoryManager", "SearchForWord", "کافه"));
+        Assert.Contains("in seq 2 / plane 0", output);
 
         // Movie 6 shares its routine difficulty (25) with movies 0 and 2; the later one is kept.
         story.story[2].films[0].questKind = QuestKind.Zaye;

@@ -14,8 +14,7 @@ public class StuntTests : GameTest
     /// and the side sensors told the car is on the road, as the physics would.</summary>
     static CarEngine Stunt(params string[] prefs)
     {
-        Scenes.Start();
-        Host.Seconds(2f);
+        Boot();
         ObscuredPrefs.SetInt("questKind0", (int)QuestKind.St_EndLine);
         ObscuredPrefs.SetInt("questCount0", 1);
         foreach (var kv in prefs.Select(p => p.Split('='))) ObscuredPrefs.SetInt(kv[0], int.Parse(kv[1]));
