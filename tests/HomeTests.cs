@@ -119,6 +119,13 @@ public class HomeTests : GameTest
         Assert.DoesNotContain("fader: show", Host.Triggers);
         Host.Seconds(2f);
         Assert.Single(Host.Triggers, "fader: show");
+        Send("MapManager", "OpenMapPolici");
+        Assert.True(map.mapsPoliciPanel.activeSelf);
+        Send("MapManager", "CloseMapPage");
+        Assert.False(map.mapsPoliciPanel.activeSelf);
+        map.updateAlert.SetActive(true);
+        Send("MapManager", "HideAlert");
+        Assert.False(map.updateAlert.activeSelf);
         Send("MapManager", "LoadHighScores");
         Host.Seconds(2f);
         Assert.Equal("Login", ObscuredPrefs.GetString("targetLevel"));

@@ -37,6 +37,9 @@ public class StuntTests : GameTest
     {
         var car = Stunt();
         Assert.True(car.stuntUi.ingameUIPanel.activeSelf);
+        Run("send Player ShowTutorial true");
+        Assert.True(car.stuntUi.tutorialPanel.activeSelf);
+        Assert.False(car.stuntUi.startPanel.activeSelf);
         Press("TouchGas");
         Assert.Equal(CarInput.TakeOff, car.carInput);
         Assert.False(car.stuntUi.stargGasGuide.activeSelf);
