@@ -65,9 +65,7 @@ public static partial class Scenes
         for (int i = 0; i < 2; i++) Make<Rigidbody>("Debris" + i, setPiece.transform).isKinematic = true;
         Make<ParticleSystem>("Dust", setPiece.transform).gameObject.SetActive(false);
 
-        var sound = Make<Sound>("Sound");
-        sound.clips = new AudioSource[32];
-        Fill(sound, sound.transform);
+        Sounds();
         Fill(manager, manager.transform);
     }
 

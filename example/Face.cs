@@ -47,8 +47,6 @@ public static partial class Scenes
         hints.miniGame = game;
         Fill(hints, hints.transform);
 
-        var sound = Make<Sound>("Sound");
-        sound.clips = new AudioSource[32];
-        Fill(sound, sound.transform);
+        Sounds();
     }
 }

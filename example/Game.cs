@@ -106,9 +106,7 @@ public static partial class Scenes
         fighter.groundTest.character = fighter.transform;
         fighter.groundTest.gameManager = manager;
 
-        var sound = Make<Sound>("Sound");
-        sound.clips = new AudioSource[32];
-        Fill(sound, sound.transform);
+        Sounds();
         var gunSound = Make<SoundGun>("SoundGun");
         gunSound.clips = new AudioSource[3];
         Fill(gunSound, gunSound.transform);
@@ -116,6 +114,14 @@ public static partial class Scenes
         Fill(fighter, fighter.transform);
         Fill(manager, manager.transform);
         return fighter;
+    }
+
+    /// <summary>The level's sound player: a source for each of the 32 clips Sound.Play indexes.</summary>
+    static void Sounds()
+    {
+        var sound = Make<Sound>("Sound");
+        sound.clips = new AudioSource[32];
+        Fill(sound, sound.transform);
     }
 
     /// <summary>GameManager's quest panels, each an object of its own: the clapper, the success panel

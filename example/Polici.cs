@@ -87,8 +87,6 @@ public static partial class Scenes
         fighter.generadeCol = grenade.gameObject.AddComponent<SphereCollider>();
         grenade.detective = fighter;
         Fill(grenade, grenade.transform);
-        fighter.exploreSetting.wallDetector = Make<BoxCollider>("WallDetector", fighter.transform);
-        Fill(fighter.exploreSetting, fighter.transform);
 
         var car = Place("Car").AddComponent<CarScript>();
         car.fighter = fighter;
