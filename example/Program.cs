@@ -14,8 +14,8 @@ using UnityEngine.UI;
 public static class Program
 {
     const string Help = "commands: send OBJECT METHOD [ARG] | tap OBJECT | touch X Y | release | key KEYCODE | frames N | wait SECONDS |\n" +
-                        "          trigger|collide OBJECT OTHER [enter|stay|exit] | anim OBJECT STATE [TAG] | drag OBJECT DX [DY] |\n" +
-                        "          load SCENE | pos OBJECT | pause on|off | show | prefs [KEY…] | set KEY VALUE | quit";
+                        "          trigger|collide OBJECT OTHER [enter|stay|exit] | anim OBJECT STATE [TAG] | drag OBJECT DX [DY [DZ]] |\n" +
+                        "          load SCENE [edit] | pos OBJECT | pause on|off | show | prefs [KEY…] | set KEY VALUE | quit";
 
     static readonly Dictionary<Component, string> shown = new Dictionary<Component, string>();
     static readonly Dictionary<GameObject, bool> active = new Dictionary<GameObject, bool>();
@@ -45,6 +45,7 @@ public static class Program
     /// <summary>Runs one command the way a player, a UI button or the engine would; true to print every text.</summary>
     public static bool Run(string[] w)
     {
+        if (InputCommands.Contains(w[0])) Host.RunStarts();
         switch (w[0])
         {
             case "send": Click(Find(w[1]), w[2], w.Skip(3).ToArray()); Host.Frame(); break;
@@ -60,12 +61,15 @@ public static class Program
             case "frames": Host.Frames(int.Parse(w[1])); break;
             case "wait": Host.Seconds(Num(w[1])); break;
             case "trigger":
-            case "collide": Host.Contact(Find(w[1]), Find(w[2]), w[0] == "trigger", w.Length > 3 ? w[3] : "enter"); Host.Frame(); break;
+            case "collide":
+                if (!Host.Contact(Find(w[1]), Find(w[2]), w[0] == "trigger", w.Length > 3 ? w[3] : "enter")) Console.WriteLine("  no contact: an object is inactive or its colliders off");
+                Host.Frame();
+                break;
             case "anim": Find(w[1]).GetComponent<Animator>().EnterState(w[2], w.Length > 3 ? w[3] : w[2]); Host.Frame(); break;
             case "show": return true;
-            case "drag": Find(w[1]).transform.localPosition += new Vector3(Num(w[2]), w.Length > 3 ? Num(w[3]) : 0, 0); Host.Frame(); break;
-            case "load": Host.LoadScene(w[1]); Host.Frame(); break;
-            case "pos": var p = Find(w[1]).transform.position; Console.WriteLine(FormattableString.Invariant($"  {w[1]} at ({p.x:0.##}, {p.y:0.##}, {p.z:0.##})")); break;
+            case "drag": Find(w[1]).transform.localPosition += new Vector3(Num(w[2]), w.Length > 3 ? Num(w[3]) : 0, w.Length > 4 ? Num(w[4]) : 0); Host.Frame(); break;
+            case "load": Host.LoadScene(w[1], w.Length < 3 || w[2] != "edit"); Host.Frame(); break;
+            case "pos": Console.WriteLine("  " + Describe(w[1])); break;
             case "set":
                 if (int.TryParse(w[2], out int i)) PlayerPrefs.SetInt(w[1], i);
                 else if (float.TryParse(w[2], NumberStyles.Float, CultureInfo.InvariantCulture, out float f)) PlayerPrefs.SetFloat(w[1], f);
@@ -83,6 +87,23 @@ public static class Program
     }
 
     static float Num(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+
+    /// <summary>The commands that are input: they reach a scene after the Start of its scripts.</summary>
+    static readonly string[] InputCommands = { "send", "tap", "touch", "release", "key", "trigger", "collide", "anim", "drag", "pause" };
+
+    /// <summary>Where an object is and how it is turned, and what else of it shows: hidden, an image's
+    /// fill, a renderer's sorting order, its sound.</summary>
+    static string Describe(string name)
+    {
+        var go = Find(name);
+        Vector3 p = go.transform.position, r = go.transform.eulerAngles;
+        var text = FormattableString.Invariant($"{name} at ({p.x:0.##}, {p.y:0.##}, {p.z:0.##}) turned ({r.x:0.#}, {r.y:0.#}, {r.z:0.#})");
+        if (!go.activeInHierarchy) text += ", hidden";
+        if (go.GetComponent<Image>() is Image image) text += FormattableString.Invariant($", fill {image.fillAmount:0.##}");
+        if (go.GetComponent<Renderer>() is Renderer renderer) text += $", sorting order {renderer.sortingOrder}";
+        if (go.GetComponent<AudioSource>() is AudioSource sound) text += sound.isPlaying ? ", sound playing" : ", sound stopped";
+        return text;
+    }
 
     /// <summary>What Unity's event system tells the screen's touch panel when a finger goes down or up:
     /// the scripts that listen for it (an event trigger's target) get the call.</summary>

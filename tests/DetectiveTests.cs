@@ -251,6 +251,11 @@ public class DetectiveTests : GameTest
         Run("send Car PressRestart");
         Assert.Equal("Polici", Application.loadedLevelName);
         Assert.NotSame(car, Obj("Car").GetComponent<CarScript>());
+        // The reloaded level's scripts start before the next button reaches them, so the hero walks.
+        Run("send Player StartGame");
+        Run("touch 1100 300");
+        Host.Seconds(1f);
+        Assert.True(Obj("Player").transform.position.x > 1);
     }
 
     [Fact]

@@ -108,6 +108,15 @@ public class FightTests : GameTest
         Punch(true);
         Punch(false);
         Assert.Equal(9, (int)fighter.enemy.life);
+        // While the enemy punches, his body's collider is off and a punch passes through.
+        Run("touch 1500 200");
+        Run("anim Hero PunchRight");
+        Run("anim Jahel PunchRight attacking");
+        Run("trigger Hero_RightHand Jahel_Body");
+        Run("anim Jahel Idle");
+        Run("anim Hero Guard");
+        Run("release");
+        Assert.Equal(9, (int)fighter.enemy.life);
         Knockout(fighter);
         Assert.Equal(1, (int)fighter.enemyCount);
         Assert.Equal(2, ObscuredPrefs.GetInt("HS_Coins"));
@@ -371,7 +380,7 @@ public class FightTests : GameTest
         Run("anim Camera EnemyDown");
         Run("anim Camera Idle");
         Host.Seconds(3f);
-        Knockout(fighter, "OO7");
+        Knockout(fighter);
         Host.Seconds(4f);
         var manager = Get<GameManager>("GameController");
         Assert.True(manager.levelIsComplete);

@@ -16,6 +16,7 @@ public class PigeonTests : GameTest
         Run("load Home");
         Run("send HomeManager Button_LoadLevel Pigeon");
         ObscuredPrefs.SetInt("homanyHeartPigeon", heartsTaken);
+        Random.InitState(1);
         Run("frames 2");
         Assert.Equal("Pigeon", Application.loadedLevelName);
         return Get<PeigeonController>("Pigeon");
@@ -40,11 +41,15 @@ public class PigeonTests : GameTest
         Assert.True(body.velocity.x < 0);
         Run("release");
 
-        Run("trigger Pigeon Coin1_0");
-        Run("trigger Pigeon Coin2_3");
+        var coins = bird.allCoins.Select(zone => zone.zone_coins.First(c => c.activeSelf).name).ToList();
+        Run("trigger Pigeon " + coins[0]);
+        Run("trigger Pigeon " + coins[1]);
         Assert.Equal("2+ ", bird.score_Text.text);
-        Assert.Null(Host.Find("Coin1_0"));
-        Run("trigger Pigeon Heart1");
+        Assert.Null(Host.Find(coins[0]));
+        var hidden = bird.allCoins[0].zone_coins.First(c => !c.activeSelf).name;
+        Run("trigger Pigeon " + hidden);
+        Assert.Equal("2+ ", bird.score_Text.text);
+        Run("trigger Pigeon " + bird.heartObjects.Single(h => h.activeSelf).name);
         Assert.Equal("4", bird.life_Text.text);
         Assert.Equal(1, ObscuredPrefs.GetInt("homanyHeartPigeon"));
 
@@ -59,7 +64,7 @@ public class PigeonTests : GameTest
         Host.Frame();
         Assert.Equal(3, ObscuredPrefs.GetInt("PigeonLife"));
         bird = Get<PeigeonController>("Pigeon");
-        Run("trigger Pigeon Coin1_1");
+        Run("trigger Pigeon " + bird.allCoins[0].zone_coins.First(c => c.activeSelf).name);
         Run("send Pigeon End");
         Assert.Equal(41, ObscuredPrefs.GetInt("money"));
         Assert.Equal(0f, ObscuredPrefs.GetFloat("pigeon"));

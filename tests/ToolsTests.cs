@@ -105,6 +105,29 @@ public class ToolsTests : GameTest
     }
 
     [Fact]
+    public void Outside_play_the_stage_buttons_move_the_camera_sample_a_tile_and_every_asset_follows_its_marker()
+    {
+        Run("load OpenWorld edit");
+        var world = Get<OpenWorld>("OpenWorld");
+        Run("send OpenWorld Reset");
+        Run("send OpenWorld NextStageRight");
+        Assert.Equal(100f, world.camSample.position.x);
+        Assert.Equal(5, world.CurrentWorldStage());
+        Run("send OpenWorld CreatePoint");
+        Run("send OpenWorld NextStageLeft");
+        Assert.Equal(0f, world.camSample.position.x);
+        Run("send OpenWorld CreatePoint");
+        // Each tile names its points from 0 again; the path of the current tile's point finds it.
+        Run("send OpenWorld ChangeShape \"root 5/point  0\" Trees0 1");
+        Assert.Same(Obj("Trees0").transform, world.world[4].asset[0].childShape);
+
+        Run("load LevelDesigner edit");
+        var designer = Get<LevelDesigner>("LevelDesigner");
+        Run("send LevelDesigner CreatePoints");
+        Assert.Same(designer.level[0].houseA[0].transform, designer.objects.houseA[0].transform.parent);
+    }
+
+    [Fact]
     public void The_small_parts_log_on_screen_follow_the_finger_sound_the_explosion_and_rotate()
     {
         Run("load Tools");

@@ -49,7 +49,7 @@ namespace UnityEngine
         }
 
         /// <summary>No state machine consumes triggers here; the host is told of each one set, and of each
-        /// bool that changes (a panel's "show", say).</summary>
+        /// bool or integer that changes (a panel's "show", a car's lane, say).</summary>
         public void SetTrigger(string name) => Host.Triggers.Add($"{this.name}: {name}");
         public void ResetTrigger(string name) { }
         public void SetBool(string name, bool value)
@@ -58,7 +58,11 @@ namespace UnityEngine
             parameters[name] = value;
         }
         public void SetFloat(string name, float value) => parameters[name] = value;
-        public void SetInteger(string name, int value) => parameters[name] = value;
+        public void SetInteger(string name, int value)
+        {
+            if (GetInteger(name) != value) Host.Triggers.Add($"{this.name}: {name}={value}");
+            parameters[name] = value;
+        }
         public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
         public float GetFloat(string name) => parameters.TryGetValue(name, out var v) && v is float f ? f : 0f;
         public int GetInteger(string name) => parameters.TryGetValue(name, out var v) && v is int i ? i : 0;

@@ -27,8 +27,8 @@ namespace UnityEngine
 
         /// <summary>Errors and exceptions logged since the last Reset, as Unity's console would show them.</summary>
         public static readonly List<string> Errors = new List<string>();
-        /// <summary>Animator triggers set and bools changed since the host last cleared the list
-        /// ("object: trigger", "object: bool=True").</summary>
+        /// <summary>Animator triggers set and bools or integers changed since the host last cleared the list
+        /// ("object: trigger", "object: bool=True", "object: integer=1").</summary>
         public static readonly List<string> Triggers = new List<string>();
         public static bool QuitRequested { get; internal set; }
         /// <summary>Told the name of each scene once it is loaded and awake.</summary>
@@ -43,15 +43,17 @@ namespace UnityEngine
             scenes.Add((name, build));
         }
 
-        /// <summary>Loads a scene now, as the player does with the first scene.</summary>
-        public static void LoadScene(string name) { pendingScene = name; LoadPending(); }
+        /// <summary>Loads a scene now, as the player does with the first scene; outside play (as the editor
+        /// holds a scene open) nothing kept from play stays, only the scripts that execute in edit mode
+        /// wake, and no frame runs them.</summary>
+        public static void LoadScene(string name, bool play = true) { Application.isPlaying = play; pendingScene = name; LoadPending(); }
 
         /// <summary>Clears every object, time, input and log: a new player with no scene loaded.</summary>
         public static void Reset()
         {
             foreach (var go in objects.ToList()) if (!go.destroyed && go.transform.parent == null) Kill(go);
             objects.Clear(); pendingStart.Clear(); invokes.Clear(); coroutines.Clear(); destroys.Clear();
-            pendingScene = null; loading = false; fixedTime = 0; QuitRequested = false;
+            pendingScene = null; loading = false; fixedTime = 0; QuitRequested = false; Application.isPlaying = true;
             Errors.Clear(); Triggers.Clear();
             Time.Reset(); Input.Reset(); Random.InitState(0);
             Application.loadedLevel = -1; Application.loadedLevelName = null;
@@ -60,8 +62,20 @@ namespace UnityEngine
         /// <summary>Prints the count of a log line collapsed since it was last printed.</summary>
         public static void FlushLog() => Debug.Flush();
 
-        public static GameObject Find(string name) =>
-            Objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy) ?? Objects.FirstOrDefault(o => o.name == name);
+        /// <summary>An object by its name, or by a path of names as GameObject.Find takes it ("root 6/point  0"),
+        /// an active one first.</summary>
+        public static GameObject Find(string name)
+        {
+            var path = name.Split('/');
+            bool Fits(GameObject o)
+            {
+                var t = o.transform;
+                for (int i = path.Length - 1; i >= 0; i--, t = t.parent)
+                    if (t == null || t.name != path[i]) return false;
+                return true;
+            }
+            return Objects.FirstOrDefault(o => Fits(o) && o.activeInHierarchy) ?? Objects.FirstOrDefault(Fits);
+        }
 
         // ---- what the player and the engine's other systems deliver ----
         public static void UsePrefsFile(string path) => PlayerPrefs.UseFile(path);
@@ -81,9 +95,11 @@ namespace UnityEngine
         }
 
         /// <summary>Physics: a trigger or collision phase ("enter", "stay", "exit") between two objects,
-        /// sent to the scripts of both as Unity's physics would.</summary>
-        public static void Contact(GameObject a, GameObject b, bool trigger, string phase)
+        /// sent to the scripts of both as Unity's physics would: never to or from an inactive object
+        /// or one whose colliders are all off. False when nothing was sent.</summary>
+        public static bool Contact(GameObject a, GameObject b, bool trigger, string phase)
         {
+            if (!Touchable(a) || !Touchable(b)) return false;
             string suffix = phase == "stay" ? "Stay" : phase == "exit" ? "Exit" : "Enter";
             foreach (var (self, other) in new[] { (a, b), (b, a) })
                 foreach (var m in self.components.OfType<MonoBehaviour>().ToList())
@@ -103,6 +119,13 @@ namespace UnityEngine
                         Call(m, "OnCollision" + suffix + "2D", new Collision2D { gameObject = other });
                     }
                 }
+            return true;
+        }
+
+        static bool Touchable(GameObject go)
+        {
+            var colliders = go.GetComponents<Collider>().Select(c => c.enabled).Concat(go.GetComponents<Collider2D>().Select(c => c.enabled)).ToList();
+            return go.activeInHierarchy && (colliders.Count == 0 || colliders.Contains(true));
         }
 
         // ---- frames ----
@@ -111,6 +134,7 @@ namespace UnityEngine
 
         public static void Frame()
         {
+            if (!Application.isPlaying) { EndFrame(); return; }
             Time.Advance(FrameStep * Time.timeScale);
             RunStarts();
             float frameDelta = Time.deltaTime;
@@ -136,7 +160,8 @@ namespace UnityEngine
             Objects.SelectMany(g => g.components.ToList()).OfType<MonoBehaviour>()
                    .Where(b => b.started).ToList().Where(b => b && b.isActiveAndEnabled);
 
-        static void RunStarts()
+        /// <summary>Start of the scripts that wait for it; Unity runs a new scene's before any input reaches it.</summary>
+        public static void RunStarts()
         {
             foreach (var b in pendingStart.ToList())
             {
@@ -195,7 +220,7 @@ namespace UnityEngine
 
         static void Wake(Component c)
         {
-            if (!c || !c.gameObject.activeInHierarchy) return;
+            if (!c || !c.gameObject.activeInHierarchy || !Application.isPlaying && !c.GetType().IsDefined(typeof(ExecuteInEditMode), true)) return;
             if (!c.awoke) { c.awoke = true; if (c is MonoBehaviour) Call(c, "Awake"); }
             if (c is Behaviour b && b.enabled && c)
             {
@@ -216,7 +241,7 @@ namespace UnityEngine
                 foreach (var c in g.components.ToList())
                 {
                     if (nowActive) Wake(c);
-                    else if (c is MonoBehaviour m && m.enabled) { Call(m, "OnDisable"); StopCoroutines(m); }
+                    else if (c is MonoBehaviour m && m.enabled && m.awoke) { Call(m, "OnDisable"); StopCoroutines(m); }
                 }
             }
         }
@@ -224,7 +249,7 @@ namespace UnityEngine
         internal static void EnabledChanged(Behaviour b, bool on)
         {
             if (loading || !(b is MonoBehaviour)) return;
-            if (on) Wake(b); else Call(b, "OnDisable");
+            if (on) Wake(b); else if (b.awoke) Call(b, "OnDisable");
         }
 
         static MethodInfo[] Methods(Type type, string name)
@@ -407,7 +432,7 @@ namespace UnityEngine
                 return;
             }
             foreach (var go in objects.ToList())
-                if (!go.destroyed && go.transform.parent == null && !go.keep) Kill(go);
+                if (!go.destroyed && go.transform.parent == null && (!go.keep || !Application.isPlaying)) Kill(go);
             Application.loadedLevel = index;
             Application.loadedLevelName = scenes[index].name;
             Time.timeSinceLevelLoad = 0;

@@ -15,7 +15,7 @@ namespace UnityEngine
     public static class Application
     {
         public static bool isEditor => false;
-        public static bool isPlaying => true;
+        public static bool isPlaying { get; internal set; } = true;
         public static RuntimePlatform platform => RuntimePlatform.Android;
         public static string dataPath => Directory.GetCurrentDirectory();
         public static int loadedLevel { get; internal set; } = -1;
