@@ -1,8 +1,8 @@
 // Scene builders for the stunt-car level (CarStunt: CarEngine on the car tagged Player, its
-// wheels, effects, stunt UI, side sensors and hazard icons, and the pickups and hazards tagged as
-// the code finds them, laid out along the road in data/CarStunt.json) and for the animator-lane
-// car (CarAnim, opened with `load CarAnim`: the car its lane animator moves, with the CarAnimation
-// state behaviours).
+// wheels, effects, stunt UI, side sensors and hazard icons, the road with its graphic details, and
+// the pickups and hazards tagged as the code finds them, laid out along the road in
+// data/CarStunt.json) and for the animator-lane car (CarAnim, opened with `load CarAnim`: the car
+// its lane animator moves, with the CarAnimation state behaviours).
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -52,13 +52,14 @@ public static partial class Scenes
         var road = Child("Road", null);
         road.tag = "Ground";
         road.AddComponent<BoxCollider>().isTrigger = true;
+        Child("Details", road.transform).tag = "Details";
         GameObject Place(string name, string tag)
         {
             var go = Laid(at, name, tag);
             go.AddComponent<BoxCollider>().isTrigger = tag != "Obstacle" && tag != "Head";
             return go;
         }
-        for (int i = 1; i <= 6; i++) Place("Coin" + i, "Coin");
+        foreach (var coin in at.Keys.Where(k => k.StartsWith("Coin"))) Place(coin, "Coin");
         foreach (var tag in new[] { "Nitro", "Grip", "Obstacle", "Bomb", "End" }) Place(tag, tag);
         Place("Wall", "Head");
         var setPiece = Place("SetPiece", "SetPiece");

@@ -1,7 +1,7 @@
 // Scene builders for the home hub: Home (the rooms, the level map, the film page, the shop items,
-// the timed bars and the upgrade page), Map (the level map on its own, where the medal screen
-// goes) and Story (the StoryManager that tells a level's story). The stories, items and bars are
-// the project's data in 002_Examples/data.
+// the fade between scenes, the timed bars and the upgrade page), Map (the level map on its own,
+// where the medal screen goes) and Story (the StoryManager that tells a level's story). The
+// stories, items and bars are the project's data in 002_Examples/data.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json;
@@ -59,9 +59,12 @@ public static partial class Scenes
         map.MedalImages = new GameObject[4];
         map.pageImages = new Image[5];
         map.mapItem = new MapItem[20];
+        // The tiles stand in the map's main panel, at home in the map page, so opening either sets them up again.
+        home.layer[0].page = Child("page", home.transform);
+        map.mainPanel = Child("mainPanel", isHome ? home.layer[0].page.transform : map.transform);
         for (int i = 0; i < map.mapItem.Length; i++)
         {
-            var tile = map.mapItem[i] = Make<MapItem>("MapItem" + (i + 1), map.transform);
+            var tile = map.mapItem[i] = Make<MapItem>("MapItem" + (i + 1), map.mainPanel.transform);
             tile.mapManager = map;
             tile.homeManager = home;
             tile.storyManager = home.storyManager;
@@ -79,6 +82,9 @@ public static partial class Scenes
             card.borders = new Image[2];
             Fill(card, card.transform);
         }
+
+        var transition = Make<TransitionFader>("TransitionFader");
+        transition.animator = transition.gameObject.AddComponent<Animator>();
 
         var activities = Make<ActivityManager>("ActivityManager");
         activities.homeManager = home;

@@ -1,6 +1,6 @@
 // Scene builder for the detective level (Polici): the fight level's fighter and GameManager in
 // detective mode, on a street laid out in data/Polici.json: evidence, key and their spots, guards
-// at fight spots, stairs, an elevator up to a floor where a gun-fight set piece waits, a locked
+// at fight spots, stairs and an elevator up to a floor where a gun-fight set piece waits, a locked
 // door, the end, a car to ride, the Instagram prompt and the share button.
 using System.Collections.Generic;
 using System.Linq;
@@ -32,6 +32,7 @@ public static partial class Scenes
         fighter.groundTest.groundLayer = 1 << groundLayer;
         fighter.groundTest.height = fighter.groundTest.characterHeightReverse = 1.2f;
         fighter.groundTest.rayRange = 3f;
+        fighter.groundTest.heightSmooth = 15;
         fighter.groundTest.transform.position = Vector3.up * 1.2f;
 
         InGameItems Item(string name, ItemKinds kind)
@@ -49,6 +50,10 @@ public static partial class Scenes
         Place("Guard2", "FightSpot");
 
         var stairs = Place("Stairs", "Stairs").AddComponent<StairSelector>();
+        // The stairs' way up: a slope from the ground at the stairs to the upper floor's end.
+        stairs.stairUp = Place("StairUp", "Ground").AddComponent<BoxCollider>();
+        stairs.stairUp.gameObject.layer = groundLayer;
+        stairs.stairUp.transform.parent = stairs.transform;
         stairs.buttons = new GameObject[2];
         stairs.stairs = new SpriteRenderer[2];
         Fill(stairs, stairs.transform);
@@ -109,15 +114,15 @@ public static partial class Scenes
         Fill(share, share.transform);
     }
 
-    /// <summary>An object of a laid-out scene: at its place in the layout (x, y, z, and the turn about y
-    /// and the scale where given), tagged as the code finds it.</summary>
+    /// <summary>An object of a laid-out scene: at its place in the layout (x, y, z, and the turn about y,
+    /// the scale and the tilt about z where given), tagged as the code finds it.</summary>
     static GameObject Laid(Dictionary<string, float[]> layout, string name, string tag)
     {
         var go = Child(name, null);
         if (tag != null) go.tag = tag;
         var p = layout[name];
         go.transform.position = new Vector3(p[0], p[1], p[2]);
-        if (p.Length > 3) go.transform.eulerAngles = new Vector3(0, p[3], 0);
+        if (p.Length > 3) go.transform.eulerAngles = new Vector3(0, p[3], p.Length > 7 ? p[7] : 0);
         if (p.Length > 6) go.transform.localScale = new Vector3(p[4], p[5], p[6]);
         return go;
     }

@@ -5,8 +5,8 @@ using Xunit;
 
 /// <summary>The detective level (JOBS D1–D5) on the Polici scene's street (data/Polici.json): evidence
 /// at x 8, 16 and 24, the key at 30, a guard facing away at 40 and one facing the street at 55, the
-/// locked door at 70; to the left stairs at -8, the elevator at -15 up to the set piece's floor
-/// (-40 to -10), the car at -50.</summary>
+/// locked door at 70; to the left stairs at -8 and the elevator at -15 up to the set piece's floor
+/// (-40 to -14), the car at -50.</summary>
 public class DetectiveTests : GameTest
 {
     static Fighter Polici(params string[] prefs) =>
@@ -129,7 +129,9 @@ public class DetectiveTests : GameTest
         Assert.True(stairs.stairUp.enabled);
         Run("release");
 
+        // Down chosen (a touch on the lower half), he walks on along the ground under the stairs.
         WalkTo(hero, -14.9f);
+        Assert.Equal(0f, hero.transform.position.y, 1);
         Run("frames 2");
         Assert.True(Obj("Elevator").GetComponent<Elevator>().upArrow.activeSelf);
         Run("tap Elevator");
@@ -140,13 +142,19 @@ public class DetectiveTests : GameTest
         Host.Seconds(1f);
         Assert.Equal(6f, hero.transform.position.y, 1);
 
-        // Off the floor's edge the ground is five units lower: the hero jumps down and lands.
-        WalkTo(hero, -9);
-        Host.Seconds(0.5f);
+        // Down chosen at the floor's end, the ground is six units lower: the hero jumps down and lands.
+        WalkTo(hero, -12);
         Assert.True(hero.fighter.animator.GetBool("falling"));
         Host.Seconds(3f);
         Assert.False(hero.fighter.animator.GetBool("falling"));
         Assert.Equal(0f, hero.transform.position.y, 1);
+
+        // Up chosen (the upper half) at the stairs' foot, he climbs them to the upper floor.
+        WalkTo(hero, -6);
+        Run("touch 100 600");
+        for (int i = 0; i < 200 && hero.transform.position.x > -17; i++) Host.Frame();
+        Run("release");
+        Assert.Equal(6f, hero.transform.position.y, 1);
     }
 
     /// <summary>Up the elevator and on to the set piece, where the gun fight starts.</summary>

@@ -74,6 +74,17 @@ public class FaceTests : GameTest
     }
 
     [Fact]
+    public void Quitting_a_case_burns_only_the_part_being_played()
+    {
+        Case();
+        ObscuredPrefs.SetInt("filmPartStars0", 2);
+        ObscuredPrefs.SetInt("filmPartStars1", 3);
+        Run("send MiniGameManager QuitGame");
+        Assert.True(Host.QuitRequested);
+        Assert.Equal((0, 3, 1, 1), (ObscuredPrefs.GetInt("filmPartStars0"), ObscuredPrefs.GetInt("filmPartStars1"), ObscuredPrefs.GetInt("currentFilmPart"), ObscuredPrefs.GetInt("FilmBurned")));
+    }
+
+    [Fact]
     public void The_suspect_who_matches_the_witnesses_best_is_the_culprit()
     {
         var game = Case();

@@ -160,6 +160,7 @@ public class HomeTests : GameTest
         Send("MapManager", "LoadTargetLevel", "Story");
         Assert.Equal("Story", ObscuredPrefs.GetString("targetLevel"));
         Assert.Equal(0, ObscuredPrefs.GetInt("NewMap0"));
+        Assert.True(Get<TransitionFader>("TransitionFader").animator.GetBool("show"));
 
         Program.Run(new[] { "load", "Home" });
         Send("MapManager", "LoadTargetLevel", "Polici");
@@ -167,6 +168,7 @@ public class HomeTests : GameTest
         Program.Run(new[] { "load", "Home" });
         Send("MapManager", "LoadTargetLevel", "ComingSoon");
         Assert.True(Get<MapManager>("MapManager").updateAlert.activeSelf);
+        Assert.False(Get<TransitionFader>("TransitionFader").animator.GetBool("show"));
         Host.Seconds(1.5f);
         Assert.Equal("Home", Application.loadedLevelName);
     }
@@ -203,6 +205,12 @@ public class HomeTests : GameTest
         Assert.True(home.mapContinueButton.activeSelf);
         Send("HomeManager", "Button_StartNewFilm");
         Assert.Equal(1, ObscuredPrefs.GetInt("filmingLevel"));
+        // The map page, opened again, sets its tiles up for the film just started.
+        Send("HomeManager", "Button_ClosePages", "false");
+        Send("HomeManager", "Button_OpenPage", "0");
+        Send("MapItem1", "LoadLevel");
+        Assert.True(home.layer[4].page.activeSelf);
+        Assert.False(home.AreYouSureCancelHalfFilm.activeSelf);
 
         ObscuredPrefs.SetInt("filmingLevel", 0);
         Program.Run(new[] { "load", "Home" });

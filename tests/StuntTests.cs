@@ -3,8 +3,8 @@ using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The stunt-car level (JOBS C1–C6) on the CarStunt scene's road (data/CarStunt.json): coins
-/// at x 20 to 30, nitro at 90, grip at 140, a set piece at 180, a wall at 260, a bomb at 320 and the
+/// <summary>The stunt-car level (JOBS C1–C6) on the CarStunt scene's road (data/CarStunt.json): 30 coins
+/// at x 20 to 78, nitro at 90, grip at 140, a set piece at 180, a wall at 260, a bomb at 320 and the
 /// end at 400; and the animator-lane car of the CarAnim scene.</summary>
 public class StuntTests : GameTest
 {
@@ -207,9 +207,13 @@ public class StuntTests : GameTest
         Host.Seconds(1f);
         Assert.True(car.transform.position.x > x + 1);
 
-        ObscuredPrefs.SetString("ShowDetails", "true");
+        Assert.True(Obj("Details").activeSelf);
         Run("send Shop ToggleGraphicDetail true");
+        Assert.False(Host.Find("Details").activeSelf);
         Assert.Equal(LightShadows.None, car.mainLight.shadows);
+        Run("send Shop ToggleGraphicDetail true");
+        Assert.True(Host.Find("Details").activeSelf);
+        Assert.Equal(LightShadows.Hard, car.mainLight.shadows);
         Run("send Player RestartGame");
         Assert.NotSame(car, Get<CarEngine>("Player"));
         Run("send Shop ExitGame");
@@ -220,6 +224,19 @@ public class StuntTests : GameTest
         Run("send Player GoHome");
         Host.Frame();
         Assert.Equal("Home", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void The_roads_coins_meet_the_most_points_and_screws_a_random_goal_can_ask()
+    {
+        Stunt("currentFilmPart=2", "questKind2=11", "questCount2=1");
+        var manager = Get<GameManager>("GameController");
+        (manager.randomQuest[0].kind, manager.randomQuest[0].count) = (RandomQuestKind.A, 6);
+        (manager.randomQuest[1].kind, manager.randomQuest[1].count) = (RandomQuestKind.D, 30);
+        Press("TouchGas");
+        foreach (var coin in GameObject.FindGameObjectsWithTag("Coin")) Run("trigger Player " + coin.name);
+        Assert.True(manager.randomQuest[0].done);
+        Assert.True(manager.randomQuest[1].done);
     }
 
     [Fact]

@@ -108,11 +108,6 @@ public class MiniGameManager : MonoBehaviour
         Application.Quit();
     }
 
-    void OnApplicationQuit()
-    {
-        BurnCurrentFilm();
-    }
-
     void BurnCurrentFilm()
     {
         // In the editor, quitting leaves progress untouched.

@@ -191,7 +191,7 @@ namespace UnityEngine
     {
         public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true) { }
         /// <summary>There is no physics world here: a ray meets the enabled box colliders on the layers of
-        /// the mask, each the unit box of its object's position and scale (its rotation left aside).</summary>
+        /// the mask, each the unit box of its object's position, rotation and scale.</summary>
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
             hitInfo = default;
@@ -200,14 +200,15 @@ namespace UnityEngine
             {
                 var box = go.GetComponent<BoxCollider>();
                 if (!go.activeInHierarchy || (layerMask & (1 << go.layer)) == 0 || !box || !box.enabled) continue;
-                float[] o = { ray.origin.x, ray.origin.y, ray.origin.z }, d = { ray.direction.x, ray.direction.y, ray.direction.z };
-                float[] c = { go.transform.position.x, go.transform.position.y, go.transform.position.z };
+                var turn = Quaternion.Inverse(go.transform.rotation);
+                Vector3 lo = turn * (ray.origin - go.transform.position), ld = turn * ray.direction;
+                float[] o = { lo.x, lo.y, lo.z }, d = { ld.x, ld.y, ld.z };
                 float[] h = { Math.Abs(go.transform.lossyScale.x) / 2, Math.Abs(go.transform.lossyScale.y) / 2, Math.Abs(go.transform.lossyScale.z) / 2 };
                 float near = 0, far = maxDistance;
                 for (int a = 0; a < 3 && near <= far; a++)
                 {
-                    if (Math.Abs(d[a]) < 1e-6f) { if (o[a] < c[a] - h[a] || o[a] > c[a] + h[a]) far = -1; continue; }
-                    float t1 = (c[a] - h[a] - o[a]) / d[a], t2 = (c[a] + h[a] - o[a]) / d[a];
+                    if (Math.Abs(d[a]) < 1e-6f) { if (o[a] < -h[a] || o[a] > h[a]) far = -1; continue; }
+                    float t1 = (-h[a] - o[a]) / d[a], t2 = (h[a] - o[a]) / d[a];
                     near = Math.Max(near, Math.Min(t1, t2));
                     far = Math.Min(far, Math.Max(t1, t2));
                 }
