@@ -59,7 +59,8 @@ public static partial class Scenes
         map.MedalImages = new GameObject[4];
         map.pageImages = new Image[5];
         map.mapItem = new MapItem[20];
-        // The tiles stand in the map's main panel, at home in the map page, so opening either sets them up again.
+        // The tiles stand in the map's main panel, at home in the map page, so opening either sets
+        // them up again.
         home.layer[0].page = Child("page", home.transform);
         map.mainPanel = Child("mainPanel", isHome ? home.layer[0].page.transform : map.transform);
         for (int i = 0; i < map.mapItem.Length; i++)

@@ -38,9 +38,9 @@ public class FightTests : GameTest
     }
 
     /// <summary>Punches high and low in turn until the enemy is down.</summary>
-    static void Knockout(Fighter fighter, string enemy = "Jahel")
+    static void Knockout(Fighter fighter)
     {
-        for (int i = 0; i < 60 && fighter.enemy.life > 0; i++) Punch(i % 2 == 0, enemy);
+        for (int i = 0; i < 60 && fighter.enemy.life > 0; i++) Punch(i % 2 == 0);
         Assert.Equal(0, (int)fighter.enemy.life);
     }
 

@@ -107,21 +107,4 @@ public class MiniGameManager : MonoBehaviour
     {
         Application.Quit();
     }
-
-    void BurnCurrentFilm()
-    {
-        // In the editor, quitting leaves progress untouched.
-        if (Application.isEditor)
-            return;
-        // Quitting in a build counts the current part as failed: it gets zero stars and is
-        // skipped.
-        ObscuredPrefs.SetInt("FilmBurned", 1);
-
-        ObscuredInt curFilm = ObscuredPrefs.GetInt("currentFilmPart");
-
-        string filmPartStars = "filmPartStars" + curFilm;
-        ObscuredPrefs.SetInt(filmPartStars, 0);
-
-		ObscuredPrefs.SetInt ("currentFilmPart", curFilm + 1);
-    }
 }
