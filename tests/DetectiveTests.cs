@@ -211,6 +211,14 @@ public class DetectiveTests : GameTest
         Assert.True(setPiece.isDone);
         Run("frames 1");
         Assert.Equal(GameState.Explore, hero.gameManager.gameState);
+
+        // A set piece with an empty slot links its enemies and is done when they are down.
+        var piece = Scenes.Make<SetPieceTtrigger>("SetPiece2");
+        piece.enemyMembers = new[] { first, null };
+        Run("frames 1");
+        Assert.Same(piece, first.setPieceTrigger);
+        piece.EnemyDied();
+        Assert.True(piece.isDone);
     }
 
     [Fact]
@@ -264,6 +272,19 @@ public class DetectiveTests : GameTest
         Run("touch 1100 300");
         Host.Seconds(1f);
         Assert.True(Obj("Player").transform.position.x > 1);
+
+        // Got in as the level starts, the car stays free to drive once its settling time is over.
+        Run("release");
+        Run("send Car PressRestart");
+        car = Obj("Car").GetComponent<CarScript>();
+        Run("send Player StartGame");
+        Assert.Equal(-0.05f, car.rigidBody.centerOfMass.y);
+        Run($"drag Player {car.transform.position.x - Obj("Player").transform.position.x}");
+        Run("tap Car");
+        Host.Seconds(2.5f);
+        Run("send Car PressTurn");
+        Host.Seconds(1.5f);
+        Assert.Equal(CarDir.Left, car.carDir);
     }
 
     [Fact]

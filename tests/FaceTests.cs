@@ -45,6 +45,7 @@ public class FaceTests : GameTest
         Assert.Equal("6", game.coinText.text);
         Assert.Equal(0.625f, game.clock.fillAmount, 2);
         Run("send FaceRecognazation ClickOnCards 0");
+        Run("send FaceRecognazation ClickOnCards 0");
         Host.Seconds(1f);
         Assert.True(game.SuccessPage.activeSelf);
         Assert.Equal(6, ObscuredPrefs.GetInt("money"));
@@ -82,6 +83,15 @@ public class FaceTests : GameTest
         Run("send MiniGameManager QuitGame");
         Assert.True(Host.QuitRequested);
         Assert.Equal((0, 3, 1, 1), (ObscuredPrefs.GetInt("filmPartStars0"), ObscuredPrefs.GetInt("filmPartStars1"), ObscuredPrefs.GetInt("currentFilmPart"), ObscuredPrefs.GetInt("FilmBurned")));
+
+        // The next launch: a case solved and then quit is not burned.
+        Host.Reset();
+        var game = Case();
+        ToSuspects(game);
+        Run("send FaceRecognazation ClickOnCards 0");
+        Host.Seconds(1f);
+        Run("send MiniGameManager QuitGame");
+        Assert.Equal((3, 1, 0), (ObscuredPrefs.GetInt("filmPartStars1"), ObscuredPrefs.GetInt("currentFilmPart"), ObscuredPrefs.GetInt("FilmBurned")));
     }
 
     [Fact]
@@ -111,6 +121,12 @@ public class FaceTests : GameTest
             Assert.Equal(suspects, new[] { 0, 5, 6, 7 }.Count(f => game.face[f].card.activeSelf));
             Assert.Equal(witnesses, new[] { 1, 2, 3, 4 }.Count(f => game.face[f].card.activeSelf));
         }
+
+        // Stepping to a level with two witnesses scores the suspects with both: 3 + 4 matches.
+        while (game.level.Count < 21) game.level.Add(game.level[0]);
+        game.gameLevel = 19;
+        Run("send FaceRecognazation LoadLevel true");
+        Assert.Equal("7", game.face[0].infoText.text);
     }
 
     [Fact]
@@ -125,6 +141,13 @@ public class FaceTests : GameTest
         float fill = game.clock.fillAmount;
         Host.Seconds(2f);
         Assert.Equal(fill, game.clock.fillAmount);
+        // Closed with no hint, the menu lets the clock run again and hides the video button.
+        Run("send MiniGameManager ShowHintMenu false");
+        Assert.False(Get<MiniGameManager>("MiniGameManager").videoAds.activeSelf);
+        Host.Seconds(1f);
+        Assert.True(game.clock.fillAmount < fill);
+        Run("send MiniGameManager ShowHintMenu true");
+        fill = game.clock.fillAmount;
 
         Run("send MiniGameManager Use_Money");
         Assert.True(game.face[5].card.activeSelf);

@@ -324,10 +324,10 @@ public class FightTests : GameTest
     {
         Level();
         Run("send GameController FreeCoin");
-        Assert.Equal(10f, ObscuredPrefs.GetFloat("heroLife"));
+        Assert.Equal(1f, ObscuredPrefs.GetFloat("heroLife"));
         Host.Frame();
         Assert.Equal("Game", Application.loadedLevelName);
-        Assert.Equal(100, (int)Get<Fighter>("Player").fighter.life);
+        Assert.Equal(10, (int)Get<Fighter>("Player").fighter.life);
         Assert.True(GameManager.OneTimeDead == false);
 
         Run("send GameController DoneLevel");
@@ -391,6 +391,10 @@ public class FightTests : GameTest
         Assert.Equal(StoryManager.ChangeMagNews(QuestKind.Kill, 2), fighter.ui_assets.questDoneMessage.text);
         Assert.Equal(Attributes.My_Attitude_Message(1, 1, 1, 1), fighter.ui_assets.criticalMessage.text);
         Assert.True(manager.questText[1].mainQuest_Star.activeSelf);
+
+        // Quitting on the success page keeps the part the level saved.
+        Run("send Shop ExitGame");
+        Assert.Equal((1, 1, 0), (ObscuredPrefs.GetInt("filmPartStars0"), ObscuredPrefs.GetInt("currentFilmPart"), ObscuredPrefs.GetInt("FilmBurned")));
     }
 
     [Fact]

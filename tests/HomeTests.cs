@@ -232,6 +232,11 @@ public class HomeTests : GameTest
         Assert.Equal(10, home.ResultTotalStars.Count(s => s.activeSelf));
         Host.Seconds(1.2f);
         Assert.All(home.ResultStars, s => Assert.True(s.activeSelf));
+        // Home opened again before the panel is closed shows it again but counts the film once.
+        Program.Run(new[] { "load", "Home" });
+        home = Get<HomeManager>("HomeManager");
+        Assert.True(home.donePanel.activeSelf);
+        Assert.Equal(13, ObscuredPrefs.GetInt("movie"));
 
         Send("HomeManager", "Close_Done");
         Assert.Equal(1, ObscuredPrefs.GetInt("level"));
@@ -250,6 +255,15 @@ public class HomeTests : GameTest
         Assert.Equal(0, ObscuredPrefs.GetInt("filmingLevel"));
         Assert.Equal(0, ObscuredPrefs.GetInt("filmPartStars1"));
         Assert.False(home.cancelPanel.activeSelf);
+
+        // From level 6 a film needs five stars.
+        home = Home("level=5", "filmingLevel=6", "currentFilmPart=4", "filmPartStars0=1", "filmPartStars1=1", "filmPartStars2=1", "filmPartStars3=1");
+        Assert.True(home.cancelPanel.activeSelf);
+
+        // A level finished again leaves "level" as it is, and the next film is the one after it.
+        Home("level=1", "filmingLevel=1", "currentFilmPart=4", "filmPartStars0=4", "filmPartStars1=4", "filmPartStars2=4", "filmPartStars3=4");
+        Send("HomeManager", "Close_Done");
+        Assert.Equal((1, 2), (ObscuredPrefs.GetInt("level"), ObscuredPrefs.GetInt("filmingLevel")));
     }
 
     [Fact]

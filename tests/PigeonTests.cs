@@ -54,6 +54,7 @@ public class PigeonTests : GameTest
         Assert.Equal(1, ObscuredPrefs.GetInt("homanyHeartPigeon"));
 
         Run("collide Pigeon Pole");
+        Run("collide Pigeon Pole");
         Assert.True(bird.resultPage.activeSelf);
         Assert.True(body.isKinematic);
         Assert.Equal(3, ObscuredPrefs.GetInt("PigeonLife"));

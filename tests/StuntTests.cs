@@ -114,6 +114,10 @@ public class StuntTests : GameTest
         Host.Seconds(2.5f);
         Assert.True(Get<GameManager>("GameController").levelIsComplete);
         Assert.Equal(1, ObscuredPrefs.GetInt("money"));
+        // Quitting on the success page keeps the part the level saved.
+        Run("send Shop ExitGame");
+        Assert.Equal((1, 0), (ObscuredPrefs.GetInt("currentFilmPart"), ObscuredPrefs.GetInt("FilmBurned")));
+        Host.Reset();
 
         car = Stunt("questKind0=15");
         Press("TouchGas");
@@ -136,6 +140,7 @@ public class StuntTests : GameTest
         Run("trigger Player SetPiece");
         Host.Seconds(1f);
         Assert.False(Get<Rigidbody>("Debris0").isKinematic);
+        Assert.False(Get<Rigidbody>("Debris1").isKinematic);
         Assert.True(Obj("Dust").activeSelf);
         Host.Seconds(2.5f);
         Assert.Null(Host.Find("SetPiece"));
@@ -154,6 +159,25 @@ public class StuntTests : GameTest
         Run("collide Player Wall");
         Assert.Equal(80f, (float)car.carHealth);
         Assert.Equal(0.8f, car.stuntUi.carHealtFiller.fillAmount, 3);
+
+        // Wrecked below zero health, the car explodes once however long it stays in contact.
+        car.carHealth = 0;
+        Run("collide Player Wall");
+        float lift = car.GetComponent<Rigidbody>().velocity.y;
+        Run("collide Player Wall stay");
+        Run("collide Player Wall stay");
+        Assert.Equal(lift, car.GetComponent<Rigidbody>().velocity.y);
+
+        // Landing or lying rolled past 90 degrees either way explodes it.
+        foreach (var contact in new[] { "enter", "stay" })
+        {
+            car = Stunt();
+            car.transform.eulerAngles = new Vector3(0, 90, -120);
+            Host.Triggers.Clear();
+            for (int i = 0; i < 4; i++) Run("collide Player Wall " + contact);
+            Host.Seconds(1.1f);
+            Assert.Contains("p_GameOver: show=True", Host.Triggers);
+        }
     }
 
     [Fact]

@@ -105,6 +105,23 @@ public class ToolsTests : GameTest
     }
 
     [Fact]
+    public void With_unequal_steps_each_axis_places_and_parks_shapes_by_its_own_step()
+    {
+        Run("load OpenWorld edit");
+        var world = Get<OpenWorld>("OpenWorld");
+        world.stagesStepsY = 600;
+        Run("send OpenWorld Reset");
+        var point = world.CreatePoint();
+        Run("send OpenWorld ChangeShape \"point  0\" Houses0 0");
+        point.transform.position = new Vector3(0, -250, 0);
+        Run("send OpenWorld NextStageRight");
+        Assert.Same(point.transform, Obj("Houses0").transform.parent);
+        point.transform.position = new Vector3(200, 0, 0);
+        Run("send OpenWorld NextStageLeft");
+        Assert.Same(world.assetsRoot, Obj("Houses0").transform.parent);
+    }
+
+    [Fact]
     public void Outside_play_the_stage_buttons_move_the_camera_sample_a_tile_and_every_asset_follows_its_marker()
     {
         Run("load OpenWorld edit");
@@ -120,6 +137,17 @@ public class ToolsTests : GameTest
         // Each tile names its points from 0 again; the path of the current tile's point finds it.
         Run("send OpenWorld ChangeShape \"root 5/point  0\" Trees0 1");
         Assert.Same(Obj("Trees0").transform, world.world[4].asset[0].childShape);
+        // Reset clears both tiles' roots and parks the shape placed on a point, which stays usable.
+        Run("send OpenWorld NextStageRight");
+        Assert.Equal("point  0", Obj("Trees0").transform.parent.name);
+        Run("send OpenWorld Reset");
+        Assert.Equal(0, world.transform.childCount);
+        Assert.Same(world.assetsRoot, Obj("Trees0").transform.parent);
+        // A world added with its default guide colours draws its guides.
+        var added = Scenes.Make<OpenWorld>("World");
+        added.camSample = world.camSample;
+        added.SendMessage("OnDrawGizmos");
+        Assert.Empty(Host.Errors);
 
         Run("load LevelDesigner edit");
         var designer = Get<LevelDesigner>("LevelDesigner");
@@ -168,9 +196,20 @@ public class ToolsTests : GameTest
         Host.Seconds(4f);
         Assert.Equal(1f, perk.Image_cooldownMeter.fillAmount);
         Assert.Equal(5f, perk.Current);
+        // In slow motion the meter fills by game time.
+        perk.Current = 0;
+        Time.timeScale = 0.5f;
+        Host.Seconds(2f);
+        Assert.Equal(0.2f, perk.Image_cooldownMeter.fillAmount, 2);
 
         var island = Get<CDCounter>("Cooldown2");
         Assert.False(island.CDCondition);
         Assert.Equal(100f, island.Total);
+        // With no player yet the island meter stands by.
+        var player = GameManager.PlayerGet;
+        GameManager.PlayerGet = null;
+        try { island.enabled = false; island.enabled = true; }
+        finally { GameManager.PlayerGet = player; }
+        Assert.Empty(Host.Errors);
     }
 }

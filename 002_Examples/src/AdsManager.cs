@@ -42,7 +42,7 @@ public class AdsManager : MonoBehaviour
         DeveloperInterface.getInstance().showNewVideo(MinimumAward, DeveloperInterface.VideoPlay_TYPE_SKIPPABLE, 
 			                                               (bool connected, bool isAvailable, int award)=>{
 
-				TapselNonSkippableAvailable= isAvailable;
+				TapselSkippableAvailable= isAvailable;
                 TapselConnected = connected;
                 shown = true;
             });

@@ -24,9 +24,7 @@ public class CDCounter : MonoBehaviour
 			switch (this.CDType)
 			{
 			case 1:
-				// Adds the fixed step even though this runs in Update, so the fill rate follows
-				// fixedDeltaTime, not frame time.
-				this.Current += Time.fixedDeltaTime;
+				this.Current += Time.deltaTime;
 				break;
 			case 2:
 				this.Current += this.PRD_Island();
@@ -146,7 +144,7 @@ public class CDCounter : MonoBehaviour
 			break;
 		case 2:
 			this.Total = 100f;
-			this.CDCondition = (GameManager.PlayerGet.MainIsland != null);
+			this.CDCondition = (GameManager.PlayerGet != null && GameManager.PlayerGet.MainIsland != null);
 			break;
 		case 3:
 			this.Total = 100f;

@@ -182,7 +182,8 @@ public class CarEngine :  MonoBehaviour {
 	}
 	// Burn unclassified mew films
 	void BurnCurrentFilm(){
-		if (Application.isEditor)
+		// A completed level has already saved its part.
+		if (Application.isEditor || gameManager.levelIsComplete)
 			return;
 		ObscuredPrefs.SetInt ("FilmBurned",1);
 		ObscuredInt currentFilmPart = ObscuredPrefs.GetInt ("currentFilmPart");
@@ -278,9 +279,11 @@ public class CarEngine :  MonoBehaviour {
                 float delayOffset = 0.1f, delayNext = 0.4f;
                 // Each child with a rigidbody is unparented and released after 0.5–0.9 s. Children
                 // with particle systems are activated after the same delay. The root is destroyed
-                // after 3 s, which leaves the unparented pieces to their own 1 s destroy.
-                foreach (Transform child in collider.transform)
+                // after 3 s, which leaves the unparented pieces to their own 1 s destroy. The children
+                // are taken from the last, so unparenting one does not skip the next.
+                for (int i = collider.transform.childCount - 1; i >= 0; i--)
                 {
+                    Transform child = collider.transform.GetChild(i);
                     if (child.gameObject.GetComponent<Rigidbody>())
                     {
                         StartCoroutine(SetKinematicOff(child.gameObject.GetComponent<Rigidbody>(), delayTime + Random.Range(delayOffset, delayNext)));
@@ -534,7 +537,7 @@ public class CarEngine :  MonoBehaviour {
             float rigthestVelocity = collision.relativeVelocity.x;
             // Landing with pitch or roll beyond 90 degrees counts as upside down and always
             // explodes the car, whatever the impact speed.
-            if (Mathf.DeltaAngle(0, transform.eulerAngles.x) > 90 || Mathf.DeltaAngle(0, transform.eulerAngles.z) > 90)
+            if (Mathf.Abs(Mathf.DeltaAngle(0, transform.eulerAngles.x)) > 90 || Mathf.Abs(Mathf.DeltaAngle(0, transform.eulerAngles.z)) > 90)
             {
                 ExplodeCar();
             }
@@ -619,8 +622,8 @@ public class CarEngine :  MonoBehaviour {
         return crashSamplerer.localPosition.y > minimumHeightToDamage;
     }
     /// <summary>
-    /// The explosion force and effect play only if the car was not already shot down, but GameOver
-    /// is scheduled on every call. Repeated calls each queue another delayed GameOver.
+    /// The explosion force and effect play and GameOver is scheduled only if the car was not
+    /// already shot down; the first call shoots it down.
     /// </summary>
     void ExplodeCar()
     {
@@ -628,9 +631,9 @@ public class CarEngine :  MonoBehaviour {
         {
             effects[0].Play();
             rigidBody.AddExplosionForce(100000, transform.position - Vector3.up, roadWidth);
+            carShotDown = true;
+            Invoke("GameOver", 1);
         }
-
-        Invoke("GameOver", 1);
     }
     /// <summary>
     /// Health drains for every frame of contact: 1 per contact point above the damage height, and
@@ -650,13 +653,13 @@ public class CarEngine :  MonoBehaviour {
             }
         }
   
-        if (Mathf.DeltaAngle(0, transform.eulerAngles.x) > 90)
+        if (Mathf.Abs(Mathf.DeltaAngle(0, transform.eulerAngles.x)) > 90)
         {
             carHealth -= 30;
 
         }
 
-        if (Mathf.DeltaAngle(0, transform.eulerAngles.z) > 90)
+        if (Mathf.Abs(Mathf.DeltaAngle(0, transform.eulerAngles.z)) > 90)
         {
             carHealth -= 30;
 
@@ -916,7 +919,7 @@ public class CarEngine :  MonoBehaviour {
         {
 
             bool keyboardSpeedControl = false;
-            if (Input.GetAxis("Vertical") == 0)
+            if (Input.GetAxis("Vertical") != 0)
                 keyboardSpeedControl = true;
 
 

@@ -96,6 +96,7 @@ public class CarScript : MonoBehaviour
 	{
 		Vector3 center = rigidBody.centerOfMass;
 		center = new Vector3(0f, center_Mass, 0f);
+		rigidBody.centerOfMass = center;
 
 		transform.position = new Vector3 (transform.position.x, transform.position.y, roadZ);
 
@@ -110,7 +111,7 @@ public class CarScript : MonoBehaviour
 		GetOfTheCar();					// START NOT ON THE CAR
 		sounds.door_sound.Stop();
 		// The body is non-kinematic for 2 seconds so the car can settle, then SetCarStart freezes
-		// it until someone drives.
+		// it unless someone is already driving.
 		rigidBody.isKinematic = false;	// START GAME WHEN THE SCENE IS FULLY LOADED
 		Invoke("SetCarStart", 2f);
 	}
@@ -119,7 +120,8 @@ public class CarScript : MonoBehaviour
 	// TURN RIGIDBODY KINEMATIC
 	void SetCarStart ()
 	{
-		rigidBody.isKinematic = true;	
+		if (carIsOff)
+			rigidBody.isKinematic = true;	
 	}
 		
 	void OnCollisionEnter ()

@@ -69,9 +69,9 @@ public class FaceRecognazation : MonoBehaviour {
 		// The next-page arrow appears one second after the case opens.
 		Invoke("ShowArrow", 1);
 		LoadAllFaces();
+		ShowCards();
 		Setup();
 		ShowSection(0);
-		ShowCards();
 		ShowPage();
 		HideExtrasForFinals();
 	}
@@ -131,22 +131,25 @@ public class FaceRecognazation : MonoBehaviour {
 			gameLevel = level.Count - 1;
 		}
 		LoadAllFaces();
-		Setup();
 		ShowCards();
+		Setup();
 
 	}
 	public void AutoGameDesign() {
 		ChangeFaces();
 	}
 	public void UseHelp() {
-		// Runner-up ids 1..3 map to face slots 5..7 by adding 4, which hides that suspect card.
-		ObscuredInt w = wrong + 4;
+		// Runner-up ids 1..3 map to face slots 5..7 by adding 4, and id 0 is slot 0; that suspect
+		// card is hidden.
+		ObscuredInt w = wrong > 0 ? wrong + 4 : 0;
 		print(w);
 		face[w].card.SetActive(false);
 	}
 	public void ClickOnCards(int id) {
 		
-		// Stopping the timer first freezes the coin count that Success saves one second later.
+		// A card picked while the result is pending is ignored. Stopping the timer first freezes
+		// the coin count that Success saves one second later.
+		if(IsInvoking("Success") || IsInvoking("Failed")) return;
 		calculateTime = false;
 		Sound.Play(SoundsKinds.Evidence);
 		if(id == currect) Invoke("Success", 1);
@@ -812,7 +815,8 @@ public class FaceRecognazation : MonoBehaviour {
 	}
 
 	private void OnApplicationQuit() {
-		BurnCurrentFilm();
+		// A case already solved is not burned.
+		if(!(ResultPage.activeSelf && SuccessPage.activeSelf)) BurnCurrentFilm();
 		// Saving writes the changes to storage, because the app is closing.
 		ObscuredPrefs.Save();
 	}

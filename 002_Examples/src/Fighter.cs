@@ -3197,8 +3197,8 @@ public class Fighter : MonoBehaviour
   public void RetryGame()
   {
     ResetTimescale();
-    // A saved value of 10 reloads as 1000/10 = 100 hearts plus the star bonus.
-    ObscuredPrefs.SetFloat("heroLife", 10f);
+    // A saved fraction of 1 reloads as 100/10 = 10 hearts plus the star bonus.
+    ObscuredPrefs.SetFloat("heroLife", 1f);
     Application.LoadLevel(Application.loadedLevel);
   }
 
@@ -3468,11 +3468,11 @@ public class Fighter : MonoBehaviour
 
   /// <summary>
   /// On quitting outside the editor, the current film part's stars are reset and the saved part
-  /// index moves on by one.
+  /// index moves on by one, unless the level was completed and its part already saved.
   /// </summary>
   private void BurnCurrentFilm()
   {
-    if (Application.isEditor) { return; }
+    if (Application.isEditor || gameManager.levelIsComplete) { return; }
     ObscuredPrefs.SetInt("FilmBurned", 1);
     ObscuredInt storyNumber = ObscuredPrefs.GetInt("currentFilmPart");
     string id = "filmPartStars" + storyNumber;

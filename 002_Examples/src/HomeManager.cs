@@ -288,7 +288,7 @@ public class HomeManager : MonoBehaviour
 			}
 		}
 		// A finished film is either rejected or completed here. FilmIsDone runs as a side effect,
-		// so each call with four parts done replays the result panel and can count the film again.
+		// so each call with four parts done replays the result panel; the film is counted once.
 		if (num >= 4)
 		{
 			if (totalStars < MinimumStarsWanted())
@@ -310,13 +310,12 @@ public class HomeManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The threshold comes from currentFilmPart and not from the level. Parts stay between 0 and 4,
-	/// so the result is always 4 and the checks for 6, 11 and 21 never apply.
+	/// The threshold grows with the film's level: 4 below level 6, 5 below 11, 6 below 21, then 7.
 	/// </summary>
 	private ObscuredInt MinimumStarsWanted()
 	{
 		ObscuredInt num = 7;
-		ObscuredInt num2 = ObscuredPrefs.GetInt("currentFilmPart");
+		ObscuredInt num2 = ObscuredPrefs.GetInt("filmingLevel");
 		// These checks run from the largest bound down, so the smallest bound that matches wins.
 		if (num2 < 21)
 		{
@@ -357,8 +356,9 @@ public class HomeManager : MonoBehaviour
 		for (; num >= 5f; num -= 5f)
 		{
 		}
-		if (num == 0f)
+		if (num == 0f && ObscuredPrefs.GetInt("FilmCounted") == 0)
 		{
+			ObscuredPrefs.SetInt("FilmCounted", 1);
 			ObscuredPrefs.SetInt("movie", ObscuredPrefs.GetInt("movie") + 1);
 			ObscuredInt num2 = ObscuredPrefs.GetInt("movie");
 			FilmCounts.text = string.Empty + num2;
@@ -389,9 +389,9 @@ public class HomeManager : MonoBehaviour
 		{
 			ResultTotalStars[k].SetActive(true);
 		}
-		// Only totals of 8 to 10 animate result stars, and they do so on delays. Totals above 10
-		// show none, even though their stored rating is 3.
-		switch ((int)totalStars)
+		// Only totals of 8 and above animate result stars, and they do so on delays. Totals above
+		// 10 show the three stars of their stored rating 3.
+		switch (Mathf.Min(totalStars, 10))
 		{
 		case 8:
 			Invoke("ShowStar2", 0.7f);
@@ -410,10 +410,10 @@ public class HomeManager : MonoBehaviour
 
 	public void Close_Done()
 	{
-		// Finishing the newest level unlocks the next one. Replaying an earlier level leaves
-		// "level" as it is, except the second check raises it if it has fallen behind
-		// filmingLevel.
-		if (ObscuredPrefs.GetInt("filmingLevel") == ObscuredPrefs.GetInt("level"))
+		// Finishing the newest level, the one after "level", unlocks the next one. Replaying an
+		// earlier level leaves "level" as it is, except the second check raises it if it has
+		// fallen behind filmingLevel.
+		if (ObscuredPrefs.GetInt("filmingLevel") == ObscuredPrefs.GetInt("level") + 1)
 		{
 			ObscuredPrefs.SetInt("level", ObscuredPrefs.GetInt("level") + 1);
 		}
@@ -476,6 +476,7 @@ public class HomeManager : MonoBehaviour
 		// earlier rating.
 		ObscuredPrefs.SetInt("LevelStar" + currentClickedLevel, 0);
 		ObscuredPrefs.SetInt("currentFilmPart", 0);
+		ObscuredPrefs.SetInt("FilmCounted", 0);
 		for (int i = 0; i < 4; i++)
 		{
 			string key = "filmPartStars" + i;

@@ -76,8 +76,8 @@ public class Item : MonoBehaviour
 		featureText.text = item.feature;
         ItemImage.sprite = item.itemSprite;
         categoryNameText.text = item.categoryName();
-        ChangeSelectionBorders();
         DamageStatus();
+        ChangeSelectionBorders();
         OwnedStatus();      
     }
 

@@ -205,8 +205,9 @@ public class MainMenu : MonoBehaviour {
 			ObscuredPrefs.SetInt ("NewMap" + i, 0);
 		}
 		ObscuredPrefs.SetInt ("NewMap" + 0, 1);
-		// Resets star counts for level ids 0 to 99, which covers the 5 pages of 20 map items.
-		for (int i = 0; i < 100; i++) {
+		// Resets star counts for level ids 0 to 100, which covers the 5 pages of 20 map items
+		// (ids 1 to 100).
+		for (int i = 0; i <= 100; i++) {
 			string name = "LevelStar" + i;
 
 			ObscuredPrefs.SetInt (name, 0);

@@ -30,8 +30,8 @@ public class MiniGameManager : MonoBehaviour
 	{
 		hintMenu.SetBool("show",show);
 		hintIcon.SetActive(!show);
-		miniGame.Pause();
-		videoAds.SetActive(true);
+		if (show) miniGame.Pause(); else miniGame.Resume();
+		videoAds.SetActive(show);
 	}
 	public void Use_Money(){
 		ObscuredInt money = ObscuredPrefs.GetInt("money");

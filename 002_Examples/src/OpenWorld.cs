@@ -24,10 +24,9 @@ public class OpenWorld : MonoBehaviour
     int stageX = 0, stageY = 0;
 
 	/// <summary>
-	/// OnDrawGizmos reads guideColor[0] through [7], so this array needs eight entries when guides
-	/// are shown.
+	/// OnDrawGizmos reads guideColor[0] through [7], one per neighbouring tile.
 	/// </summary>
-	public Color[] guideColor = new Color[] {Color.red,Color.blue};
+	public Color[] guideColor = new Color[] {Color.red,Color.blue,Color.green,Color.cyan,Color.magenta,Color.yellow,Color.gray,Color.black};
 
     public int   stagesStepsY = 300;
     public int   stagesStepsX = 300;
@@ -83,12 +82,14 @@ public class OpenWorld : MonoBehaviour
 
         camSample.position = new Vector3(0,0,-10);
         stageX = 0; stageY = 0;
-        // Destroys every stage root along with the points under it, since those roots are created
-        // as children of this object.
-        foreach(Transform child in transform)
-              DestroyImmediate(child.gameObject);
+        // Parks the shapes, then destroys every stage root along with the points under it, since
+        // those roots are created as children of this object; from the last, so none is skipped.
+        RemoveAllShapes();
+        for(int i = transform.childCount - 1; i >= 0; i--)
+              DestroyImmediate(transform.GetChild(i).gameObject);
 
         Create();
+        lastPosition = world[CurrentWorldStage()].center;
     }
 
     public void CrearWorld()
@@ -322,9 +323,7 @@ public class OpenWorld : MonoBehaviour
         switch(tileKind)
         {
             case TileKind.xPlus:
-            // The x+ case compares against posX, the center, whereas CheckStages triggered it on
-            // maxX.
-            while(camSample.position.x > posX)
+            while(camSample.position.x > maxX)
             {
                 stageX ++;
                 
@@ -403,8 +402,7 @@ public class OpenWorld : MonoBehaviour
     }
 
     /// <summary>
-    /// Parks any shape lying outside the current stage plus one step on each side. The bounds mix
-    /// stepX and stepY, which differ only when the X and Y step sizes differ.
+    /// Parks any shape lying outside the current stage plus one step on each side.
     /// </summary>
     void EraseAllOutShapes()
     {
@@ -417,8 +415,8 @@ public class OpenWorld : MonoBehaviour
 
 
                 if(levelShape[i].Shape[j].obj.transform.position.x >= minX - stepX &&
-                   levelShape[i].Shape[j].obj.transform.position.x <= maxX + stepY &&
-                   levelShape[i].Shape[j].obj.transform.position.y >= minY - stepX &&
+                   levelShape[i].Shape[j].obj.transform.position.x <= maxX + stepX &&
+                   levelShape[i].Shape[j].obj.transform.position.y >= minY - stepY &&
                    levelShape[i].Shape[j].obj.transform.position.y <= maxY + stepY)
                    continue;
 
@@ -442,8 +440,8 @@ public class OpenWorld : MonoBehaviour
                         // Strict bounds are used here, while the erase pass uses inclusive ones,
                         // so a point exactly on an edge is neither placed nor parked.
                         if(world[i].asset[j].points.position.x > minX - stepX &&
-                           world[i].asset[j].points.position.x < maxX + stepY &&
-                           world[i].asset[j].points.position.y > minY - stepX &&
+                           world[i].asset[j].points.position.x < maxX + stepX &&
+                           world[i].asset[j].points.position.y > minY - stepY &&
                            world[i].asset[j].points.position.y < maxY + stepY)
                         {
                             if(world[i].asset[j].childShape)

@@ -147,8 +147,7 @@ public class PeigeonController : MonoBehaviour {
     }
     void OnCollisionEnter2D(Collision2D Other)
     {
-        // Effects play only on the first hit, but a life is lost and the result page is shown on
-        // every collision.
+        // Only the first hit of a run plays the effects, takes a life and shows the result page.
         if (!gameOver)
         {
             pigeonImageObj.SetActive(false);
@@ -159,15 +158,15 @@ public class PeigeonController : MonoBehaviour {
 
             sound.fail.Play();
             sound.fly.Stop();
+
+            gameOver = true;
+
+            life--;
+
+            ShowAndSaveLife();
+
+            ShowResultPage();
         }
-
-        gameOver = true;
-        
-        life--;
-
-        ShowAndSaveLife();
-
-        ShowResultPage();
     }
 
     void ShowResultPage()

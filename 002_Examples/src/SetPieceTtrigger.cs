@@ -5,7 +5,7 @@ public class SetPieceTtrigger : MonoBehaviour {
 	public EnemyAi[] enemyMembers = null;
 
 	/// <summary>
-	/// Counts down as enemies die; Start sets it to the array length.
+	/// Counts down as enemies die; Start sets it to the number of enemies in the array.
 	/// </summary>
 	private int enemyCounts = 3;
 	private float dirOfShoot = 0;
@@ -25,7 +25,7 @@ public class SetPieceTtrigger : MonoBehaviour {
     {
 		enemyCounts = enemyMembers.Length;
 		foreach (EnemyAi member in enemyMembers)
-			member.setPieceTrigger = this;
+			if (member) member.setPieceTrigger = this; else enemyCounts--;
 
         for (int i = 0; i < YRotation.Length; i++)
         {
@@ -189,8 +189,7 @@ public class SetPieceTtrigger : MonoBehaviour {
 	public void EnemyDied() {
 		enemyCounts -- ;
 
-		// isDone becomes true after as many deaths as there are members, including members that
-		// are null in the array.
+		// isDone becomes true after as many deaths as there are members.
 		if ( enemyCounts < 1 ) {
 			isDone = true;
 		}

@@ -146,7 +146,7 @@ public class ShopSystem : MonoBehaviour
 		}
 		
 		// esc for open pause menu
-		if(Input.GetKeyDown(KeyCode.Escape))
+		if(Input.GetKeyDown(KeyCode.Escape) && GameObject.FindGameObjectWithTag("Player"))
 			{
 				if(!pauseOpened){
 					if(GameObject.FindGameObjectWithTag("Player").GetComponent<CarEngine>()){

@@ -330,6 +330,7 @@ namespace UnityEngine
         internal static void AddInvoke(MonoBehaviour owner, string method, float time) => invokes.Add((owner, method, Time.time + time));
         internal static void CancelInvokes(MonoBehaviour owner, string method) =>
             invokes.RemoveAll(i => ReferenceEquals(i.owner, owner) && (method == null || i.method == method));
+        internal static bool IsInvoking(MonoBehaviour owner, string method) => invokes.Exists(i => ReferenceEquals(i.owner, owner) && i.method == method);
 
         internal sealed class CoroutineRun : Coroutine
         {
