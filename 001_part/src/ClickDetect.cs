@@ -1,6 +1,4 @@
 using System.Collections;
-using System.Runtime.CompilerServices;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 public class ClickDetect : MonoBehaviour
@@ -13,14 +11,9 @@ public class ClickDetect : MonoBehaviour
 
 	public string param;
 
-	public string anim;
+	public string anim = "click";
 
 	public AudioClip[] sounds;
-
-	public ClickDetect()
-	{
-		anim = "click";
-	}
 
 	public virtual IEnumerator OnMouseUp()
 	{
@@ -48,10 +41,9 @@ public class ClickDetect : MonoBehaviour
 
 	public virtual void PlaySound()
 	{
-		if (GetComponent<AudioSource>() && sounds != null && !(sounds.Length <= 0))
+		if (GetComponent<AudioSource>() && sounds != null && sounds.Length > 0)
 		{
-			int num = Random.Range(0, sounds.Length);
-			GetComponent<AudioSource>().clip = sounds[num];
+			GetComponent<AudioSource>().clip = sounds[Random.Range(0, sounds.Length)];
 			GetComponent<AudioSource>().Play();
 		}
 	}

@@ -6,9 +6,7 @@ public class LayerOrder : MonoBehaviour
 
 	public virtual void Start()
 	{
-		{
-			GetComponent<Renderer>().sortingOrder = layer;
-		}
+		GetComponent<Renderer>().sortingOrder = layer;
 	}
 
 	public virtual void Update()

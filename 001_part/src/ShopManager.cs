@@ -1,7 +1,4 @@
-using System;
 using System.Collections;
-using System.Collections.Generic;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 public class ShopManager : MonoBehaviour
@@ -14,17 +11,14 @@ public class ShopManager : MonoBehaviour
 
 	public virtual void Update()
 	{
+		scoreMesh.text = PlayerPrefs.GetInt("moey", 100).ToString();
+		if (timeUntilNextPurchase >= 0f)
 		{
-			int i = PlayerPrefs.GetInt("moey", 100);
-			scoreMesh.text = RuntimeServices.op_Addition(i, string.Empty);
+			timeUntilNextPurchase -= Time.deltaTime;
 		}
-		if (this.timeUntilNextPurchase >= 0f)
+		if (timeUntilNextPurchase < 0f)
 		{
-			this.timeUntilNextPurchase -= Time.deltaTime;
-		}
-		if (!(this.timeUntilNextPurchase >= 0f))
-		{
-			this.timeUntilNextPurchase = 0f;
+			timeUntilNextPurchase = 0f;
 		}
 	}
 
@@ -35,51 +29,38 @@ public class ShopManager : MonoBehaviour
 
 	public virtual IEnumerator Ok(string award)
 	{
-		if (!(this.timeUntilNextPurchase <= 0f))
+		if (timeUntilNextPurchase > 0f)
 		{
 			yield break;
 		}
-		this.timeUntilNextPurchase = 2f;
+		timeUntilNextPurchase = 2f;
 		int added = 0;
-		string text = award;
-		if (text == "coin1")
+		if (award == "coin1")
 		{
 			added = 500;
 		}
-		else
+		else if (award == "coin2")
 		{
-			if (text == "coin2")
-			{
-				added = 1500;
-			}
-			else
-			{
-				if (text == "coin3")
-				{
-					added = 2000;
-				}
-				else
-				{
-					if (text == "coin4")
-					{
-						added = 3000;
-					}
-					else
-					{
-						if (text == "coin5")
-						{
-							added = 12000;
-						}
-					}
-				}
-			}
+			added = 1500;
+		}
+		else if (award == "coin3")
+		{
+			added = 2000;
+		}
+		else if (award == "coin4")
+		{
+			added = 3000;
+		}
+		else if (award == "coin5")
+		{
+			added = 12000;
 		}
 		if (added <= 0)
 		{
 			yield break;
 		}
 		AddCoin(added);
-		addedCoinTxt.text = RuntimeServices.op_Addition(added, string.Empty);
+		addedCoinTxt.text = added.ToString();
 		CoinAddedPage.SetActive(true);
 		yield return new WaitForSeconds(2.5f);
 		CoinAddedPage.SetActive(false);
@@ -91,13 +72,13 @@ public class ShopManager : MonoBehaviour
 		{
 			return;
 		}
-		int idmoneysa = PlayerPrefs.GetInt("moey", 100);
-		idmoneysa += award;
-		if ((bool)(UnityEngine.Object)coins)
+		int score = PlayerPrefs.GetInt("moey", 100);
+		score += award;
+		if (coins)
 		{
-			coins.text = RuntimeServices.op_Addition(idmoneysa, string.Empty);
+			coins.text = score.ToString();
 		}
-		PlayerPrefs.SetInt("moey", idmoneysa);
+		PlayerPrefs.SetInt("moey", score);
 	}
 
 	public virtual IEnumerator AddCoinTapsel(int award)
@@ -108,12 +89,12 @@ public class ShopManager : MonoBehaviour
 		}
 		int score = PlayerPrefs.GetInt("moey", 100);
 		score += award;
-		if ((bool)(UnityEngine.Object)coins)
+		if (coins)
 		{
-			coins.text = RuntimeServices.op_Addition(score, string.Empty);
+			coins.text = score.ToString();
 		}
 		PlayerPrefs.SetInt("moey", score);
-		addedCoinTxt.text = RuntimeServices.op_Addition(award, string.Empty);
+		addedCoinTxt.text = award.ToString();
 		CoinAddedPage.SetActive(true);
 		yield return new WaitForSeconds(2.5f);
 		CoinAddedPage.SetActive(false);
