@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
@@ -198,10 +197,9 @@ public class HomeManager : MonoBehaviour
 			NextTutorialPage();
 			return;
 		}
-		GameObject[] array = tutorialObjects;
-		foreach (GameObject gameObject in array)
+		foreach (GameObject tutorialObject in tutorialObjects)
 		{
-			gameObject.SetActive(false);
+			tutorialObject.SetActive(false);
 		}
 	}
 
@@ -210,90 +208,83 @@ public class HomeManager : MonoBehaviour
 		click.Play();
 		// Page 7 tells Button_OpenPage that the tutorial is over, so page 0 can open.
 		currentTutorialPage = 7;
-		GameObject[] array = tutorialObjects;
-		foreach (GameObject gameObject in array)
+		foreach (GameObject tutorialObject in tutorialObjects)
 		{
-			gameObject.SetActive(false);
+			tutorialObject.SetActive(false);
 		}
 	}
 
 	public void NextTutorialPage()
 	{
-		GameObject[] array = allButtons;
-		foreach (GameObject gameObject in array)
+		foreach (GameObject button in allButtons)
 		{
-			gameObject.SetActive(false);
+			button.SetActive(false);
 		}
-		GameObject[] array2 = tutorialObjects;
-		foreach (GameObject gameObject2 in array2)
+		foreach (GameObject tutorialObject in tutorialObjects)
 		{
-			gameObject2.SetActive(false);
+			tutorialObject.SetActive(false);
 		}
 		// Shows the current page before the counter moves on, so tutorialObjects needs an entry
 		// for every index reached.
 		tutorialObjects[currentTutorialPage].SetActive(true);
 		click.Play();
 		currentTutorialPage++;
-		print(string.Empty + "Tutorial page: " + currentTutorialPage);
+		print("Tutorial page: " + currentTutorialPage);
 	}
 
 	private void ShowFilmIcons()
 	{
-		int num = ObscuredPrefs.GetInt("currentFilmPart");
-		GameObject[] array = currentFilmIcons;
-		foreach (GameObject gameObject in array)
+		int currentFilmPart = ObscuredPrefs.GetInt("currentFilmPart");
+		foreach (GameObject icon in currentFilmIcons)
 		{
-			gameObject.SetActive(false);
+			icon.SetActive(false);
 		}
 		// The clamp keeps a finished film at part 4 on the last icon, so currentFilmIcons must
 		// hold 4 entries.
-		currentFilmIcons[Mathf.Clamp(num, 0, 3)].SetActive(true);
+		currentFilmIcons[Mathf.Clamp(currentFilmPart, 0, 3)].SetActive(true);
 	}
 
 	public void GameLevelKind()
 	{
 		for (int i = 0; i < 4; i++)
 		{
-			GameObject[] gameKindIcons = filmMenu.filmPart[i].gameKindIcons;
-			foreach (GameObject gameObject in gameKindIcons)
+			foreach (GameObject icon in filmMenu.filmPart[i].gameKindIcons)
 			{
-				gameObject.SetActive(false);
+				icon.SetActive(false);
 			}
-			ObscuredInt num = ObscuredPrefs.GetInt("gameLevelKind" + i);
+			ObscuredInt kind = ObscuredPrefs.GetInt("gameLevelKind" + i);
 			// The stored kind is used as an index, so every part needs an icon for each kind that
 			// can be stored. It defaults to 0 when the key is missing.
-			filmMenu.filmPart[i].gameKindIcons[num].SetActive(true);
+			filmMenu.filmPart[i].gameKindIcons[kind].SetActive(true);
 		}
 	}
 
 	private ObscuredBool CheckFilmCanceled()
 	{
-		ObscuredBool obscuredBool = false;
+		ObscuredBool canceled = false;
 		totalStars = 0;
-		ObscuredInt num = ObscuredPrefs.GetInt("currentFilmPart");
+		ObscuredInt currentFilmPart = ObscuredPrefs.GetInt("currentFilmPart");
 		ShowFilmIcons();
 		for (int i = 0; i < 4; i++)
 		{
-			string key = "filmPartStars" + i;
-			ObscuredInt num2 = ObscuredPrefs.GetInt(key);
-			totalStars += num2;
-			GameObject[] stars = filmMenu.filmPart[i].stars;
-			foreach (GameObject gameObject in stars)
+			ObscuredInt partStars = ObscuredPrefs.GetInt("filmPartStars" + i);
+			totalStars += partStars;
+			foreach (GameObject star in filmMenu.filmPart[i].stars)
 			{
-				gameObject.SetActive(false);
+				star.SetActive(false);
 			}
-			for (int k = 0; k < num2; k++)
+			for (int k = 0; k < partStars; k++)
 			{
 				filmMenu.filmPart[i].stars[k].SetActive(true);
 			}
 		}
 		// A finished film is either rejected or completed here. FilmIsDone runs as a side effect,
 		// so each call with four parts done replays the result panel; the film is counted once.
-		if (num >= 4)
+		if (currentFilmPart >= 4)
 		{
 			if (totalStars < MinimumStarsWanted())
 			{
-				obscuredBool = true;
+				canceled = true;
 			}
 			else
 			{
@@ -302,11 +293,11 @@ public class HomeManager : MonoBehaviour
 		}
 		// After three parts the film is dropped early when it is already 3 short of the minimum.
 		// With a minimum of 4 this needs 0 stars, so a film with 1 star survives to part four.
-		if (num == 3 && totalStars < MinimumStarsWanted() - 3)
+		if (currentFilmPart == 3 && totalStars < MinimumStarsWanted() - 3)
 		{
-			obscuredBool = true;
+			canceled = true;
 		}
-		return obscuredBool;
+		return canceled;
 	}
 
 	/// <summary>
@@ -314,22 +305,22 @@ public class HomeManager : MonoBehaviour
 	/// </summary>
 	private ObscuredInt MinimumStarsWanted()
 	{
-		ObscuredInt num = 7;
-		ObscuredInt num2 = ObscuredPrefs.GetInt("filmingLevel");
+		ObscuredInt minimum = 7;
+		ObscuredInt filmingLevel = ObscuredPrefs.GetInt("filmingLevel");
 		// These checks run from the largest bound down, so the smallest bound that matches wins.
-		if (num2 < 21)
+		if (filmingLevel < 21)
 		{
-			num = 6;
+			minimum = 6;
 		}
-		if (num2 < 11)
+		if (filmingLevel < 11)
 		{
-			num = 5;
+			minimum = 5;
 		}
-		if (num2 < 6)
+		if (filmingLevel < 6)
 		{
-			num = 4;
+			minimum = 4;
 		}
-		return num;
+		return minimum;
 	}
 
 	private void ShowFilmCanceledByCompany()
@@ -345,23 +336,22 @@ public class HomeManager : MonoBehaviour
 	private void FilmIsDone()
 	{
 		FilmGift.SetActive(false);
-		ObscuredFloat num = 1f * ObscuredPrefs.GetInt("filmingLevel");
-		if (num <= 5f)
+		ObscuredFloat level = 1f * ObscuredPrefs.GetInt("filmingLevel");
+		if (level <= 5f)
 		{
-			num = 0f;
+			level = 0f;
 		}
 		// Reduces the level number modulo 5 by repeated subtraction. Level 10 gives 0, so a film
 		// is counted and the gift shown; level 7 gives 2, so nothing is counted. Levels 5 and
 		// below are forced to 0 first, so every one of them counts.
-		for (; num >= 5f; num -= 5f)
+		for (; level >= 5f; level -= 5f)
 		{
 		}
-		if (num == 0f && ObscuredPrefs.GetInt("FilmCounted") == 0)
+		if (level == 0f && ObscuredPrefs.GetInt("FilmCounted") == 0)
 		{
 			ObscuredPrefs.SetInt("FilmCounted", 1);
 			ObscuredPrefs.SetInt("movie", ObscuredPrefs.GetInt("movie") + 1);
-			ObscuredInt num2 = ObscuredPrefs.GetInt("movie");
-			FilmCounts.text = string.Empty + num2;
+			FilmCounts.text = string.Empty + ObscuredPrefs.GetInt("movie");
 			FilmGift.SetActive(true);
 			movieText.text = string.Empty + ObscuredPrefs.GetInt("movie");
 		}
@@ -373,15 +363,13 @@ public class HomeManager : MonoBehaviour
 		ObscuredPrefs.SetInt("LevelStar" + ObscuredPrefs.GetInt("filmingLevel"), Mathf.Clamp(totalStars - 7, 0, 3));
 		filmContinueButton.SetActive(false);
 		resultFilmText.text = Fa.faConvert(storyManager.story[ObscuredPrefs.GetInt("filmingLevel") - 1].filmName);
-		GameObject[] resultStars = ResultStars;
-		foreach (GameObject gameObject in resultStars)
+		foreach (GameObject star in ResultStars)
 		{
-			gameObject.SetActive(false);
+			star.SetActive(false);
 		}
-		GameObject[] resultTotalStars = ResultTotalStars;
-		foreach (GameObject gameObject2 in resultTotalStars)
+		foreach (GameObject star in ResultTotalStars)
 		{
-			gameObject2.SetActive(false);
+			star.SetActive(false);
 		}
 		// ResultTotalStars must hold at least totalStars entries. Each of the four parts can add
 		// up to 4 stars, so 16 is possible.
@@ -438,8 +426,7 @@ public class HomeManager : MonoBehaviour
 	{
 		for (int i = 0; i < 4; i++)
 		{
-			string key = "filmPartStars" + i;
-			ObscuredPrefs.SetInt(key, 0);
+			ObscuredPrefs.SetInt("filmPartStars" + i, 0);
 		}
 		ObscuredPrefs.SetInt("filmingLevel", 0);
 		ObscuredPrefs.SetInt("currentFilmPart", 0);
@@ -452,11 +439,11 @@ public class HomeManager : MonoBehaviour
 	{
 		AreYouSureCancelHalfFilm.SetActive(false);
 		AreYouSureReplayPlayedFilm.SetActive(false);
-		if ((bool)particleLatestMapItem)
+		if (particleLatestMapItem)
 		{
 			particleLatestMapItem.SetActive(lastLevelEffectActived);
 		}
-		if ((bool)particFilmingMapItem)
+		if (particFilmingMapItem)
 		{
 			particFilmingMapItem.SetActive(filmEffectActived);
 		}
@@ -479,8 +466,7 @@ public class HomeManager : MonoBehaviour
 		ObscuredPrefs.SetInt("FilmCounted", 0);
 		for (int i = 0; i < 4; i++)
 		{
-			string key = "filmPartStars" + i;
-			ObscuredPrefs.SetInt(key, 0);
+			ObscuredPrefs.SetInt("filmPartStars" + i, 0);
 			// Each film part is assumed to have at least 4 star objects.
 			for (int j = 0; j < 4; j++)
 			{
@@ -498,8 +484,7 @@ public class HomeManager : MonoBehaviour
 	{
 		currentClickedLevel = myId;
 		click.Play();
-		int num = myId - 1;
-		filmMenu.filmName.text = Fa.faConvert(storyManager.story[num].filmName);
+		filmMenu.filmName.text = Fa.faConvert(storyManager.story[myId - 1].filmName);
 		filmMenu.minimumStarsWantedText.text = MinimumStarsWanted() + " ";
 		filmMenu.levelNumber.text = string.Empty + myId;
 		ShowFilmIcons();
@@ -515,7 +500,7 @@ public class HomeManager : MonoBehaviour
 
 	private void HideMapEffects()
 	{
-		if ((bool)particleLatestMapItem)
+		if (particleLatestMapItem)
 		{
 			lastLevelEffectActived = particleLatestMapItem.activeSelf;
 			particleLatestMapItem.SetActive(false);
@@ -524,7 +509,7 @@ public class HomeManager : MonoBehaviour
 		{
 			lastLevelEffectActived = false;
 		}
-		if ((bool)particFilmingMapItem)
+		if (particFilmingMapItem)
 		{
 			filmEffectActived = particFilmingMapItem.activeSelf;
 			particFilmingMapItem.SetActive(false);
@@ -599,10 +584,9 @@ public class HomeManager : MonoBehaviour
 
 	private void Awake()
 	{
-		uiAnimation[0].gameObject.SetActive(value: true);
+		uiAnimation[0].gameObject.SetActive(true);
 		uiAnimation[0].SetBool("show", true);
-		ScrollRect[] array = scrolls;
-		foreach (ScrollRect scrollRect in array)
+		foreach (ScrollRect scrollRect in scrolls)
 		{
 			// normalizedPosition is normally 0 to 1, and ScrollRect clamps these values when it
 			// applies them.
@@ -619,8 +603,7 @@ public class HomeManager : MonoBehaviour
 	private void Start()
 	{
 		SetHighScore();
-		ObscuredBool obscuredBool = ObscuredPrefs.GetInt("currentFilmPart") == 0 && ObscuredPrefs.GetInt("level") == 0;
-		tutorialButton.SetActive(obscuredBool);
+		tutorialButton.SetActive(ObscuredPrefs.GetInt("currentFilmPart") == 0 && ObscuredPrefs.GetInt("level") == 0);
 		block_sound_static = block;
 		// The static click sound is given the pay source.
 		click_sound_static = pay;
@@ -631,14 +614,13 @@ public class HomeManager : MonoBehaviour
 		ParallaxSetUp();
 		AreYouSureCancelHalfFilm.SetActive(false);
 		AreYouSureReplayPlayedFilm.SetActive(false);
-		ScrollRect[] array = scrolls;
-		foreach (ScrollRect scrollRect in array)
+		foreach (ScrollRect scrollRect in scrolls)
 		{
 			scrollRect.normalizedPosition = new Vector2(506f, -196f);
 		}
 		donePanel.SetActive(false);
 		cancelPanel.SetActive(false);
-		if ((bool)CheckFilmCanceled())
+		if (CheckFilmCanceled())
 		{
 			ShowFilmCanceledByCompany();
 		}
@@ -647,14 +629,13 @@ public class HomeManager : MonoBehaviour
 
 	private void SetHighScore()
 	{
-		ObscuredInt num = ObscuredPrefs.GetInt("level");
-		ObscuredInt num2 = 0;
-		for (int i = 0; i <= num; i++)
+		ObscuredInt level = ObscuredPrefs.GetInt("level");
+		ObscuredInt highScore = 0;
+		for (int i = 0; i <= level; i++)
 		{
-			string key = "LevelStar" + i;
-			num2 += ObscuredPrefs.GetInt(key);
+			highScore += ObscuredPrefs.GetInt("LevelStar" + i);
 		}
-		ObscuredPrefs.SetInt("HighScore", num2);
+		ObscuredPrefs.SetInt("HighScore", highScore);
 		highScoreText.text = string.Empty + ObscuredPrefs.GetInt("HighScore");
 	}
 
@@ -697,7 +678,7 @@ public class HomeManager : MonoBehaviour
 			break;
 		}
 		ObscuredPrefs.SetInt("currentFilmPart", 4);
-		if ((bool)CheckFilmCanceled())
+		if (CheckFilmCanceled())
 		{
 			ShowFilmCanceledByCompany();
 		}
@@ -749,10 +730,9 @@ public class HomeManager : MonoBehaviour
 				break;
 			case 6:
 			{
-				GameObject[] array = allButtons;
-				foreach (GameObject gameObject in array)
+				foreach (GameObject button in allButtons)
 				{
-					gameObject.SetActive(true);
+					button.SetActive(true);
 				}
 				break;
 			}
@@ -762,15 +742,13 @@ public class HomeManager : MonoBehaviour
 		ParalaxScene();
 		if (donePanel.activeSelf && Time.time > timerLight)
 		{
-			int num = UnityEngine.Random.Range(0, lights.Length);
-			lights[num].SetTrigger("show");
+			lights[Random.Range(0, lights.Length)].SetTrigger("show");
 			timerLight = Time.time + delayLight;
 		}
 		if (donePanel.activeSelf && Time.time > timerRay)
 		{
 			timerRay = Time.time + delayray;
-			int num2 = UnityEngine.Random.Range(0, rays.Length);
-			rays[num2].SetTrigger("show");
+			rays[Random.Range(0, rays.Length)].SetTrigger("show");
 		}
 		coinText.text = string.Empty + ObscuredPrefs.GetInt("money");
 		if (Application.platform == RuntimePlatform.Android || Application.isEditor)
@@ -779,7 +757,7 @@ public class HomeManager : MonoBehaviour
 			{
 				// On Android and in the editor, Escape closes an open page or else returns to
 				// MainMenu. Button_LoadLevel ignores this while the tutorial is showing.
-				if ((bool)pageOpened)
+				if (pageOpened)
 				{
 					Button_ClosePages(false);
 				}
@@ -801,8 +779,7 @@ public class HomeManager : MonoBehaviour
 
 	public void SetShopPage_Button(int page)
 	{
-		Image[] array = shopImages;
-		foreach (Image image in array)
+		foreach (Image image in shopImages)
 		{
 			image.color = OffButtonColor;
 		}
@@ -881,34 +858,33 @@ public class HomeManager : MonoBehaviour
 
 	public void Button_OpenPage(int page)
 	{
-		ObscuredInt num = ObscuredPrefs.GetInt("filmingLevel");
-		ObscuredInt num2 = ObscuredPrefs.GetInt("currentFilmPart");
-		ObscuredBool obscuredBool = false;
-		ScriptableItems[] array = all_Techniques;
-		foreach (ScriptableItems scriptableItems in array)
+		ObscuredInt filmingLevel = ObscuredPrefs.GetInt("filmingLevel");
+		ObscuredInt currentFilmPart = ObscuredPrefs.GetInt("currentFilmPart");
+		ObscuredBool techniqueSelected = false;
+		foreach (ScriptableItems technique in all_Techniques)
 		{
-			scriptableItems.LoadData();
-			if (scriptableItems.category == ItemCategory.Techninques && scriptableItems.selected)
+			technique.LoadData();
+			if (technique.category == ItemCategory.Techninques && technique.selected)
 			{
-				obscuredBool = true;
+				techniqueSelected = true;
 			}
 		}
-		caution_No_Technique.SetActive(num == 31 && num2 == 3 && !obscuredBool);
-		ObscuredBool obscuredBool2 = !ShowTutorial;
+		caution_No_Technique.SetActive(filmingLevel == 31 && currentFilmPart == 3 && !techniqueSelected);
+		ObscuredBool canOpen = !ShowTutorial;
 		// While the tutorial is showing, only page 0 can open after DoneTutorial. Any page that
 		// does get through marks the tutorial as done for good.
 		if (currentTutorialPage == 7 && page == 0)
 		{
-			obscuredBool2 = true;
+			canOpen = true;
 		}
-		if (!obscuredBool2)
+		if (!canOpen)
 		{
 			return;
 		}
 		ObscuredPrefs.SetInt("homeTutorial", 1);
 		ShowTutorial = false;
 		// Life below 0.3 replaces the film page with the heal options.
-		if ((UnityEngine.Object)fighterLife != (UnityEngine.Object)null && page == 0 && fighterLife.present < 0.3f)
+		if (fighterLife != null && page == 0 && fighterLife.present < 0.3f)
 		{
 			lifeLimitAnimation.SetTrigger("show");
 			healOptionsAnimator.SetActive(true);
@@ -916,7 +892,7 @@ public class HomeManager : MonoBehaviour
 			ShowAssetInHealOptions();
 			return;
 		}
-		button_continueFilm.SetActive(num > 0);
+		button_continueFilm.SetActive(filmingLevel > 0);
 		filmContinueButton.SetActive(true);
 		if (page == 2)
 		{
@@ -925,27 +901,26 @@ public class HomeManager : MonoBehaviour
 		}
 		if (page == 4)
 		{
-			Debug.Log("filmingLevel = " + num + "  from " + (int)mapManager.maximumLevel + " maximum level");
+			Debug.Log("filmingLevel = " + filmingLevel + "  from " + mapManager.maximumLevel + " maximum level");
 			// A filmingLevel beyond the map's content shows the update alert instead of the film
 			// page.
-			if (num > (int)mapManager.maximumLevel)
+			if (filmingLevel > mapManager.maximumLevel)
 			{
 				mapManager.updateAlert.SetActive(true);
 				mapManager.block.Play();
 				return;
 			}
-			storyManager.SetSelectedLevel(num);
+			storyManager.SetSelectedLevel(filmingLevel);
 			GameLevelKind();
-			ContinueFilm(num);
+			ContinueFilm(filmingLevel);
 		}
-		Image[] array2 = shopImages;
-		foreach (Image image in array2)
+		foreach (Image image in shopImages)
 		{
 			image.color = OffButtonColor;
 		}
 		// Layers with no page, such as probe and loader layers, stop here, after the colours are
 		// reset but before any page opens.
-		if (layer.Count <= page || (UnityEngine.Object)layer[page].page == (UnityEngine.Object)null)
+		if (layer.Count <= page || layer[page].page == null)
 		{
 			return;
 		}
@@ -957,16 +932,14 @@ public class HomeManager : MonoBehaviour
 		{
 			layer[page].page.SetActive(true);
 		}
-		GameObject[] extras = layer[page].extras;
-		foreach (GameObject gameObject in extras)
+		foreach (GameObject extra in layer[page].extras)
 		{
-			gameObject.SetActive(true);
+			extra.SetActive(true);
 		}
 		Button_CloseButtons();
 		uiAnimation[0].SetBool("show", false);
 		UpdateMoney();
-		ScrollRect[] array3 = scrolls;
-		foreach (ScrollRect scrollRect in array3)
+		foreach (ScrollRect scrollRect in scrolls)
 		{
 			scrollRect.normalizedPosition = new Vector2(506f, -196f);
 		}
@@ -979,24 +952,23 @@ public class HomeManager : MonoBehaviour
 
 	private void UpdateMoney()
 	{
-		ObscuredInt num = ObscuredPrefs.GetInt("money");
-		coinText.text = string.Empty + num;
-		coinText_Shop.text = string.Empty + num;
+		ObscuredInt money = ObscuredPrefs.GetInt("money");
+		coinText.text = string.Empty + money;
+		coinText_Shop.text = string.Empty + money;
 	}
 
 	public void Button_NextCar(bool plus)
 	{
 		click.Play();
-		Animator[] array = cars;
-		foreach (Animator animator in array)
+		foreach (Animator car in cars)
 		{
 			if (plus)
 			{
-				animator.SetTrigger("swipeback");
+				car.SetTrigger("swipeback");
 			}
 			else
 			{
-				animator.SetTrigger("swipe");
+				car.SetTrigger("swipe");
 			}
 		}
 	}
@@ -1012,10 +984,9 @@ public class HomeManager : MonoBehaviour
 				continue;
 			}
 			item.page.SetActive(false);
-			GameObject[] extras = item.extras;
-			foreach (GameObject gameObject in extras)
+			foreach (GameObject extra in item.extras)
 			{
-				gameObject.SetActive(false);
+				extra.SetActive(false);
 			}
 		}
 		Button_ShowButtons();
@@ -1073,7 +1044,7 @@ public class HomeManager : MonoBehaviour
 			Vector3 position = item.button.transform.position;
 			// Buttons move by the map scroll divided by the layer speed, so speed must not be 0. A
 			// speed of 2 moves a button half as far as the map.
-			position.x = (float)item.storedX + scrolledBack.position.x / item.speed;
+			position.x = item.storedX + scrolledBack.position.x / item.speed;
 			item.button.transform.position = position;
 		}
 	}
@@ -1100,16 +1071,16 @@ public class HomeManager : MonoBehaviour
 
 	public void CafeBazar()
 	{
-		using AndroidJavaClass androidJavaClass = new AndroidJavaClass("android.content.Intent");
-		using AndroidJavaObject androidJavaObject = new AndroidJavaObject("android.content.Intent", androidJavaClass.GetStatic<string>("ACTION_EDIT"));
-		using AndroidJavaClass androidJavaClass2 = new AndroidJavaClass("android.net.Uri");
-		androidJavaObject.Call<AndroidJavaObject>("setData", androidJavaClass2.CallStatic<AndroidJavaObject>("parse", "bazaar://details?id=com.QuavoTia.LootiWar2"));
+		using AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
+		using AndroidJavaObject intent = new AndroidJavaObject("android.content.Intent", intentClass.GetStatic<string>("ACTION_EDIT"));
+		using AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
+		intent.Call<AndroidJavaObject>("setData", uriClass.CallStatic<AndroidJavaObject>("parse", "bazaar://details?id=com.QuavoTia.LootiWar2"));
 		// Setting the package means only that store app handles the intent.
-		androidJavaObject.Call<AndroidJavaObject>("setPackage", "com.farsitel.bazaar");
-		using (AndroidJavaClass androidJavaClass3 = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+		intent.Call<AndroidJavaObject>("setPackage", "com.farsitel.bazaar");
+		using (AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 		{
-			using AndroidJavaObject androidJavaObject2 = androidJavaClass3.GetStatic<AndroidJavaObject>("currentActivity");
-			androidJavaObject2.Call("startActivity", androidJavaObject);
+			using AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+			currentActivity.Call("startActivity", intent);
 		}
 	}
 }
