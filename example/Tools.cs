@@ -51,8 +51,8 @@ public static partial class Scenes
     static void Tools()
     {
         var data = Data<ToolsData>("Tools");
-        GameManager.SDLP.Perks = data.perks;
-        GameManager.SDLP.CurrentPerkMaxCDs = data.perkMaxCDs;
+        GameManager.PlayerPerks.Perks = data.perks;
+        GameManager.PlayerPerks.CurrentPerkMaxCDs = data.perkMaxCDs;
         Make<Camera>("Camera", null, "MainCamera");
         Make<ScreenConsole>("ScreenConsole");
         var capture = Make<Capture>("Capture");

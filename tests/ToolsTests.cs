@@ -206,10 +206,10 @@ public class ToolsTests : GameTest
         Assert.False(island.CDCondition);
         Assert.Equal(100f, island.Total);
         // With no player yet the island meter stands by.
-        var player = GameManager.PlayerGet;
-        GameManager.PlayerGet = null;
+        var player = GameManager.Player;
+        GameManager.Player = null;
         try { island.enabled = false; island.enabled = true; }
-        finally { GameManager.PlayerGet = player; }
+        finally { GameManager.Player = player; }
         Assert.Empty(Host.Errors);
     }
 }

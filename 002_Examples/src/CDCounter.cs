@@ -9,162 +9,162 @@ public class CDCounter : MonoBehaviour
 {
 	private void Start()
 	{
-		this.GetProperty();
+		GetProperty();
 	}
 
 	private void Update()
 	{
-		if (this.IsCoolingDown == 0 && this.CDPrevCondition != this.CDCondition)
+		if (IsCoolingDown == 0 && CDPrevCondition != CDCondition)
 		{
-			this.Current = this.Total;
-			this.CDPrevCondition = this.CDCondition;
+			Current = Total;
+			CDPrevCondition = CDCondition;
 		}
-		else if (this.IsCoolingDown == 1 && this.CDCondition)
+		else if (IsCoolingDown == 1 && CDCondition)
 		{
-			switch (this.CDType)
+			switch (CDType)
 			{
 			case 1:
-				this.Current += Time.deltaTime;
+				Current += Time.deltaTime;
 				break;
 			case 2:
-				this.Current += this.PRD_Island();
+				Current += PRD_Island();
 				break;
 			case 3:
-				this.Current += this.PRD_Tower();
+				Current += PRD_Tower();
 				break;
 			case 4:
-				this.Current += this.PRD_Monument();
+				Current += PRD_Monument();
 				break;
 			}
 		}
-		this.ApplyCD();
+		ApplyCD();
 	}
 
 	private void OnEnable()
 	{
-		this.GetProperty();
-		if (GameManager.SDLP.Perks[this.PerkID - 1] != 0)
+		GetProperty();
+		if (GameManager.PlayerPerks.Perks[PerkID - 1] != 0)
 		{
-			this.Image_icon.sprite = this.Icon_False;
+			Image_icon.sprite = Icon_False;
 		}
 	}
 
 	private float PRD_Island()
 	{
-		if (this.CDResttime == 0f)
+		if (CDResttime == 0f)
 		{
-			this.CDResttime = 0.005f;
+			CDResttime = 0.005f;
 		}
 		// More living enemies than last frame lowers the rate, fewer resets it to zero and the
 		// next call restarts it at 0.005.
-		if (this.g_EnemyAmount < GameManager.PlayerGet.MainIsland.CurrentLivingEnemies)
+		if (g_EnemyAmount < GameManager.Player.MainIsland.CurrentLivingEnemies)
 		{
-			this.CDResttime -= 0.01f;
+			CDResttime -= 0.01f;
 		}
-		else if (GameManager.PlayerGet.MainIsland.CurrentLivingEnemies < this.g_EnemyAmount)
+		else if (GameManager.Player.MainIsland.CurrentLivingEnemies < g_EnemyAmount)
 		{
-			this.CDResttime = 0f;
+			CDResttime = 0f;
 		}
-		this.g_EnemyAmount = GameManager.PlayerGet.MainIsland.CurrentLivingEnemies;
-		GameManager.f_FancyFunction(this.temp, this.CDResttime * 0.005f);
-		this.temp += this.CDResttime * 0.005f;
+		g_EnemyAmount = GameManager.Player.MainIsland.CurrentLivingEnemies;
+		GameManager.Advance(temp, CDResttime * 0.005f);
+		temp += CDResttime * 0.005f;
 		// The rate scales a random factor from 0.5 to 50; once the rate has gone negative this
 		// drains Current, and ApplyCD shows zero below zero.
-		return this.CDResttime * (Random.Range(0.01f, 1f) * 50f) * Time.fixedDeltaTime;
+		return CDResttime * (Random.Range(0.01f, 1f) * 50f) * Time.fixedDeltaTime;
 	}
 
 	private float PRD_Tower()
 	{
-		if (this.CDResttime == 0f)
+		if (CDResttime == 0f)
 		{
-			this.CDResttime = 0.005f;
+			CDResttime = 0.005f;
 		}
 		// Any change in node count resets the rate, otherwise it drops by 0.01 each frame.
-		if (this.g_NodeAmount != GameManager.PlayerGet.CurrentOwnedNodeCount)
+		if (g_NodeAmount != GameManager.Player.CurrentOwnedNodeCount)
 		{
-			this.CDResttime = 0f;
+			CDResttime = 0f;
 		}
 		else
 		{
-			this.CDResttime -= 0.01f;
+			CDResttime -= 0.01f;
 		}
-		this.g_NodeAmount = GameManager.PlayerGet.CurrentOwnedNodeCount;
-		GameManager.f_FancyFunction(this.temp, this.CDResttime * 0.005f);
-		this.temp += this.CDResttime * 0.005f;
-		return this.CDResttime * (Random.Range(0.01f, 1f) * 50f) * Time.fixedDeltaTime;
+		g_NodeAmount = GameManager.Player.CurrentOwnedNodeCount;
+		GameManager.Advance(temp, CDResttime * 0.005f);
+		temp += CDResttime * 0.005f;
+		return CDResttime * (Random.Range(0.01f, 1f) * 50f) * Time.fixedDeltaTime;
 	}
 
 	private float PRD_Monument()
 	{
-		if (this.CDResttime == 0f)
+		if (CDResttime == 0f)
 		{
-			this.CDResttime = 0.005f;
+			CDResttime = 0.005f;
 		}
-		if (this.g_MonumentAmount != GameManager.PlayerGet.CurrentOwnedMonumentCount)
+		if (g_MonumentAmount != GameManager.Player.CurrentOwnedMonumentCount)
 		{
-			this.CDResttime = 0f;
+			CDResttime = 0f;
 		}
 		else
 		{
-			this.CDResttime -= 0.01f;
+			CDResttime -= 0.01f;
 		}
-		this.g_MonumentAmount = GameManager.PlayerGet.CurrentOwnedMonumentCount;
-		GameManager.f_FancyFunction(this.temp, this.CDResttime * 0.005f);
-		this.temp += this.CDResttime * 0.005f;
-		return this.CDResttime * (Random.Range(0.01f, 1f) * 50f) * Time.fixedDeltaTime;
+		g_MonumentAmount = GameManager.Player.CurrentOwnedMonumentCount;
+		GameManager.Advance(temp, CDResttime * 0.005f);
+		temp += CDResttime * 0.005f;
+		return CDResttime * (Random.Range(0.01f, 1f) * 50f) * Time.fixedDeltaTime;
 	}
 
 	private void ApplyCD()
 	{
-		if (this.Current >= this.Total)
+		if (Current >= Total)
 		{
-			this.Image_cooldownMeter.fillAmount = 1f;
+			Image_cooldownMeter.fillAmount = 1f;
 			// Clamps Current so the meter starts draining from exactly full.
-			this.Current = this.Total;
+			Current = Total;
 		}
-		else if (this.Current < 0f)
+		else if (Current < 0f)
 		{
-			this.Image_cooldownMeter.fillAmount = 0f;
+			Image_cooldownMeter.fillAmount = 0f;
 		}
 		else
 		{
 			// Total must be nonzero here, or the fill becomes NaN or infinite.
-			this.Image_cooldownMeter.fillAmount = this.Current / this.Total;
+			Image_cooldownMeter.fillAmount = Current / Total;
 		}
 	}
 
 	private void GetProperty()
 	{
-		switch (this.CDType)
+		switch (CDType)
 		{
 		case 1:
 			// PerkID is 1-based; zero reads index -1 and throws.
-			this.Total = GameManager.SDLP.CurrentPerkMaxCDs[this.PerkID - 1];
-			this.CDCondition = (GameManager.SDLP.Perks[this.PerkID - 1] == 1);
+			Total = GameManager.PlayerPerks.CurrentPerkMaxCDs[PerkID - 1];
+			CDCondition = (GameManager.PlayerPerks.Perks[PerkID - 1] == 1);
 			break;
 		case 2:
-			this.Total = 100f;
-			this.CDCondition = (GameManager.PlayerGet != null && GameManager.PlayerGet.MainIsland != null);
+			Total = 100f;
+			CDCondition = (GameManager.Player != null && GameManager.Player.MainIsland != null);
 			break;
 		case 3:
-			this.Total = 100f;
-			this.CDCondition = (GameManager.PlayerGet != null);
+			Total = 100f;
+			CDCondition = (GameManager.Player != null);
 			break;
 		case 4:
-			this.Total = 100f;
-			this.CDCondition = (GameManager.PlayerGet != null);
+			Total = 100f;
+			CDCondition = (GameManager.Player != null);
 			break;
 		}
 		// A nonzero perk state latches cooling on; nothing shown resets it.
-		if (GameManager.SDLP.Perks[this.PerkID - 1] != 0)
+		if (GameManager.PlayerPerks.Perks[PerkID - 1] != 0)
 		{
-			this.IsCoolingDown = 1;
+			IsCoolingDown = 1;
 		}
-		if (this.IsCoolingDown == 0)
+		if (IsCoolingDown == 0)
 		{
-			this.Current = this.Total;
+			Current = Total;
 		}
-		this.ApplyCD();
+		ApplyCD();
 	}
 
 	public Text Text_Display;

@@ -268,7 +268,7 @@ public class GameManager : MonoBehaviour
     }
     #endregion
     /// <summary>
-    /// The fallback loop does not break, so the last owned item with category value 0 becomes the
+    /// The fallback loop does not break, so the last owned item of the Assets category becomes the
     /// asset. LoadData runs on every item again.
     /// </summary>
     public void GetAnotherAsset()
@@ -278,7 +278,7 @@ public class GameManager : MonoBehaviour
             foreach (ScriptableItems item in items)
             {
                 item.LoadData();
-                if ((byte)item.category == 0 && item.owned)
+                if (item.category == ItemCategory.Assets && item.owned)
                 {
                     asset = item;
                 }
@@ -296,7 +296,7 @@ public class GameManager : MonoBehaviour
         {
             // Detective mode shows 5 coins per picked evidence. For example, 4 evidence shows "+
             // 20".
-            coin = (int)fighter.EvidencePickedCount() * 5;
+            coin = fighter.EvidencePickedCount() * 5;
         }
         scoreBoard.text = "+ " + coin;
         if (scoreBoardFinal)
@@ -313,7 +313,7 @@ public class GameManager : MonoBehaviour
         int coin = ObscuredPrefs.GetInt("HS_Coins");
         if (isDetectiveMode)
         {
-            coin = (int)fighter.EvidencePickedCount() * 5;
+            coin = fighter.EvidencePickedCount() * 5;
         }
         scoreBoard.text = "+ " + coin;
     }
@@ -326,7 +326,7 @@ public class GameManager : MonoBehaviour
     {
         ObscuredInt money = ObscuredPrefs.GetInt("money");
         money = money + coins;
-        ObscuredPrefs.SetInt("money", (int)money);
+        ObscuredPrefs.SetInt("money", money);
     }
     /// <summary>
     /// Spends one stored "movie" to revive the fighter and/or restart the car. Does nothing when
@@ -335,8 +335,8 @@ public class GameManager : MonoBehaviour
     public void Use_MOVIE()
     {
         if (ObscuredPrefs.GetInt("movie") < 1) return;
-        ObscuredInt application = ObscuredPrefs.GetInt("movie");
-        if (application > 0)
+        ObscuredInt movie = ObscuredPrefs.GetInt("movie");
+        if (movie > 0)
         {
             if (fighter)
             {
@@ -347,8 +347,8 @@ public class GameManager : MonoBehaviour
                 carEngine.RestartGame();
             }
             // The count is decremented only after the revive calls have been made.
-            application--;
-            ObscuredPrefs.SetInt("movie", (int)application);
+            movie--;
+            ObscuredPrefs.SetInt("movie", movie);
         }
     }
 
@@ -487,11 +487,11 @@ public class GameManager : MonoBehaviour
 
             if (questText[i].secondQuest)
             {
-                questText[i].secondQuest.text = (string)randomQuest[0].Name;
+                questText[i].secondQuest.text = randomQuest[0].Name;
             }
             if (questText[i].thirdQuest)
             {
-                questText[i].thirdQuest.text = (string)randomQuest[1].Name;
+                questText[i].thirdQuest.text = randomQuest[1].Name;
             }
             // On every panel but "Ingame", goal lines unlock by film part: second from part 1,
             // third from part 2, side from part 3.
@@ -1154,7 +1154,7 @@ public class GameManager : MonoBehaviour
         }
         if (remain_questCount > 1)
         {
-            quest_remainCountDown.text = string.Empty + " تا مونده".faConvert() + remain_questCount;
+            quest_remainCountDown.text = " تا مونده".faConvert() + remain_questCount;
         }
     }
     /// <summary>
@@ -1202,7 +1202,7 @@ public class GameManager : MonoBehaviour
     {
         if (isDetectiveMode)
         {
-            int coin = (int)fighter.EvidencePickedCount() * 5;
+            int coin = fighter.EvidencePickedCount() * 5;
             SaveCoins(coin);
             // In detective mode scoreBoardFinal must be assigned, since it is written without a
             // check.
@@ -1215,7 +1215,7 @@ public class GameManager : MonoBehaviour
         if (!isStuntCarMode) fighter.HideFighters();
         // The displayed level number is SelectedLevel + 1.
         ObscuredInt levelName = ObscuredPrefs.GetInt("SelectedLevel") + 1;
-        ObscuredInt isDone = 0;
+        ObscuredInt stars = 0;
         ObscuredInt currentFilmPart = ObscuredPrefs.GetInt("currentFilmPart");
         string fpStarName = "filmPartStars" + currentFilmPart;
 
@@ -1243,17 +1243,17 @@ public class GameManager : MonoBehaviour
         switch (currentFilmPart)
         {
             case 0:
-                isDone = 1;
+                stars = 1;
                 break;
             case 1:
-                isDone = 1 + (randomQuest[0].done ? (1) : 0);
+                stars = 1 + (randomQuest[0].done ? 1 : 0);
                 break;
             case 2:
-                isDone = 1 + (randomQuest[0].done ? (1) : 0) + (randomQuest[1].done ? (1) : 0);
+                stars = 1 + (randomQuest[0].done ? 1 : 0) + (randomQuest[1].done ? 1 : 0);
                 break;
             case 3:
 
-                isDone = 1 + (randomQuest[0].done ? (1) : 0) + (randomQuest[1].done ? (1) : 0) + (onetimeSidequestSuccess ? (1) : 0);
+                stars = 1 + (randomQuest[0].done ? 1 : 0) + (randomQuest[1].done ? 1 : 0) + (onetimeSidequestSuccess ? 1 : 0);
                 break;
         }
         // Advanced before the stars are saved. fpStarName was built from the old part, so the
@@ -1261,7 +1261,7 @@ public class GameManager : MonoBehaviour
         ObscuredPrefs.SetInt("currentFilmPart", currentFilmPart + 1);
         Debug.Log("[Gamemanager:NextLevel]: current Film" + ObscuredPrefs.GetInt("currentFilmPart"));
         Success.SetActive(true);
-        ObscuredPrefs.SetInt(fpStarName, isDone);
+        ObscuredPrefs.SetInt(fpStarName, stars);
         Specials.SetActive(false);
         Sound.Play(SoundsKinds.WinMusic);
         if (!isStuntCarMode) fighter.CancelInvoke();
@@ -1363,10 +1363,10 @@ public class GameManager : MonoBehaviour
         public int CurrentLivingEnemies;
     }
 
-    public static PerkData SDLP = new PerkData();
-    public static PlayerData PlayerGet = new PlayerData();
+    public static PerkData PlayerPerks = new PerkData();
+    public static PlayerData Player = new PlayerData();
 
-    public static float f_FancyFunction(float value, float step)
+    public static float Advance(float value, float step)
     {
         return value + step;
     }
