@@ -14,12 +14,12 @@ public class Activity
     {
         // Done is computed from the value before this tick's increment, so a bar that first
         // crosses 1 still shows as not done until the next call.
-        data.done = (data.present >= 1 ) ? true : false;
+        data.done = data.present >= 1;
         if (!data.done)
         {
             // Speed is in thousandths per tick: a speed of 5 adds 0.005, so an empty bar takes 200
             // one-second ticks to fill.
-            data.present += (float) data.speed / 1000;
+            data.present += data.speed / 1000;
             if (data.present > 1) Done();
         }
         ui_image.fillAmount = data.present;
@@ -46,7 +46,7 @@ public class Activity
         Done();
         // Recomputed after Done so the text is cleared in the same call rather than on the next
         // Fill.
-        data.done = (data.present >= 1) ? true : false;
+        data.done = data.present >= 1;
         ui_image.fillAmount = 1;
         if (data.done) ui_text.text = string.Empty; 
     }
@@ -70,7 +70,7 @@ public class Activity
 	{
 		// A missing key reads as 0, so a new activity starts empty.
 		data.present = ObscuredPrefs.GetFloat(data.id);
-		data.done = (data.present >= 1) ? true : false;
+		data.done = data.present >= 1;
 	}
 	
 	public void Save ()
@@ -86,8 +86,8 @@ public class ActivityManager : MonoBehaviour
 {
 	public List<Activity> activities = new List<Activity>();
 	public ObscuredFloat sec = 1;
-	public UnityEngine.AudioSource click ;
-	public UnityEngine.AudioSource block ;
+	public AudioSource click;
+	public AudioSource block;
 	public HomeManager homeManager ;
 
 	void Awake () 
@@ -132,13 +132,13 @@ public class ActivityManager : MonoBehaviour
 		// Money is only deducted when the balance covers the full price of 50; otherwise nothing
 		// changes but the block sound.
 		ObscuredInt HealPrice = 50;
-        ObscuredInt  perzes = ObscuredPrefs.GetInt("money");
-        if (perzes >= HealPrice)
+        ObscuredInt money = ObscuredPrefs.GetInt("money");
+        if (money >= HealPrice)
 		{
 			click.Play();
 			Full_FillActivities();
-			perzes -= HealPrice;
-			ObscuredPrefs.SetInt("money",perzes); 
+			money -= HealPrice;
+			ObscuredPrefs.SetInt("money", money);
 			homeManager.HideHealOptions();
 		}
 		else 

@@ -72,7 +72,7 @@ public class AdsManager : MonoBehaviour
 	{
 		// Kept across scene loads so the static ad state stays with a live object after the menu
 		// loads.
-		DontDestroyOnLoad(this.gameObject);
+		DontDestroyOnLoad(gameObject);
     }
 	
 	void Start () 
@@ -81,7 +81,7 @@ public class AdsManager : MonoBehaviour
         rewardBase = true;
         // Bar widths 0.1, 0.4, 0.7 and 1.0 mark each step of the half-second-spaced startup chain.
         bar.localScale = new Vector3(0.1f,1f,1f);
-        this.Invoke("SoomlaInit",0.5f);
+        Invoke("SoomlaInit",0.5f);
     }
     public RectTransform bar;
     public GameObject Soomla;
@@ -89,7 +89,7 @@ public class AdsManager : MonoBehaviour
     {
         Soomla.SetActive(true);
         bar.localScale = new Vector3(0.4f, 1f, 1f);
-        this.Invoke("TapselInit", 0.5f);
+        Invoke("TapselInit", 0.5f);
     }
     void TapselInit()
     {
@@ -110,18 +110,14 @@ public class AdsManager : MonoBehaviour
                    });
             bar.localScale = new Vector3(0.7f, 1f, 1f);
         }
-        this.Invoke("LoadTarget", 0.5f);
+        Invoke("LoadTarget", 0.5f);
     }
 	void LoadTarget () 
 	{
         bar.localScale = new Vector3(1f, 1f, 1f);
         ObscuredPrefs.SetInt("FirstTimeAds", 0);
-		string  ApplicationName;
-		
-		ApplicationName="MainMenu";
-
         // Scene is loaded by name, so it must be in the build settings as MainMenu.
-        Application.LoadLevel(ApplicationName);
+        Application.LoadLevel("MainMenu");
     }
     static ObscuredBool rewardBase = true;
 }

@@ -63,10 +63,10 @@ public class CarAnim : MonoBehaviour
     {
         accel = 0f;
 
-        bool a = Input.GetMouseButton(0);
+        bool pressed = Input.GetMouseButton(0);
         Vector3 finalPose = transform.position;
         Vector3 finalEuler = transform.eulerAngles;
-        if (a)
+        if (pressed)
         {
             // Horizontal touch maps to -maxMotorTorque at the left edge up to +maxMotorTorque at
             // the right; the left half ends up braking.
@@ -74,7 +74,7 @@ public class CarAnim : MonoBehaviour
             carInput = CarInput.TopGear;
         }
         // Releasing the touch drops from top gear to cruising at half throttle.
-        if (!a && carInput == CarInput.TopGear)
+        if (!pressed && carInput == CarInput.TopGear)
         {
             carInput = CarInput.Go;
         }
@@ -83,14 +83,14 @@ public class CarAnim : MonoBehaviour
             carInput = CarInput.Stop;
         }
 
-        if (a)
+        if (pressed)
         {
             // The upper screen half steers Up and the lower half Down; exactly mid-height keeps
             // the last lane.
             if (Input.mousePosition.y > Screen.height / 2f)
                 destination_static = SteerDestination.Up;
         }
-        if (a)
+        if (pressed)
         {
             if (Input.mousePosition.y < Screen.height / 2f)
                 destination_static = SteerDestination.Down;
@@ -145,10 +145,10 @@ public class CarAnim : MonoBehaviour
             m_WheelColliders[i].brakeTorque = Breakpower;
         }
         // Yaw follows sampleCar, roll is zeroed and pitch is kept from physics.
-        Vector3 erot = sampleCar.transform.localEulerAngles;
-        erot.z = 0f;
-        erot.x = transform.eulerAngles.x;
-        transform.eulerAngles = erot;
+        Vector3 euler = sampleCar.transform.localEulerAngles;
+        euler.z = 0f;
+        euler.x = transform.eulerAngles.x;
+        transform.eulerAngles = euler;
         AddDownForce();
     }
     private float GetSpeed()
@@ -166,9 +166,8 @@ public class CarAnim : MonoBehaviour
     }
     void CamPoser()
     {
-        float a = camPanner;
         // The camera's look-ahead eases toward speed times camPanner at a rate set by frame time.
-        camPanSmoothTimer = Mathf.Lerp(camPanSmoothTimer, Mathf.Abs(speed * a), Time.deltaTime);
+        camPanSmoothTimer = Mathf.Lerp(camPanSmoothTimer, Mathf.Abs(speed * camPanner), Time.deltaTime);
         carForward.position = transform.position + transform.forward * camPanSmoothTimer;
         Vector3 destinationCamHolder = new Vector3(carForward.position.x, transform.position.y + 0.37f, camHolder_car.position.z);
         camHolder_car.position =Vector3.Lerp(camHolder_car.position, destinationCamHolder, Time.deltaTime * cameraSmooth);

@@ -93,7 +93,7 @@ public class CoinPooler : MonoBehaviour
 			coins[i].transform.position = new Vector3(coins[i].transform.position.x, coins[i].transform.position.y, i / 10f);
 
 		}
-		pooling = (ObscuredBool)true;
+		pooling = true;
 		// The string must match the method name, because Invoke finds the method by name.
 		Invoke("Reset", 2f);
     }

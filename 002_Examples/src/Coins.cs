@@ -18,7 +18,7 @@ public class Coins : MonoBehaviour
     void OnEnable()
     {
         splash.SetTrigger("idle");
-        onetime = (ObscuredBool)false;
+        onetime = false;
     }
 
 
@@ -38,6 +38,6 @@ public class Coins : MonoBehaviour
         }
 
         // Set after every collision, so later bounces stay silent until the next OnEnable.
-        onetime = (ObscuredBool)true;
+        onetime = true;
     }
 }

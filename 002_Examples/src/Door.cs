@@ -5,8 +5,7 @@ public class Door : MonoBehaviour
     public Animator overFade;
 
     /// <summary>
-    /// Has no callers in the code shown. It is likely an animation event, so renaming it can break
-    /// that link.
+    /// No script calls it; an animation event does, by name.
     /// </summary>
     void OverFade()
     {

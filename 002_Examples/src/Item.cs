@@ -107,13 +107,13 @@ public class Item : MonoBehaviour
 
     void ChangeSelectionBorders()
     {
-        Color _b = Color.black;
+        Color borderColor = Color.black;
         if (item.selected)
-            _b = Color.white;
+            borderColor = Color.white;
 
-        foreach (Image i in borders)
+        foreach (Image border in borders)
         {
-            i.color = _b;
+            border.color = borderColor;
         }
     }
 

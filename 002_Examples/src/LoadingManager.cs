@@ -38,11 +38,9 @@ public class LoadingManager : MonoBehaviour {
 
 		target = ObscuredPrefs.GetString("targetLevel");
 			
-        Debug.Log("[LoadingManager:Start] " + target)
-		;
+        Debug.Log("[LoadingManager:Start] " + target);
 		// hints must contain at least one entry, since an empty array makes the index 0 fail.
-		var random = Random.Range(0, hints.Length);
-		hint.text = hints[random];
+		hint.text = hints[Random.Range(0, hints.Length)];
 		// A target not listed here keeps whatever loadingText held before.
 		switch (target)
 		{

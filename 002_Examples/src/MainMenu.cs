@@ -41,9 +41,7 @@ public class MainMenu : MonoBehaviour {
 	{
 	
 		if (Input.GetKeyDown (KeyCode.Escape)) {
-			{
-				Application.Quit ();
-			}
+			Application.Quit ();
 		}
 
 
@@ -128,12 +126,6 @@ public class MainMenu : MonoBehaviour {
 		if (ObscuredPrefs.GetInt ("moneyGiftGived")<1) {
 			GiveGift ();
 		}
-
-		int level = ObscuredPrefs.GetInt ("level") + 1;
-		ObscuredInt filmId = ObscuredPrefs.GetInt ("currentFilmPart");
-
-		QuestKind KIND = (QuestKind)ObscuredPrefs.GetInt ("questKind" + filmId);	
-
 	}
 
 	/// <summary>
@@ -195,7 +187,6 @@ public class MainMenu : MonoBehaviour {
 		ObscuredPrefs.SetInt ("intelligence", 1);
 		ObscuredPrefs.SetInt ("artistic", 1);
 
-		int level = ObscuredPrefs.GetInt ("level") + 1;
 		ObscuredPrefs.SetString ("oldUserSetup", "true");
 
 
@@ -208,9 +199,7 @@ public class MainMenu : MonoBehaviour {
 		// Resets star counts for level ids 0 to 100, which covers the 5 pages of 20 map items
 		// (ids 1 to 100).
 		for (int i = 0; i <= 100; i++) {
-			string name = "LevelStar" + i;
-
-			ObscuredPrefs.SetInt (name, 0);
+			ObscuredPrefs.SetInt ("LevelStar" + i, 0);
 		}
 
 
@@ -240,12 +229,11 @@ public class MainMenu : MonoBehaviour {
 		}
 	}
 
-	void SetGameLevel (int Level)
+	void SetGameLevel (int level)
 	{
-		Debug.Log ("GameLevel " + Level);
+		Debug.Log ("GameLevel " + level);
 		startGameSound.Play ();
-		int level = Level + 1;
-		ObscuredPrefs.SetInt ("level", Level);
+		ObscuredPrefs.SetInt ("level", level);
 		ObscuredPrefs.SetString ("SuperPower", "Null");
 		ObscuredPrefs.SetInt ("NewMap" + 1, 1);
 	}
@@ -286,8 +274,8 @@ public class MainMenu : MonoBehaviour {
 				using (AndroidJavaClass uriClass = new AndroidJavaClass ("android.net.Uri")) {
 					intentObject.Call<AndroidJavaObject> ("setData", uriClass.CallStatic<AndroidJavaObject> ("parse", "bazaar://details?id=" + "com.QuavoTia.LootiWar2"));
 					intentObject.Call<AndroidJavaObject> ("setPackage", "com.farsitel.bazaar");
-					using (AndroidJavaClass jc2 = new AndroidJavaClass ("com.unity3d.player.UnityPlayer")) {
-						using (AndroidJavaObject currentActivity = jc2.GetStatic<AndroidJavaObject> ("currentActivity")) {
+					using (AndroidJavaClass unityPlayer = new AndroidJavaClass ("com.unity3d.player.UnityPlayer")) {
+						using (AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject> ("currentActivity")) {
 							currentActivity.Call ("startActivity", intentObject);
 						}
 					}

@@ -112,11 +112,10 @@ public class MapItem : MonoBehaviour
             return;
 
 
-        int level = myId;
         // Saves and passes the selection before branching, since the HomeManager paths below may
         // read it.
-        ObscuredPrefs.SetInt("SelectedLevel", level);
-        storyManager.SetSelectedLevel(level);
+        ObscuredPrefs.SetInt("SelectedLevel", myId);
+        storyManager.SetSelectedLevel(myId);
         homeManager.GameLevelKind();
 
 
@@ -177,7 +176,7 @@ public class MapManager : MonoBehaviour
     public int minPose = 800;
     public int maxPose;
     public Animator fader, mapTransition;
-    public UnityEngine.UI.Image[] buttons;
+    public Image[] buttons;
     public Sprite onSprite, offSprite;
     public GameObject[] endlessAssets;
     public Text mapPageText, myLootiwarLevel, maxLevel;
@@ -191,7 +190,7 @@ public class MapManager : MonoBehaviour
     public Image[] pageImages;
     public Color onColor, offColor;
     public ActivityData fighterLife;
-    public UnityEngine.GameObject updateAlert;
+    public GameObject updateAlert;
     public bool[] isNewMap = new bool[10];
     bool OnetimeOpenPage = false;
 
@@ -242,7 +241,6 @@ public class MapManager : MonoBehaviour
         ObscuredInt level = ObscuredPrefs.GetInt("level") + 1;
 
         myLootiwarLevel.text = level + System.Collections.Fa.faConvert(" مرحله");
-        ObscuredInt range = 1;
 
         maxLevel.text = System.Collections.Fa.faConvert("مرحله قابل بازی") + " " + maximumLevel;
 
@@ -255,16 +253,16 @@ public class MapManager : MonoBehaviour
         }
 
 
-        ObscuredInt sp = StoryManager.SuperPowerToInt(ObscuredPrefs.GetString("SuperPower"));
+        ObscuredInt superPower = StoryManager.SuperPowerToInt(ObscuredPrefs.GetString("SuperPower"));
         foreach (GameObject go in MedalImages) {
             go.SetActive(false);
         }
-        if (sp > -1) {
+        if (superPower > -1) {
             // Assumes SuperPowerToInt returns an index that fits MedalImages when it is above -1.
-            MedalImages[sp].SetActive(true);
+            MedalImages[superPower].SetActive(true);
 
         }
-        RibbonMedalHolder.SetActive(sp > -1);
+        RibbonMedalHolder.SetActive(superPower > -1);
     }
 
     public void Limits()

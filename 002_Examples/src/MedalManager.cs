@@ -41,7 +41,7 @@ public class MedalManager : MonoBehaviour {
 
 
 
-		string msg=Attributes.My_Attitude_Message (
+		Attributes.My_Attitude_Message (
 			ObscuredPrefs.GetInt ("courae"), 
 			ObscuredPrefs.GetInt ("sensofhumor"), 
 			ObscuredPrefs.GetInt ("intelligence"), 

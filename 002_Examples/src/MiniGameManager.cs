@@ -37,7 +37,7 @@ public class MiniGameManager : MonoBehaviour
 		ObscuredInt money = ObscuredPrefs.GetInt("money");
 		// The hint is applied before the coins are deducted, and nothing is spent when the balance
 		// is under 50.
-		if ((int)money >= 50) {
+		if (money >= 50) {
 			UseHint();
 			money -= 50;
 			print("money " + money);
@@ -47,10 +47,10 @@ public class MiniGameManager : MonoBehaviour
 	public void Use_MOVIE(){
 		ObscuredInt mov = ObscuredPrefs.GetInt("movie");
 		// A zero or negative credit count returns without using a hint.
-		if ((int)mov < 1) {
+		if (mov < 1) {
 			return;
 		}
-		if ((int)mov > 0) {
+		if (mov > 0) {
 			UseHint();
 			mov--;
 			ObscuredPrefs.SetInt("movie", mov);

@@ -47,7 +47,7 @@ public class ScriptableItems : ScriptableObject {
     {
         // Base price scales with power. For example, fee 5 and power 0.5 give floor(5 × 0.5 × 10)
         // = 25.
-        price = Mathf.FloorToInt((int)itemBaseFee * power*10);
+        price = Mathf.FloorToInt(itemBaseFee * power*10);
         Price();
     }
 
@@ -57,9 +57,9 @@ public class ScriptableItems : ScriptableObject {
     /// </summary>
     public int Price()
     {
-        ObscuredFloat disPrice = (1f * ((int)price - (int)offer * ((int)price / 100f)));
-        priceAfterOffer = Mathf.FloorToInt((float)disPrice);
-        return (int)price;
+        ObscuredFloat disPrice = 1f * (price - offer * (price / 100f));
+        priceAfterOffer = Mathf.FloorToInt(disPrice);
+        return price;
     }
 
     public void SetOwned(bool isOwned)
@@ -145,49 +145,49 @@ public class ScriptableItems : ScriptableObject {
     /// </summary>
     public string categoryName()
     {
-        string _c = string.Empty;
+        string label = string.Empty;
 
         switch(effects)
         {
             case ItemEffects.Attacker:
-                _c = "سلاح".faConvert();
+                label = "سلاح".faConvert();
                 break;
             case ItemEffects.Defender:
-                _c = "زره".faConvert();
+                label = "زره".faConvert();
                 break;
             case ItemEffects.LuckyItem:
-                _c = "انگشتر".faConvert();
+                label = "انگشتر".faConvert();
                 break;
             case ItemEffects.Healer:
-                _c = "درمان کننده".faConvert();
+                label = "درمان کننده".faConvert();
                 break;
         }
 
         if(category == ItemCategory.Techninques)
         {
-            _c = "فن".faConvert();
+            label = "فن".faConvert();
         }
 
-        return _c;
+        return label;
 
     }
 
     public string powerName()
     {
-        string _p = string.Empty;
+        string label = string.Empty;
 
         switch(effects)
         {
             case ItemEffects.Attacker:
-                _p = "ضربه".faConvert();
+                label = "ضربه".faConvert();
                 break;
             case ItemEffects.Defender:
-                _p = "دفاع".faConvert();
+                label = "دفاع".faConvert();
                 break;
             case ItemEffects.LuckyItem:
-                _p = "شانس".faConvert();
+                label = "شانس".faConvert();
                 break;
         }
-        return _p;
+        return label;
     }
 }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using CodeStage.AntiCheat.ObscuredTypes;
 
 public class ShopSystem : MonoBehaviour
 {	
@@ -61,7 +62,7 @@ public class ShopSystem : MonoBehaviour
 	public static bool pauseOpened=false;
     void Awake()
     {	
-		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("CanCalCulateHealing",1);
+		ObscuredPrefs.SetInt("CanCalCulateHealing",1);
     	DontDestroyOnLoad(gameObject);
 		
 		AudioToggle(false);
@@ -88,12 +89,12 @@ public class ShopSystem : MonoBehaviour
 	
 	void Start(){
 		
-		if(CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("FilmBurned")==1){
-			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("FilmBurned",0);
+		if(ObscuredPrefs.GetInt("FilmBurned")==1){
+			ObscuredPrefs.SetInt("FilmBurned",0);
 			Invoke("ShowburnedAnimation",1);
 		}
 		
-		if(CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("firsttimePlay")!=1){
+		if(ObscuredPrefs.GetInt("firsttimePlay")!=1){
 			AudioToggle(true);			
 		}
 	    	
@@ -111,12 +112,12 @@ public class ShopSystem : MonoBehaviour
 	
 	void Update(){
 		
-		CodeStage.AntiCheat.ObscuredTypes.ObscuredInt money=CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("money");	
+		ObscuredInt money=ObscuredPrefs.GetInt("money");	
 		foreach(Text txt in moneyCountTexts){
 			txt.text=money+"";
 		}
 		
-		CodeStage.AntiCheat.ObscuredTypes.ObscuredInt movie=CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("movie");	
+		ObscuredInt movie=ObscuredPrefs.GetInt("movie");	
 		foreach(Text txt in movieCountTexts){
 			txt.text=movie+"";
 		}
@@ -129,20 +130,20 @@ public class ShopSystem : MonoBehaviour
 		// testing
 		//;;;;;;;;;;;;;;;;;;;;;;;;;;;;;;;;;;
 		if(Application.isEditor && Input.GetKeyDown(KeyCode.L)){
-			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("money",500);
+			ObscuredPrefs.SetInt("money",500);
 			print("Add coin");
 		}	
 		if(Application.isEditor && Input.GetKeyDown(KeyCode.K))	{
 			print("Clear coin");
-			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("money",0);
+			ObscuredPrefs.SetInt("money",0);
 		}		
 		if(Application.isEditor && Input.GetKeyDown(KeyCode.J))	{
-			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("movie",500);
+			ObscuredPrefs.SetInt("movie",500);
 			print("Add movie");
 		}	
 		if(Application.isEditor && Input.GetKeyDown(KeyCode.H))	{
 			print("Clear movie");
-			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("movie",0);
+			ObscuredPrefs.SetInt("movie",0);
 		}
 		
 		// esc for open pause menu
@@ -169,16 +170,16 @@ public class ShopSystem : MonoBehaviour
     }
 	
 	public void AudioToggle(bool changeIt){
-		bool mute=CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("Mute")==1;
+		bool mute=ObscuredPrefs.GetInt("Mute")==1;
 		if(changeIt){
 			if(mute){
-				CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("Mute",0);
+				ObscuredPrefs.SetInt("Mute",0);
 			}else{
-				CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("Mute",1);
+				ObscuredPrefs.SetInt("Mute",1);
 			}
 		}
 		
-		mute=CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("Mute")==1;
+		mute=ObscuredPrefs.GetInt("Mute")==1;
 		// if mute
 		if(mute){
 			AudioListener.volume=1f;
@@ -195,7 +196,7 @@ public class ShopSystem : MonoBehaviour
 	}
 	
 	public void ToggleGraphicDetail(bool changeIt){
-		bool graphicDetails=CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetString("ShowDetails")=="true";
+		bool graphicDetails=ObscuredPrefs.GetString("ShowDetails")=="true";
 		GameObject player=GameObject.FindGameObjectWithTag("Player");
 		if(changeIt){
 			graphicDetails=!graphicDetails;
@@ -203,7 +204,7 @@ public class ShopSystem : MonoBehaviour
 		
 		// if show graphics
 		if(graphicDetails){
-			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetString("ShowDetails","true");
+			ObscuredPrefs.SetString("ShowDetails","true");
 			graphicText.text=Fa.faConvert("گرافیک بالا");
 			
 			foreach(Image img in graphicDetailIcon){
@@ -211,7 +212,7 @@ public class ShopSystem : MonoBehaviour
 			}
 			
 		}else{
-			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetString("ShowDetails","false");
+			ObscuredPrefs.SetString("ShowDetails","false");
 			graphicText.text=Fa.faConvert("گرافیک پایین");
 			
 			foreach(Image img in graphicDetailIcon){
@@ -236,22 +237,22 @@ public class ShopSystem : MonoBehaviour
 		if(player){
 			if(movieMode=="Coin")
 				{
-					CodeStage.AntiCheat.ObscuredTypes.ObscuredInt v=CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("money");
-					if(v>=50){
-						v-=50;
-						print("money "+v);
-						CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("money",v);
+					ObscuredInt money=ObscuredPrefs.GetInt("money");
+					if(money>=50){
+						money-=50;
+						print("money "+money);
+						ObscuredPrefs.SetInt("money",money);
 					}else{
 						return;
 					}
 				}
 				if(movieMode=="Film")
 				{
-					CodeStage.AntiCheat.ObscuredTypes.ObscuredInt v=CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("movie");
-					if(v>=1){
-						v-=1;
-						print("movie "+v);
-						CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("movie",v);
+					ObscuredInt movie=ObscuredPrefs.GetInt("movie");
+					if(movie>=1){
+						movie-=1;
+						print("movie "+movie);
+						ObscuredPrefs.SetInt("movie",movie);
 					}else{
 						return;
 					}
@@ -305,10 +306,10 @@ public class ShopSystem : MonoBehaviour
 		{
 		Invoke("ShowburnedAnimation",1.0f);
 		//film should be burned
-		CodeStage.AntiCheat.ObscuredTypes.ObscuredInt currentFilmPart=CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("currentFilmPart");
+		ObscuredInt currentFilmPart=ObscuredPrefs.GetInt("currentFilmPart");
 		string filmPartStars="filmPartStars"+currentFilmPart;
-		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt(filmPartStars,0);
-		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("currentFilmPart",currentFilmPart+1);
+		ObscuredPrefs.SetInt(filmPartStars,0);
+		ObscuredPrefs.SetInt("currentFilmPart",currentFilmPart+1);
 		}
 	
 	void ShowburnedAnimation()
@@ -405,8 +406,8 @@ public class ShopSystem : MonoBehaviour
 		if(timeUntilNextPurchase>0f){return;}
 		timeUntilNextPurchase=2f;
 		
-		CodeStage.AntiCheat.ObscuredTypes.ObscuredInt money=0;
-		CodeStage.AntiCheat.ObscuredTypes.ObscuredInt movie=0;
+		ObscuredInt money=0;
+		ObscuredInt movie=0;
 		switch(award)
 			{
 			case "coin1":
@@ -449,10 +450,10 @@ public class ShopSystem : MonoBehaviour
 			}
 	}
 	
-	void Add(CodeStage.AntiCheat.ObscuredTypes.ObscuredInt award,string id,Text textObj)
+	void Add(ObscuredInt award,string id,Text textObj)
 	{
 		if(award==0){return;}
-		CodeStage.AntiCheat.ObscuredTypes.ObscuredInt result=CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt(id);
+		ObscuredInt result=ObscuredPrefs.GetInt(id);
 		result+=award;
 		
 
@@ -460,14 +461,14 @@ public class ShopSystem : MonoBehaviour
 			{
 			textObj.text=result+"";
 			}
-		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt(id,result);
+		ObscuredPrefs.SetInt(id,result);
 	}
 	
 	void AddCoinTapsel()
 	{
-		CodeStage.AntiCheat.ObscuredTypes.ObscuredInt award=50;
+		ObscuredInt award=50;
 		
-		CodeStage.AntiCheat.ObscuredTypes.ObscuredInt result=CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("money");
+		ObscuredInt result=ObscuredPrefs.GetInt("money");
 		
 		result+=award;
 		
@@ -475,7 +476,7 @@ public class ShopSystem : MonoBehaviour
 			{
 			coins_added_text.text=result+"";
 			}
-		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("money",result);
+		ObscuredPrefs.SetInt("money",result);
 		
 		addedCoinTxt.text=award+"";
 		CoinAddedPage.GetComponent<Animator>().SetTrigger("show");		
