@@ -198,11 +198,11 @@ public class Fighter : MonoBehaviour
           break;
         case FighterState.ToKickUp:
           quest_static.kick.inProgress = true;
-          quest_static.kick.storedFighterLife = (int)me.fighter.life;
+          quest_static.kick.storedFighterLife = me.fighter.life;
           break;
         case FighterState.ToShootPistol:
           quest_static.pistol.inProgress = true;
-          quest_static.pistol.storedFighterLife = (int)me.fighter.life;
+          quest_static.pistol.storedFighterLife = me.fighter.life;
           break;
         case FighterState.Guard:
           Debug.LogError("Error!");
@@ -295,27 +295,26 @@ public class Fighter : MonoBehaviour
 
   public ObscuredInt TechniqueCount()
   {
-    ObscuredInt c = (ObscuredInt)Mathf.FloorToInt(t_Technique_count);
-    return c;
+    return Mathf.FloorToInt(t_Technique_count);
   }
 
   public ObscuredInt ChackCount()
   {
-    return (ObscuredInt)Mathf.FloorToInt(s_chack_count);
+    return Mathf.FloorToInt(s_chack_count);
   }
 
   public ObscuredInt PekheCount()
   {
-    return (ObscuredInt)Mathf.FloorToInt(s_pekhe_count);
+    return Mathf.FloorToInt(s_pekhe_count);
   }
   public ObscuredInt ZayeCount()
   {
-    return (ObscuredInt)Mathf.FloorToInt(s_zaye_count);
+    return Mathf.FloorToInt(s_zaye_count);
   }
 
   public ObscuredInt ArbadeCount()
   {
-    return (ObscuredInt)Mathf.FloorToInt(s_arbade_count);
+    return Mathf.FloorToInt(s_arbade_count);
   }
   public ObscuredInt FleeBackCount()
   {
@@ -574,20 +573,18 @@ public class Fighter : MonoBehaviour
   /// </summary>
   private void GetHeroLife()
   {
-    ObscuredInt s = 0;
+    ObscuredInt stars = 0;
     ObscuredInt lvNum = ObscuredPrefs.GetInt("level") + 1;
     for (int i = 0; i < lvNum; i++)
     {
-      string starID = "LevelStar" + i;
-      ObscuredInt eachLevelS = ObscuredPrefs.GetInt(starID);
-      s += eachLevelS;
+      stars += ObscuredPrefs.GetInt("LevelStar" + i);
     }
 
     ObscuredFloat oldLife = ObscuredPrefs.GetFloat("heroLife");
 
     // Both divisions are integer. Stars add one point per three, and the total counts in tenths of
     // a heart.
-    ObscuredInt currentLife = Mathf.FloorToInt(oldLife * 100) + Mathf.FloorToInt(s / 3);
+    ObscuredInt currentLife = Mathf.FloorToInt(oldLife * 100) + Mathf.FloorToInt(stars / 3);
 
     ObscuredPrefs.SetInt("fighter_life_upgrade", currentLife);
 
@@ -690,9 +687,9 @@ public class Fighter : MonoBehaviour
     // Keeps a dead enemy's body on the ground plane every frame while its death animation plays.
     if (enemyisDead)
     {
-      Vector3 it = enemy.animator.transform.position;
-      it.y = 0;
-      enemy.animator.transform.position = it;
+      Vector3 position = enemy.animator.transform.position;
+      position.y = 0;
+      enemy.animator.transform.position = position;
     }
 
     if (afterFade)
@@ -805,11 +802,11 @@ public class Fighter : MonoBehaviour
   /// Pan eases toward the target offset, mirrored when reversed, and the camera eases toward
   /// fighter + pan with the fighter's height raised by 0.37.
   /// </summary>
-  private void CamPoser(float Tpan)
+  private void CamPoser(float targetPan)
   {
-    if (isReversDirection) { Tpan = -Tpan; }
+    if (isReversDirection) { targetPan = -targetPan; }
 
-    pan = Mathf.Lerp(pan, Tpan, Time.deltaTime * 3f);
+    pan = Mathf.Lerp(pan, targetPan, Time.deltaTime * 3f);
 
     Vector3 target = new Vector3(transform.position.x + pan, transform.position.y + 0.37f, attachments.camHolder.transform.position.z);
     attachments.camHolder.transform.position = Vector3.Lerp(attachments.camHolder.transform.position, target, Time.deltaTime * settings.cameraSmooth);
@@ -852,8 +849,8 @@ public class Fighter : MonoBehaviour
 
     foreach (Elevator e in exploreSetting.elevators)
     {
-      if (Vector3.Distance(this.transform.position, e.transform.position) < 1) { currentElevator = e; }
-      if (Vector3.Distance(this.transform.position, e.up.transform.position) < 1) { currentElevatorDown = e; }
+      if (Vector3.Distance(transform.position, e.transform.position) < 1) { currentElevator = e; }
+      if (Vector3.Distance(transform.position, e.up.transform.position) < 1) { currentElevatorDown = e; }
     }
 
     if (currentElevator) { currentElevator.ShowUp(); }
@@ -957,7 +954,7 @@ public class Fighter : MonoBehaviour
         settings.targetSpeed = (float)settings.exploreRunSpeed;
         isReversDirection = true;
       }
-      settings.currentSpeed = (ObscuredFloat)Mathf.Lerp(settings.currentSpeed, settings.targetSpeed, Time.deltaTime * settings.exploreSmooth);
+      settings.currentSpeed = Mathf.Lerp(settings.currentSpeed, settings.targetSpeed, Time.deltaTime * settings.exploreSmooth);
       fighter.animator.SetFloat("speed", settings.currentSpeed);
       return;
     }
@@ -1019,7 +1016,7 @@ public class Fighter : MonoBehaviour
 
     fighter.animator.SetFloat("sneak", sneakFloat);
 
-    settings.currentSpeed = (ObscuredFloat)Mathf.Lerp(settings.currentSpeed, settings.targetSpeed, Time.deltaTime * settings.exploreSmooth);
+    settings.currentSpeed = Mathf.Lerp(settings.currentSpeed, settings.targetSpeed, Time.deltaTime * settings.exploreSmooth);
     fighter.animator.SetFloat("speed", settings.currentSpeed);
 
     switch (exploreDirection)
@@ -1463,9 +1460,9 @@ public class Fighter : MonoBehaviour
   {
     if (currentSetPieceTrigger)
     {
-      foreach (EnemyAi i in currentSetPieceTrigger.enemyMembers)
+      foreach (EnemyAi member in currentSetPieceTrigger.enemyMembers)
       {
-        if (i) { i.RangedDamage(pos); }
+        if (member) { member.RangedDamage(pos); }
       }
     }
   }
@@ -1523,23 +1520,23 @@ public class Fighter : MonoBehaviour
     ShootPoint = Input.mousePosition;
     ShootPoint.z = -gameManager.sceneCamera.transform.position.z;
     ShootPoint = gameManager.sceneCamera.ScreenToWorldPoint(ShootPoint);
-    ObscuredFloat geb = transform.position.y + 2f - ShootPoint.y;
-    ObscuredFloat tool = transform.position.x - ShootPoint.x;
+    ObscuredFloat aimHeight = transform.position.y + 2f - ShootPoint.y;
+    ObscuredFloat aimDistance = transform.position.x - ShootPoint.x;
     // Shooting is allowed only when the aim point is more than 5 units ahead in the facing
     // direction. The muzzle rotation follows the height difference from a point 2 units above the
     // fighter.
     if (isReversDirection)
     {
-      attachments.fireGun.startRotation = -(float)geb / 10f - 3.14f;
-      CanShoot = (float)tool > 5f;
+      attachments.fireGun.startRotation = -aimHeight / 10f - 3.14f;
+      CanShoot = aimDistance > 5f;
     }
     else
     {
-      attachments.fireGun.startRotation = (float)geb / 10f;
-      CanShoot = (float)tool < -5f;
+      attachments.fireGun.startRotation = aimHeight / 10f;
+      CanShoot = aimDistance < -5f;
     }
 
-    fighter.animator.SetFloat("dirOfShoot", geb);
+    fighter.animator.SetFloat("dirOfShoot", aimHeight);
 
     // No shooting while the upcoming state on animator layer 4 is tagged damaging.
     if (fighter.animator.GetNextAnimatorStateInfo(4).IsTag("damaging"))
@@ -1652,14 +1649,14 @@ public class Fighter : MonoBehaviour
   private void Restart()
   {
 
-    int currentFilm = (int)films.enemyPattern[Mathf.FloorToInt(Mathf.Repeat(enemyCount, Pattern.count))];
+    int kind = (int)films.enemyPattern[Mathf.FloorToInt(Mathf.Repeat(enemyCount, Pattern.count))];
 
-    if (Application.isEditor && testEnemy) { currentFilm = (int)testEnemyKind; }
-    if (gameManager.isDetectiveMode) { currentFilm = 0; }
+    if (Application.isEditor && testEnemy) { kind = (int)testEnemyKind; }
+    if (gameManager.isDetectiveMode) { kind = 0; }
 
-    currentEnemyParts = enemyParts[currentFilm];
+    currentEnemyParts = enemyParts[kind];
 
-    enemyKind = (EnemyKind)currentFilm;
+    enemyKind = (EnemyKind)kind;
 
     ChooseEnemy();
 
@@ -1852,10 +1849,10 @@ public class Fighter : MonoBehaviour
       }
       if (specialKind == SpecialKinds.Asset)
       {
-        ObscuredInt gholabpower = Mathf.FloorToInt(gameManager.asset.power * 10);
-        fighter.life += gholabpower;
+        ObscuredInt assetPower = Mathf.FloorToInt(gameManager.asset.power * 10);
+        fighter.life += assetPower;
         useAsset = true;
-        Debug.Log("Asset power " + gholabpower);
+        Debug.Log("Asset power " + assetPower);
         FighterLifeBarDamage();
         asset_Timer = 0;
         gameManager.asset.itemLife = 0f;
@@ -2120,8 +2117,6 @@ public class Fighter : MonoBehaviour
 
   private void ResetAllSpecials()
   {
-    string MedalName = ObscuredPrefs.GetString("SuperPower");
-
     specials.Chak = 0;
     specials.Pekhe = 0;
     ShowSpecial();
@@ -2162,17 +2157,17 @@ public class Fighter : MonoBehaviour
   /// </summary>
   private void ActiveSpecial()
   {
-    int _kind = sKind;
+    int kind = sKind;
     doSpecial = false;
     enemy.animator.SetBool("notDead", true);
 
-    specialKind = (SpecialKinds)_kind;
+    specialKind = (SpecialKinds)kind;
 
-    fighter.animator.SetFloat("specialkind", _kind);
+    fighter.animator.SetFloat("specialkind", kind);
 
     isSpecial = true;
 
-    enemy.animator.SetFloat("dizzyKind", _kind);
+    enemy.animator.SetFloat("dizzyKind", kind);
 
     CancelInvoke("ChangeState");
 
@@ -2432,10 +2427,10 @@ public class Fighter : MonoBehaviour
     if (gameOver) { return; }
     if (fighterDoingCombo) { return; }
 
-    int enemyDirection = UnityEngine.Random.Range(0, 2);
+    int direction = UnityEngine.Random.Range(0, 2);
 
-    enemyDirectionState = (Direction)enemyDirection;
-    enemyDirectionTarget = (ObscuredFloat)enemyDirection;
+    enemyDirectionState = (Direction)direction;
+    enemyDirectionTarget = direction;
 
     CancelInvoke("ChangeState");
     // Attacks and Guard alternate. From Guard, Random.Range(0,5) > 2 means values 3 or 4, so
@@ -2651,9 +2646,9 @@ public class Fighter : MonoBehaviour
   /// </summary>
   void ResumeCounter()
   {
-    ObscuredInt newText = 1 + (300 - resume_timer) / 100;
-    if (newText != oldCounter) { oldCounter = newText; Sound.Play(SoundsKinds.Counter); }
-    attachments.ResumeText.text = "" + newText;
+    ObscuredInt newCounter = 1 + (300 - resume_timer) / 100;
+    if (newCounter != oldCounter) { oldCounter = newCounter; Sound.Play(SoundsKinds.Counter); }
+    attachments.ResumeText.text = "" + newCounter;
     resume_timer++;
     // Re-invoking with a tiny delay runs it about once per frame, so the countdown length depends
     // on frame rate.
@@ -2702,8 +2697,6 @@ public class Fighter : MonoBehaviour
 
   public void PayToRestartGame()
   {
-    bool fromGameOver = false;
-    fromGameOver = gameOver;
     ResetTimescale();
     // A saved fraction of 1 reloads as 100/10 = 10 hearts plus the star bonus.
     ObscuredPrefs.SetFloat("heroLife", 1f);
@@ -3030,11 +3023,11 @@ public class Fighter : MonoBehaviour
     {
       if (gameManager.accessory.effects == ItemEffects.Defender)
       {
-        ObscuredInt txt1 = Mathf.FloorToInt(gameManager.accessory.power * 4);
-        dmg -= txt1;
+        ObscuredInt armorPower = Mathf.FloorToInt(gameManager.accessory.power * 4);
+        dmg -= armorPower;
         if (dmg < 0) { dmg = 0; }
-        Debug.Log("Defender power= " + txt1);
-        ui_assets.accessoryText.text = txt1 + " " + Fa.faConvert("زره");
+        Debug.Log("Defender power= " + armorPower);
+        ui_assets.accessoryText.text = armorPower + " " + Fa.faConvert("زره");
         ui_assets.accessoryAnimator.SetTrigger("show");
         gameManager.accessory.Damage();
         if (gameManager.accessory.itemLife <= 0f)
@@ -3067,8 +3060,6 @@ public class Fighter : MonoBehaviour
   {
     if (fighter.life <= 0f)
     {
-      ObscuredInt savedReward = ObscuredPrefs.GetInt("HS_Coins");
-
       attachments.SpecialDeck.SetActive(false);
 
       Invoke("ShowGameOverPage", 0.2f);
@@ -3220,11 +3211,11 @@ public class Fighter : MonoBehaviour
   {
     CancelInvoke("EnemyReaction");
 
-    int _enemyDirection = 0;
-    if (enemyBeatedDirection == Direction.Down) { _enemyDirection = 1; }
+    int direction = 0;
+    if (enemyBeatedDirection == Direction.Down) { direction = 1; }
 
-    enemyDirectionTarget = (ObscuredFloat)_enemyDirection;
-    enemyDirectionState = (Direction)_enemyDirection;
+    enemyDirectionTarget = direction;
+    enemyDirectionState = (Direction)direction;
   }
 
   public static void ExitSpecials()
@@ -3254,8 +3245,8 @@ public class Fighter : MonoBehaviour
     else
     {
       // Damage direction 2 is kept for specials; normal hits pass 0 or 1 from the Direction value.
-      float _dir = (int)dir;
-      if (isSpecial) { _dir = 2; }
+      float damageDir = (int)dir;
+      if (isSpecial) { damageDir = 2; }
       string MedalName = ObscuredPrefs.GetString("SuperPower");
       if (MedalName == MedalManager.SupePowerName(2))
       {
@@ -3277,9 +3268,9 @@ public class Fighter : MonoBehaviour
       {
         if (gameManager.accessory.effects == ItemEffects.Attacker)
         {
-          ObscuredInt txt2 = Mathf.FloorToInt(gameManager.accessory.power * 10);
-          enemy.life -= txt2;
-          ui_assets.accessoryText.text = txt2 + " " + Fa.faConvert("ابزار");
+          ObscuredInt toolPower = Mathf.FloorToInt(gameManager.accessory.power * 10);
+          enemy.life -= toolPower;
+          ui_assets.accessoryText.text = toolPower + " " + Fa.faConvert("ابزار");
           ui_assets.accessoryAnimator.SetTrigger("show");
           Debug.Log("Accessory Power = " + gameManager.accessory.power + " ... Accessory Life = " + gameManager.accessory.itemLife);
           gameManager.accessory.Damage();
@@ -3294,9 +3285,9 @@ public class Fighter : MonoBehaviour
           // The extra damage is floor(power * chance) with chance in [0,10). For example, power
           // 0.4 and chance 8.3 give 3. The item only wears down when chance is above 7.
           float chance = UnityEngine.Random.Range(0f, 10f);
-          ObscuredInt txt3 = Mathf.FloorToInt(gameManager.accessory.power * chance);
-          enemy.life -= txt3;
-          ui_assets.accessoryText.text = txt3 + " " + Fa.faConvert("شانس");
+          ObscuredInt luckPower = Mathf.FloorToInt(gameManager.accessory.power * chance);
+          enemy.life -= luckPower;
+          ui_assets.accessoryText.text = luckPower + " " + Fa.faConvert("شانس");
           ui_assets.accessoryAnimator.SetTrigger("show");
           Debug.Log("Accessory Power = " + gameManager.accessory.power + " ... Accessory Life = " + gameManager.accessory.itemLife);
           if (chance > 7f) { gameManager.accessory.Damage(); }
@@ -3333,7 +3324,7 @@ public class Fighter : MonoBehaviour
 
       if (enemy.life > 0 && !disableDamageAnimation)
       {
-        enemy.animator.SetFloat("damageDir", _dir);
+        enemy.animator.SetFloat("damageDir", damageDir);
         enemy.animator.SetTrigger("damage");
         enemyBeatedDirection = dir;
         // While the zaye state is running, the enemy goes back into it instead of the normal
@@ -3474,10 +3465,9 @@ public class Fighter : MonoBehaviour
   {
     if (Application.isEditor || gameManager.levelIsComplete) { return; }
     ObscuredPrefs.SetInt("FilmBurned", 1);
-    ObscuredInt storyNumber = ObscuredPrefs.GetInt("currentFilmPart");
-    string id = "filmPartStars" + storyNumber;
-    ObscuredPrefs.SetInt(id, 0);
-    ObscuredPrefs.SetInt("currentFilmPart", storyNumber + 1);
+    ObscuredInt currentFilmPart = ObscuredPrefs.GetInt("currentFilmPart");
+    ObscuredPrefs.SetInt("filmPartStars" + currentFilmPart, 0);
+    ObscuredPrefs.SetInt("currentFilmPart", currentFilmPart + 1);
   }
   #endregion
 }
