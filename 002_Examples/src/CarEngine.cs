@@ -45,7 +45,7 @@ public class CarEngine :  MonoBehaviour {
     public CarSounds carsounds = new CarSounds();
     public SideColliders sidecollider = new SideColliders();
 
-    public UnityEngine.UI.Text Debugger;
+    public Text Debugger;
     public bool crashing = false;//crashing on car
     private float afterCrashTimer;
     private float gripTimer;
@@ -187,8 +187,7 @@ public class CarEngine :  MonoBehaviour {
 			return;
 		ObscuredPrefs.SetInt ("FilmBurned",1);
 		ObscuredInt currentFilmPart = ObscuredPrefs.GetInt ("currentFilmPart");
-		string currentFilmPrefInfo = "filmPartStars" + currentFilmPart;
-		ObscuredPrefs.SetInt (currentFilmPrefInfo,0);
+		ObscuredPrefs.SetInt ("filmPartStars" + currentFilmPart,0);
 		ObscuredPrefs.SetInt ("currentFilmPart",currentFilmPart + 1);
 
 	}
@@ -245,11 +244,8 @@ public class CarEngine :  MonoBehaviour {
         yield return new WaitForSeconds(delayTime);
         if (currentSetPieceRig)
         {
-            if (currentSetPieceRig)
-            {
-                currentSetPieceRig.isKinematic = false;
-                currentSetPieceRig.AddExplosionForce(300, currentSetPieceRig.transform.position + new Vector3(Random.Range(-1f,1f), Random.Range(-1f, 1f), Random.Range(-1f, 1f)), 3);
-            }
+            currentSetPieceRig.isKinematic = false;
+            currentSetPieceRig.AddExplosionForce(300, currentSetPieceRig.transform.position + new Vector3(Random.Range(-1f,1f), Random.Range(-1f, 1f), Random.Range(-1f, 1f)), 3);
             Destroy(currentSetPieceRig.gameObject,1f);
         }
     }
@@ -259,10 +255,7 @@ public class CarEngine :  MonoBehaviour {
         yield return new WaitForSeconds(delayTime);
         if (currentParticleSystem)
         {
-            if (currentParticleSystem)
-            {
-                currentParticleSystem.SetActive(true);
-            }
+            currentParticleSystem.SetActive(true);
             Destroy(currentParticleSystem.gameObject,1f);
         }
     }
@@ -427,7 +420,7 @@ public class CarEngine :  MonoBehaviour {
     void ShowNitroButton()
     {
 
-        stuntUi.nitroButton.SetActive((nitros > 0));
+        stuntUi.nitroButton.SetActive(nitros > 0);
 
         stuntUi.nitrosCount.text = nitros + string.Empty;
     }
@@ -838,9 +831,9 @@ public class CarEngine :  MonoBehaviour {
         QualitySettings.shadowDistance = 30;
 
             // show hide
-            foreach (GameObject uiss in uiElements)
+            foreach (GameObject uiElement in uiElements)
             {
-                uiss.SetActive(false);
+                uiElement.SetActive(false);
             }
 
 
@@ -997,7 +990,7 @@ public class CarEngine :  MonoBehaviour {
         Speedometer();
         // The speedometer still updates after the run ends. The engine sounds and the rest of the
         // logic stop here.
-        if ((gameOver ||carShotDown || stopAtEnd ))
+        if (gameOver ||carShotDown || stopAtEnd)
         {
             MuteCarSounds();
             return;
@@ -1040,14 +1033,14 @@ public class CarEngine :  MonoBehaviour {
 	 
 
     // speedometer
-    float skm = 0;
+    float speedKm = 0;
     void Speedometer()
     {
-        skm = Mathf.Lerp(skm, speed * speedKmFaktor, Time.deltaTime * 1);
-        stuntUi.speedometer.SetFloat("speed", skm);
-        if (skm > topSpeed)
+        speedKm = Mathf.Lerp(speedKm, speed * speedKmFaktor, Time.deltaTime * 1);
+        stuntUi.speedometer.SetFloat("speed", speedKm);
+        if (speedKm > topSpeed)
         {
-            topSpeed = Mathf.FloorToInt(skm);
+            topSpeed = Mathf.FloorToInt(speedKm);
         }
 
         stuntUi.topSpeed.text = string.Empty + topSpeed;
@@ -1067,7 +1060,7 @@ public class CarEngine :  MonoBehaviour {
     /// </summary>
     float GetSpeed()
     {
-        float fspeed = (float)speed;
+        float fspeed = speed;
         // The body does not move while kinematic, so the last value is kept and the next sample
         // cannot register a zero-speed brake.
         if (rigidBody.isKinematic)
@@ -1114,7 +1107,7 @@ public class CarEngine :  MonoBehaviour {
     void AirControl()
     {
       
-        Vector3 cr = transform.eulerAngles;
+        Vector3 euler = transform.eulerAngles;
         // Fires once per airborne stretch. The flag is cleared on landing in FixedUpdate, which is
         // also where the engine loop is restarted.
         if (!oneTimeinAir)
@@ -1138,8 +1131,8 @@ public class CarEngine :  MonoBehaviour {
                 rotationPower = -1;
         }
         rotationPower = Mathf.Clamp(rotationPower, -1, 1);
-         cr.x = cr.x + Time.deltaTime * 40 * rotationPower;
-        transform.eulerAngles = cr;
+         euler.x = euler.x + Time.deltaTime * 40 * rotationPower;
+        transform.eulerAngles = euler;
     }
     void StopMyPose()
     {
@@ -1166,7 +1159,7 @@ public class CarEngine :  MonoBehaviour {
         // These snapshots feed StopMyPose and Resume. They are taken only while the body is live,
         // so a pause restores the last simulated position, rotation and velocity.
         resumeVel = rigidBody.velocity;
-        resumePose = transform.position;;
+        resumePose = transform.position;
         resumeRotation = transform.eulerAngles;
         DebugingInfo();
         
@@ -1178,8 +1171,7 @@ public class CarEngine :  MonoBehaviour {
         // 0.3 threshold, a car at z = 0.5 has its z rotation zeroed by FixRotation, and a car at z
         // = 0.2 keeps its roll.
         float heightToFixNeededAngle = Mathf.Abs(transform.position.z);
-        bool rolling = false;
-        rolling = heightToFixNeededAngle >0.3f;
+        bool rolling = heightToFixNeededAngle >0.3f;
 
 
 		// Check on Ground HERE!
@@ -1432,14 +1424,12 @@ public class CarEngine :  MonoBehaviour {
 	/// The car counts as grounded if any one wheel touches the ground.
 	/// </summary>
 	bool Grounded(){
-		bool gr = false;
-        WheelHit wh;
-		gr =
-			m_WheelColliders [0].GetGroundHit(out wh) ||
-			m_WheelColliders [1].GetGroundHit(out wh) ||
-			m_WheelColliders [2].GetGroundHit(out wh) ||
-			m_WheelColliders [3].GetGroundHit(out wh);
-		return gr;
+        WheelHit hit;
+		return
+			m_WheelColliders [0].GetGroundHit(out hit) ||
+			m_WheelColliders [1].GetGroundHit(out hit) ||
+			m_WheelColliders [2].GetGroundHit(out hit) ||
+			m_WheelColliders [3].GetGroundHit(out hit);
 	}
 
 	/// <summary>

@@ -94,9 +94,7 @@ public class CarScript : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		Vector3 center = rigidBody.centerOfMass;
-		center = new Vector3(0f, center_Mass, 0f);
-		rigidBody.centerOfMass = center;
+		rigidBody.centerOfMass = new Vector3(0f, center_Mass, 0f);
 
 		transform.position = new Vector3 (transform.position.x, transform.position.y, roadZ);
 
