@@ -27,7 +27,7 @@ public class FaceRecognazation : MonoBehaviour {
 	private int page = 0;
 	public FaceParts[] faceparts = new FaceParts[5];
 	private ObscuredInt wrong = 1;
-	private ObscuredInt currect = 1;
+	private ObscuredInt correct = 1;
 	//Level
 	public AudioSource cinematicSound;
 	public ObscuredInt gameLevel = 0;
@@ -62,8 +62,7 @@ public class FaceRecognazation : MonoBehaviour {
 		ranAnswer = Random.Range(0, 12);
 		// The stored level is 1-based, and the list index is 0-based.
 		gameLevel = (ObscuredPrefs.GetInt("filmingLevel") - 1);
-		int LevelText = gameLevel + 1;
-		filmingLevelText.text = LevelText + System.Collections.Fa.faConvert("پرونده شماره ");
+		filmingLevelText.text = (gameLevel + 1) + System.Collections.Fa.faConvert("پرونده شماره ");
 		cinematicSound.Play();
 		ResultPage.SetActive(false);
 		// The next-page arrow appears one second after the case opens.
@@ -141,9 +140,9 @@ public class FaceRecognazation : MonoBehaviour {
 	public void UseHelp() {
 		// Runner-up ids 1..3 map to face slots 5..7 by adding 4, and id 0 is slot 0; that suspect
 		// card is hidden.
-		ObscuredInt w = wrong > 0 ? wrong + 4 : 0;
-		print(w);
-		face[w].card.SetActive(false);
+		ObscuredInt slot = wrong > 0 ? wrong + 4 : 0;
+		print(slot);
+		face[slot].card.SetActive(false);
 	}
 	public void ClickOnCards(int id) {
 		
@@ -152,7 +151,7 @@ public class FaceRecognazation : MonoBehaviour {
 		if(IsInvoking("Success") || IsInvoking("Failed")) return;
 		calculateTime = false;
 		Sound.Play(SoundsKinds.Evidence);
-		if(id == currect) Invoke("Success", 1);
+		if(id == correct) Invoke("Success", 1);
 		else Invoke("Failed", 1);
 	}
 	void Success() {
@@ -192,26 +191,24 @@ public class FaceRecognazation : MonoBehaviour {
 		if(totalWitnesses > 4) totalWitnesses = 4;
 		// Suspect cards are face slots 0, 5, 6 and 7. Slot 0 is always the first and always shown.
 		for(int i = 0; i < 4; i++) {
-			int f = i;
-			if(f > 0) f = i + 4;
-			face[f].card.SetActive(i < totalSuspects);
+			int slot = i;
+			if(slot > 0) slot = i + 4;
+			face[slot].card.SetActive(i < totalSuspects);
 			// This occasionally moves a decoy card to the front so the culprit is not always in
 			// the same position.
-			if(f == Random.Range(5, 8)) face[f].card.GetComponent<RectTransform>().SetAsFirstSibling();
+			if(slot == Random.Range(5, 8)) face[slot].card.GetComponent<RectTransform>().SetAsFirstSibling();
 			// The card's sibling index becomes the animator's "wait" value, which staggers the
 			// cards' entrance by their position.
-			float sibling =(face[f].card.GetComponent<RectTransform>().GetSiblingIndex()) * 1f;
-			face[f].face.transform.parent.gameObject.GetComponent<Animator>().SetFloat("wait", sibling);
+			float sibling = face[slot].card.GetComponent<RectTransform>().GetSiblingIndex();
+			face[slot].face.transform.parent.gameObject.GetComponent<Animator>().SetFloat("wait", sibling);
 
 		}
 
 		// Witness cards are face slots 1 to 4, and they are staggered by their order.
 		for(int v = 0; v < 4; v++) {
 
-			int witness = v;
-			witness = v+1;
-			float var = (v) * 1f;
-			face[witness].face.transform.parent.gameObject.GetComponent<Animator>().SetFloat("wait", var);
+			int witness = v + 1;
+			face[witness].face.transform.parent.gameObject.GetComponent<Animator>().SetFloat("wait", v);
 			face[witness].card.SetActive(v < totalWitnesses);
 		}
 	}
@@ -372,7 +369,7 @@ public class FaceRecognazation : MonoBehaviour {
 		// runner-up. Which end counts as highest depends on how QuestValues compares, so the sort
 		// order and these two indexes must change together.
 		qValue.Sort();
-		currect = qValue[qValue.Count - 1].id;
+		correct = qValue[qValue.Count - 1].id;
 		wrong = qValue[qValue.Count - 2].id;
 	}
 	/// <summary>
@@ -522,14 +519,13 @@ public class FaceRecognazation : MonoBehaviour {
 	/// when fewer suspects are visible.
 	/// </summary>
 	public bool NotShuffled() {
-		bool sells = (level[gameLevel].quest.Value1 == level[gameLevel].wrong1.Value1 ||
+		return level[gameLevel].quest.Value1 == level[gameLevel].wrong1.Value1 ||
 			level[gameLevel].quest.Value1 == level[gameLevel].wrong2.Value1 ||
 			level[gameLevel].quest.Value1 == level[gameLevel].wrong3.Value1 ||
 
 			level[gameLevel].wrong1.Value1 == level[gameLevel].wrong2.Value1 ||
 			level[gameLevel].wrong1.Value1 == level[gameLevel].wrong3.Value1 ||
-			level[gameLevel].wrong2.Value1 == level[gameLevel].wrong3.Value1);
-		return sells;
+			level[gameLevel].wrong2.Value1 == level[gameLevel].wrong3.Value1;
 	}
 	private void RandomFace(int myface) {
 		PartRandom(face[myface].hair, Random.Range(0, 4));
@@ -546,40 +542,40 @@ public class FaceRecognazation : MonoBehaviour {
 	void ShowBaloonFace(int witness) {
 
 		// Face slot 8 is the drawing shown in the speech balloon.
-		int face = 8;
+		int balloon = 8;
 
 		for(int i = 0; i < 4; i++) {
-			this.face[face].eye[i].SetActive(false);
-			this.face[face].hair[i].SetActive(false);
-			this.face[face].nose[i].SetActive(false);
+			face[balloon].eye[i].SetActive(false);
+			face[balloon].hair[i].SetActive(false);
+			face[balloon].nose[i].SetActive(false);
 		}
-		foreach(GameObject obj in this.face[face].mouth)
+		foreach(GameObject obj in face[balloon].mouth)
 			obj.SetActive(false);
 
 		switch(witness) {
 			case 1:
-				this.face[face].eye[level[gameLevel].face1.eye].SetActive(true);
-				this.face[face].hair[level[gameLevel].face1.hair].SetActive(true);
-				this.face[face].mouth[level[gameLevel].face1.mouth].SetActive(true);
-				this.face[face].nose[level[gameLevel].face1.nose].SetActive(true);
+				face[balloon].eye[level[gameLevel].face1.eye].SetActive(true);
+				face[balloon].hair[level[gameLevel].face1.hair].SetActive(true);
+				face[balloon].mouth[level[gameLevel].face1.mouth].SetActive(true);
+				face[balloon].nose[level[gameLevel].face1.nose].SetActive(true);
 				break;
 			case 3:
-				this.face[face].eye[level[gameLevel].face2.eye].SetActive(true);
-				this.face[face].hair[level[gameLevel].face2.hair].SetActive(true);
-				this.face[face].mouth[level[gameLevel].face2.mouth].SetActive(true);
-				this.face[face].nose[level[gameLevel].face2.nose].SetActive(true);
+				face[balloon].eye[level[gameLevel].face2.eye].SetActive(true);
+				face[balloon].hair[level[gameLevel].face2.hair].SetActive(true);
+				face[balloon].mouth[level[gameLevel].face2.mouth].SetActive(true);
+				face[balloon].nose[level[gameLevel].face2.nose].SetActive(true);
 				break;
 			case 5:
-				this.face[face].eye[level[gameLevel].face3.eye].SetActive(true);
-				this.face[face].hair[level[gameLevel].face3.hair].SetActive(true);
-				this.face[face].mouth[level[gameLevel].face3.mouth].SetActive(true);
-				this.face[face].nose[level[gameLevel].face3.nose].SetActive(true);
+				face[balloon].eye[level[gameLevel].face3.eye].SetActive(true);
+				face[balloon].hair[level[gameLevel].face3.hair].SetActive(true);
+				face[balloon].mouth[level[gameLevel].face3.mouth].SetActive(true);
+				face[balloon].nose[level[gameLevel].face3.nose].SetActive(true);
 				break;
 			case 7:
-				this.face[face].eye[level[gameLevel].face4.eye].SetActive(true);
-				this.face[face].hair[level[gameLevel].face4.hair].SetActive(true);
-				this.face[face].mouth[level[gameLevel].face4.mouth].SetActive(true);
-				this.face[face].nose[level[gameLevel].face4.nose].SetActive(true);
+				face[balloon].eye[level[gameLevel].face4.eye].SetActive(true);
+				face[balloon].hair[level[gameLevel].face4.hair].SetActive(true);
+				face[balloon].mouth[level[gameLevel].face4.mouth].SetActive(true);
+				face[balloon].nose[level[gameLevel].face4.nose].SetActive(true);
 				break;
 		}
 	}
@@ -595,8 +591,7 @@ public class FaceRecognazation : MonoBehaviour {
 				switchWoodArrows(1);
 				dialogues[0].text = RandomDialogue(0);
 				dialogues[0].gameObject.SetActive(true);
-				GameObject emptyObj = null;
-				ShowWitnesses(emptyObj);
+				ShowWitnesses(null);
 				break;
 			case 1:
 				actor.SetActive(true);
