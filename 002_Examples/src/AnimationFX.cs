@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class AnimationFX : MonoBehaviour {
 
-    public UnityEngine.AudioSource Explode;
+    public AudioSource Explode;
 
     /// <summary>
     /// Only Explode has a sound; other kinds do nothing.

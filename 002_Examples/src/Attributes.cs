@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class Attributes : MonoBehaviour
 {
-    public UnityEngine.UI.Text dText;
+    public Text dText;
 
     public void Show(int courage,int sensofhumor, int intelligence, int artistic)
     {

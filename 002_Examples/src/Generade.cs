@@ -11,15 +11,15 @@ public class Generade : MonoBehaviour {
 		rigidBody.isKinematic = true;
 	}
 	void OnCollisionEnter(Collision other) {
-		Debug.Log (other.transform.tag + string.Empty+ other.transform.name);
+		Debug.Log (other.transform.tag + other.transform.name);
 		if(other.transform.tag == "Ground" || other.transform.tag == "Wall"){
 			// Only ground or wall hits explode it; any other tag is ignored.
-			this.detective.Explode (this.transform.position);
+			detective.Explode (transform.position);
 			rigidBody.isKinematic = false;
 			// The effect must take the position before the grenade is moved away below.
-			effect.transform.position = this.transform.position;
-			this.transform.position = new Vector3(-100,100,0);
-			this.effect.Play ();
+			effect.transform.position = transform.position;
+			transform.position = new Vector3(-100,100,0);
+			effect.Play ();
 			Sound.Play(SoundsKinds.Grenade);
 		}
 	}

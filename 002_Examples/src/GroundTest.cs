@@ -48,7 +48,7 @@ public class GroundTest : MonoBehaviour {
     void OnDrawGizmosSelected()
     {
     	
-		Debug.DrawRay(ray.origin, ray.direction, Color.red, this.rayLenght);	
+		Debug.DrawRay(ray.origin, ray.direction, Color.red, rayLenght);	
     }//void OnDrawGizmosSelected()
   
     public void KeepMeOnTheGround()

@@ -104,26 +104,26 @@ public class LevelDesigner : MonoBehaviour
     {
         for (var i = 0; i < shape.Length; i++)
         {
-            var parents = GameObject.CreatePrimitive(PrimitiveType.Cube);
-            parents.name = "point " + name + " " + i;
-            parents.transform.parent = roots.transform;
+            var point = GameObject.CreatePrimitive(PrimitiveType.Cube);
+            point.name = "point " + name + " " + i;
+            point.transform.parent = roots.transform;
             if (autoPlace)
             {
                 // Auto-placed markers sit 12 units apart; for Passage1, i = 2 gives local x -100 +
                 // 24 = -76 at y -1.
-                parents.transform.localPosition = Vector3.zero + Vector3.up * defaultY + Vector3.right * i * 12 + Vector3.right * defaultX;
+                point.transform.localPosition = Vector3.zero + Vector3.up * defaultY + Vector3.right * i * 12 + Vector3.right * defaultX;
             }
             else
             {
-                parents.transform.localPosition = new Vector3(0, 10000, 0);
+                point.transform.localPosition = new Vector3(0, 10000, 0);
             }
             
             // The collider is removed so the markers are visual only; layer 11 keeps them on their
             // own layer.
-            DestroyImmediate(parents.GetComponent<BoxCollider>());
-            parents.transform.localScale = scale;
-            parents.layer = 11;
-            pose[i] = parents;
+            DestroyImmediate(point.GetComponent<BoxCollider>());
+            point.transform.localScale = scale;
+            point.layer = 11;
+            pose[i] = point;
         }
     }
     /// <summary>
@@ -339,18 +339,12 @@ public class LevelDesigner : MonoBehaviour
     public int RightSide()
     {
         var adder = stagesSteps / 4f;
-        int value = 0;
-        value = Mathf.FloorToInt(pos().x + adder);
-        
-        return value;
+        return Mathf.FloorToInt(pos().x + adder);
     }
     public int LeftSide()
     {
         var adder = stagesSteps / 4f;
-        int value = 0;
-        value = Mathf.FloorToInt(pos().x - adder);
-
-        return value;
+        return Mathf.FloorToInt(pos().x - adder);
     }
     /// <summary>
     /// Draws an axis-aligned rectangle outline at z 0. The corner order of min and max does not
@@ -380,8 +374,6 @@ public class LevelDesigner : MonoBehaviour
     void OnDrawGizmos()
     {
         var adder = stagesSteps / 6f;
-        var adder2 = adder * 2;
-        var g = 0.5f;
         DrawBox(adder + 0.2f, 50, adder * 3, -50, zoneRed);
         DrawBox(adder + 0.2f, 150, adder * 3, 50, zoneRed);
         DrawBox(adder + 0.2f, -150, adder * 3, -50, zoneRed);

@@ -158,13 +158,13 @@ public class OpenWorld : MonoBehaviour
     /// </summary>
     public int CurrentWorldStage()
     {
-        int rakmStage = 0;
+        int worldStage = 0;
         for(int i = 0; i < world.Count; i++)
         {
             if(world[i].center == stages[centerStage].position)
-                rakmStage = i;
+                worldStage = i;
         }
-        return rakmStage;
+        return worldStage;
     }
 
     public GameObject GetPointShape(GameObject pointObj)
@@ -333,9 +333,9 @@ public class OpenWorld : MonoBehaviour
                 {
                     if(stages[i].position.x < minX - stepX)
                     {
-                        var tmpI = stages[i].position;
-                        tmpI.x += stepX*3;
-                        stages[i].position = tmpI;
+                        var position = stages[i].position;
+                        position.x += stepX*3;
+                        stages[i].position = position;
                     }
                 }
             }
@@ -350,9 +350,9 @@ public class OpenWorld : MonoBehaviour
                 {
                     if(stages[i].position.x > maxX + stepX)
                     {
-                        var tmpI = stages[i].position;
-                        tmpI.x -= stepX*3;
-                        stages[i].position = tmpI;
+                        var position = stages[i].position;
+                        position.x -= stepX*3;
+                        stages[i].position = position;
                     }
                 }
             }
@@ -369,9 +369,9 @@ public class OpenWorld : MonoBehaviour
                 {
                     if(stages[i].position.y > maxY + stepY)
                     {
-                        var tmpI = stages[i].position;
-                        tmpI.y -= stepY*3;
-                        stages[i].position = tmpI;
+                        var position = stages[i].position;
+                        position.y -= stepY*3;
+                        stages[i].position = position;
                     }
                 }
             }
@@ -386,9 +386,9 @@ public class OpenWorld : MonoBehaviour
                 {
                     if(stages[i].position.y < minY - stepY)
                     {
-                        var tmpI = stages[i].position;
-                        tmpI.y += stepY*3;
-                        stages[i].position = tmpI;
+                        var position = stages[i].position;
+                        position.y += stepY*3;
+                        stages[i].position = position;
                     }
                 }
             }

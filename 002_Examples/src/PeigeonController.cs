@@ -11,7 +11,7 @@ using UnityEngine.UI;
 public class PeigeonController : MonoBehaviour {
     
     public Audios sound = new Audios();
-    public System.Collections.Generic.List<int> rands = new System.Collections.Generic.List<int>();
+    public List<int> rands = new List<int>();
     public List<AllCoins> allCoins = new List<AllCoins>();
 
     public Animator coinEffect;
@@ -80,7 +80,7 @@ public class PeigeonController : MonoBehaviour {
         {
             heartObjects[x].SetActive(x == rnd);
 
-            if ((int)homanyHeart > 0)
+            if (homanyHeart > 0)
                 heartObjects[x].SetActive(false);
         }
 
@@ -96,9 +96,9 @@ public class PeigeonController : MonoBehaviour {
 
             for (int j = 0; j < 10; j++)
             {
-                var ravi = Random.Range(0, rands.Count);
-                allCoins[i].zone_coins[rands[ravi]].SetActive(false);
-                rands.RemoveAt(ravi);
+                var pick = Random.Range(0, rands.Count);
+                allCoins[i].zone_coins[rands[pick]].SetActive(false);
+                rands.RemoveAt(pick);
             }
 
             // Empties the pool so the next zone starts again from the same 15 indices.
@@ -192,10 +192,10 @@ public class PeigeonController : MonoBehaviour {
 
     public void End()
     {
-        ObscuredInt homanyVar = ObscuredPrefs.GetInt("money");
+        ObscuredInt money = ObscuredPrefs.GetInt("money");
         // Adds this run's score to the saved money total.
-        homanyVar = homanyVar + score;
-        ObscuredPrefs.SetInt("money", homanyVar);
+        money = money + score;
+        ObscuredPrefs.SetInt("money", money);
 
         activitiesPigeon.present = 0;
         activitiesPigeon.Save();

@@ -282,7 +282,7 @@ using UnityEngine;
    void Start() { 
     Invoke("RemoveWaiting", 0.5f); 
     // A stored 1 means the tutorial has already been seen.
-    showTutorial = !(ObscuredPrefs.GetInt("storyTutorial") == 1); // 1 = Tutorial Checked Before
+    showTutorial = ObscuredPrefs.GetInt("storyTutorial") != 1; // 1 = Tutorial Checked Before
     tutorial.SetActive(showTutorial); 
     mySuperPower = ObscuredPrefs.GetString("SuperPower"); 
     currentAnswer = SuperPowerToInt(mySuperPower); 
@@ -313,7 +313,7 @@ using UnityEngine;
    /// There are 2 suspects up to level 28, then one more for every 30 levels, capped at 4.
    /// Examples: level 0 gives 2, level 29 gives 3, and level 59 or higher gives 4.
    /// </summary>
-   public int GetFaceRecognizationSuspects(int gameLevel) { int mySus = 2 + (gameLevel + 1) / 30; if (mySus > 4) { mySus = 4; } return mySus; } 
+   public int GetFaceRecognizationSuspects(int gameLevel) { int suspects = 2 + (gameLevel + 1) / 30; if (suspects > 4) { suspects = 4; } return suspects; } 
    /// <summary>
    /// The result is the suspect count plus a rating that starts one step higher and 20 levels
    /// earlier. Example: level 20 gives 2 + (1 + 30/30) = 4. Both parts are capped at 4, so the
@@ -325,13 +325,13 @@ using UnityEngine;
    /// For face quests, the suspect count is taken away from the difficulty, which leaves only the
    /// rating part that is shown in the title.
    /// </summary>
-   public string QuestTitle() { string questName = string.Empty; questName = ChangeTitle(story[sequence].films[filmPart].questKind, story[sequence].films[filmPart].quest_Count); if (story[sequence].films[filmPart].questKind == QuestKind.FaceRecognize) { int difficultyRating = GetFaceRecognizationLevelDifficulty(sequence) - GetFaceRecognizationSuspects(sequence); questName = difficultyRating + " " + Fa.faConvert("مضنون، مجرم را پیدا کن .شواهد:") + " " + GetFaceRecognizationSuspects(sequence) + Fa.faConvert("از بین "); } return questName; } 
-   public string GetQuestTitle(int level, int part) { string questName = string.Empty; questName = ChangeTitle(story[level].films[part].questKind, story[level].films[part].quest_Count); return questName; } 
+   public string QuestTitle() { string questName = ChangeTitle(story[sequence].films[filmPart].questKind, story[sequence].films[filmPart].quest_Count); if (story[sequence].films[filmPart].questKind == QuestKind.FaceRecognize) { int difficultyRating = GetFaceRecognizationLevelDifficulty(sequence) - GetFaceRecognizationSuspects(sequence); questName = difficultyRating + " " + Fa.faConvert("مضنون، مجرم را پیدا کن .شواهد:") + " " + GetFaceRecognizationSuspects(sequence) + Fa.faConvert("از بین "); } return questName; } 
+   public string GetQuestTitle(int level, int part) { return ChangeTitle(story[level].films[part].questKind, story[level].films[part].quest_Count); } 
    /// <summary>
    /// The target speed goes up by 15 for each counted step. Example: a count of 3 gives 50 + 45 =
    /// 95.
    /// </summary>
-   public static int NeedForSpeed(int count) { int speed = 50 + count * 15; return speed; } 
+   public static int NeedForSpeed(int count) { return 50 + count * 15; } 
    /// <summary>
    /// Numbers are joined after the converted Persian text so they come out in the right place when
    /// read right to left. A count below 2 uses the singular wording. Null returns an empty string.
@@ -517,31 +517,30 @@ using UnityEngine;
               // The face quest ignores count and uses the level-based difficulty.
               case QuestKind.FaceRecognize: qestValue = GetFaceRecognizationLevelDifficulty(currentLevel); break;
 
-             } return qestValue; } float FilmPartDifToScale(int myMovie, int film) { return ((FilmPartDifficultyPlus(myMovie, film) / amarScaleFactor)); } 
+             } return qestValue; } float FilmPartDifToScale(int myMovie, int film) { return FilmPartDifficultyPlus(myMovie, film) / amarScaleFactor; } 
              /// <summary>
              /// Each chart page shows amar.Count movies, starting at formulaPage × 10. The row
              /// whose movie is the current sequence is highlighted.
              /// </summary>
-             public void ShowQuestFurmula() { if (!storyEditingMode) { return; } int plus = formulaPage * 10; for (int i = 0; i < amar.Count; i++) { float df = 1f; int mx = i + plus; 
+             public void ShowQuestFurmula() { if (!storyEditingMode) { return; } int plus = formulaPage * 10; for (int i = 0; i < amar.Count; i++) { float xScale = 1f; int movie = i + plus; 
                if (sequence == (plus + i)) { amar[i].RutineDifficultyImage.color = amarHighlight; } else { amar[i].RutineDifficultyImage.color = Color.white; } 
                for (int x = 0; x < 5; x++) { 
-                amar[i].Film1QuestLine.transform.localScale = new Vector3(df, FilmPartDifToScale(mx, 0), 1); 
-                amar[i].Film2QuestLine.transform.localScale = new Vector3(df, FilmPartDifToScale(mx, 1), 1); 
-                amar[i].Film3QuestLine.transform.localScale = new Vector3(df, FilmPartDifToScale(mx, 2), 1); 
-                amar[i].Film4QuestLine.transform.localScale = new Vector3(df, FilmPartDifToScale(mx, 3), 1); 
-                amar[i].FilmSideQuest.transform.localScale = new Vector3(df, FilmPartDifToScale(mx, 4), 1); 
-                amar[i].MovieDifficultyImage.transform.localScale = new Vector3(df, MovieDifficulty(mx) / amarScaleFactor, 1); 
-                amar[i].RutineDifficultyImage.rectTransform.localScale = new Vector3(df, RutineDifficultyLevel(mx) / amarScaleFactor, 1); 
-                amar[i].QuestSideQuest_Name.text = "" + Fa.faConvert(story[mx].filmName); 
-                int a = mx + 1; 
-                amar[i].MovieNumber.text = "" + a; 
-                float p = 1.25f; 
-                amar[i].Film1QuestLine.rectTransform.anchoredPosition = new Vector2(-30 + p, -147); 
-                amar[i].Film2QuestLine.rectTransform.anchoredPosition = new Vector2(-20 + p, -147); 
-                amar[i].Film3QuestLine.rectTransform.anchoredPosition = new Vector2(-10 + p, -147); 
-                amar[i].Film4QuestLine.rectTransform.anchoredPosition = new Vector2(p, -147); 
-                amar[i].FilmSideQuest.rectTransform.anchoredPosition = new Vector2(10 + p, -147); 
-                amar[i].MovieDifficultyImage.rectTransform.anchoredPosition = new Vector2(20 + p, -147); amar[i].RutineDifficultyImage.rectTransform.anchoredPosition = new Vector2(0, -147); 
+                amar[i].Film1QuestLine.transform.localScale = new Vector3(xScale, FilmPartDifToScale(movie, 0), 1); 
+                amar[i].Film2QuestLine.transform.localScale = new Vector3(xScale, FilmPartDifToScale(movie, 1), 1); 
+                amar[i].Film3QuestLine.transform.localScale = new Vector3(xScale, FilmPartDifToScale(movie, 2), 1); 
+                amar[i].Film4QuestLine.transform.localScale = new Vector3(xScale, FilmPartDifToScale(movie, 3), 1); 
+                amar[i].FilmSideQuest.transform.localScale = new Vector3(xScale, FilmPartDifToScale(movie, 4), 1); 
+                amar[i].MovieDifficultyImage.transform.localScale = new Vector3(xScale, MovieDifficulty(movie) / amarScaleFactor, 1); 
+                amar[i].RutineDifficultyImage.rectTransform.localScale = new Vector3(xScale, RutineDifficultyLevel(movie) / amarScaleFactor, 1); 
+                amar[i].QuestSideQuest_Name.text = "" + Fa.faConvert(story[movie].filmName); 
+                amar[i].MovieNumber.text = "" + (movie + 1); 
+                float offset = 1.25f; 
+                amar[i].Film1QuestLine.rectTransform.anchoredPosition = new Vector2(-30 + offset, -147); 
+                amar[i].Film2QuestLine.rectTransform.anchoredPosition = new Vector2(-20 + offset, -147); 
+                amar[i].Film3QuestLine.rectTransform.anchoredPosition = new Vector2(-10 + offset, -147); 
+                amar[i].Film4QuestLine.rectTransform.anchoredPosition = new Vector2(offset, -147); 
+                amar[i].FilmSideQuest.rectTransform.anchoredPosition = new Vector2(10 + offset, -147); 
+                amar[i].MovieDifficultyImage.rectTransform.anchoredPosition = new Vector2(20 + offset, -147); amar[i].RutineDifficultyImage.rectTransform.anchoredPosition = new Vector2(0, -147); 
                } } } 
                public void Show(bool fromEditor) {
                 if (!storyEditingMode) { return; }
@@ -570,7 +569,7 @@ using UnityEngine;
                  supportAnimator.SetBool("talk", talk); 
                 } 
                 // The Next button is hidden on page 1, so the player must pick an answer.
-                NextButton.SetActive(!(page == 1)); 
+                NextButton.SetActive(page != 1); 
                 questBalloonText.text = Fa.faConvert(story[sequence].plane[plane].mainQuestLine1) + "\n" + Fa.faConvert(story[sequence].plane[plane].mainQuestLine2) + "\n" + Fa.faConvert(story[sequence].plane[plane].mainQuestLine3); 
                 if ((page == 0) && (!fromEditor)) { TypeMainQuest(); } 
                 answer_1_Text.text = Fa.faConvert(story[sequence].plane[plane].answer[0].short_Answer); answer_2_Text.text = Fa.faConvert(story[sequence].plane[plane].answer[1].short_Answer); answer_3_Text.text = Fa.faConvert(story[sequence].plane[plane].answer[2].short_Answer); answer_4_Text.text = Fa.faConvert(story[sequence].plane[plane].answer[3].short_Answer);
@@ -615,15 +614,15 @@ using UnityEngine;
             /// level kind is worked out again from them so the two stay consistent.
             /// </summary>
             public void CopyFromPreviousLevel(int myMovie, int fromMovie) { for (int i = 0; i < 5; i++) { CopyFilmParts(myMovie, i, fromMovie); story[myMovie].films[i].gameLevelKind = ChangeGameLevelKind(story[myMovie].films[i].questKind); } } public void CopyFilmParts(int myMovie, int film, int fromMovie) { if (myMovie > 0) { story[myMovie].films[film].questKind = story[fromMovie].films[film].questKind; for (int i = 0; i < Pattern.count; i++) { story[myMovie].films[film].enemyPattern[i] = story[fromMovie].films[film].enemyPattern[i]; story[myMovie].films[film].quest_Count = story[fromMovie].films[film].quest_Count; } } } 
-            public int MovieDifficulty(int myMovie) { int movieDifficulty = 0; movieDifficulty = AllFilmsDifficulty(myMovie) + AllFilmsPatternDifficulty(myMovie); return movieDifficulty; } public int AllFilmsDifficulty(int myMovie) { int filmsDifficulty = 0; for (int i = 0; i < 5; i++) { filmsDifficulty = filmsDifficulty + FilmPartDifficulty(myMovie, i); } return filmsDifficulty; } 
-            public int FilmPartDifficulty(int myMovie, int film) { int filmPartDif = QuestValue(story[myMovie].films[film].questKind, story[myMovie].films[film].quest_Count, myMovie); return filmPartDif; } public int FilmPartDifficultyPlus(int myMovie, int film) { int filmPartDif = QuestValue(story[myMovie].films[film].questKind, story[myMovie].films[film].quest_Count, myMovie); int filmPatternDif = PatternValue(story[myMovie].films[film].enemyPattern); return filmPartDif + filmPatternDif; } public int AllFilmsPatternDifficulty(int myMovie) { int filmsPatternDifficulty = 0; for (int i = 0; i < 5; i++) { filmsPatternDifficulty = filmsPatternDifficulty + FilmPartPatternDifficulty(myMovie, i); } return filmsPatternDifficulty; } public int CurrentLevel() { return sequence + 1; } 
+            public int MovieDifficulty(int myMovie) { return AllFilmsDifficulty(myMovie) + AllFilmsPatternDifficulty(myMovie); } public int AllFilmsDifficulty(int myMovie) { int filmsDifficulty = 0; for (int i = 0; i < 5; i++) { filmsDifficulty = filmsDifficulty + FilmPartDifficulty(myMovie, i); } return filmsDifficulty; } 
+            public int FilmPartDifficulty(int myMovie, int film) { return QuestValue(story[myMovie].films[film].questKind, story[myMovie].films[film].quest_Count, myMovie); } public int FilmPartDifficultyPlus(int myMovie, int film) { int filmPartDif = QuestValue(story[myMovie].films[film].questKind, story[myMovie].films[film].quest_Count, myMovie); int filmPatternDif = PatternValue(story[myMovie].films[film].enemyPattern); return filmPartDif + filmPatternDif; } public int AllFilmsPatternDifficulty(int myMovie) { int filmsPatternDifficulty = 0; for (int i = 0; i < 5; i++) { filmsPatternDifficulty = filmsPatternDifficulty + FilmPartPatternDifficulty(myMovie, i); } return filmsPatternDifficulty; } public int CurrentLevel() { return sequence + 1; } 
             /// <summary>
             /// A movie's place in its block of ten sets a base value, and each completed block adds
             /// 5 on top of a flat 20. Example: movie 23 has AllCases 2 and myModul 4, so 10 + 20 +
             /// 10 = 40. Movie 9 has AllCases 0 and myModul 10, so 30 + 20 = 50.
             /// </summary>
             public int RutineDifficultyLevel(int myMovie) { int movieDifficulty = 0; int AllCases = myMovie / 10; int myModul = myMovie - AllCases * 10 + 1; switch (myModul) { case 1: movieDifficulty = 5; break; case 2: movieDifficulty = 0; break; case 3: movieDifficulty = 5; break; case 4: movieDifficulty = 10; break; case 5: movieDifficulty = 15; break; case 6: movieDifficulty = 20; break; case 7: movieDifficulty = 5; break; case 8: movieDifficulty = 20; break; case 9: movieDifficulty = 25; break; case 10: movieDifficulty = 30; break; } movieDifficulty = movieDifficulty + 20 + AllCases * 5; return movieDifficulty; } 
-            public int FilmPartPatternDifficulty(int myMovie, int film) { int filmsDifficulty = PatternValue(story[myMovie].films[film].enemyPattern); return (filmsDifficulty); } 
+            public int FilmPartPatternDifficulty(int myMovie, int film) { return PatternValue(story[myMovie].films[film].enemyPattern); } 
             public void SetFakeLevel(int level) { ObscuredPrefs.SetInt("level", level); } 
             /// <summary>
             /// The level number given in is 1-based and is turned into the 0-based sequence index.
@@ -637,10 +636,10 @@ using UnityEngine;
             public void LoadLevel() { Debug.Log("LoadLevel"); 
              // Every prefs key gets the film part number as a suffix. The side quest always comes
              // from films[4].
-             ObscuredInt partThatLoaded = (ObscuredInt)ObscuredPrefs.GetInt("currentFilmPart"); 
+             ObscuredInt partThatLoaded = ObscuredPrefs.GetInt("currentFilmPart"); 
              ObscuredPrefs.SetInt("questKind" + partThatLoaded, (int)story[sequence].films[partThatLoaded].questKind); 
              ObscuredPrefs.SetInt("sideQuestKind" + partThatLoaded, (int)story[sequence].films[4].questKind); 
-             ObscuredPrefs.SetInt("questCount" + partThatLoaded, (int)story[sequence].films[partThatLoaded].quest_Count); 
+             ObscuredPrefs.SetInt("questCount" + partThatLoaded, story[sequence].films[partThatLoaded].quest_Count); 
              ObscuredPrefs.SetString("currentFilmName", story[sequence].filmName); 
              int currentFilmPart = ObscuredPrefs.GetInt("currentFilmPart"); 
              for (int i = 0; i < Pattern.count; i++) { ObscuredPrefs.SetInt("EnemyPattern_" + i, (int)story[sequence].films[currentFilmPart].enemyPattern[i]); } 
@@ -648,7 +647,6 @@ using UnityEngine;
              // switch does not set, including Null.
              ObscuredPrefs.SetInt("storyPlayed", 1); ObscuredPrefs.SetString("targetLevel", "Face"); 
              GameLevelKind gameKind = ChangeGameLevelKind(story[sequence].films[partThatLoaded].questKind); 
-             gameKind = ChangeGameLevelKind(story[sequence].films[partThatLoaded].questKind); 
              Debug.Log("glk" + gameKind); switch (gameKind) { case GameLevelKind.Face: ObscuredPrefs.SetString("targetLevel", "Face"); break; case GameLevelKind.Fight: ObscuredPrefs.SetString("targetLevel", "Game"); break; case GameLevelKind.Polici: ObscuredPrefs.SetString("targetLevel", "Polici"); break; case GameLevelKind.Stunt: ObscuredPrefs.SetString("targetLevel", "CarStunt"); break; } 
              waitingText.SetActive(true); 
              Application.LoadLevel("Loading"); 
